@@ -1,0 +1,30 @@
+using Canis.attributes;
+using Canis.entities;
+using Canis.utils.ids;
+using Canis.utils.localization;
+
+using IronCanis.data.attributes;
+using IronCanis.data;
+using IronCanis.abilities.WesterosAbilities;
+
+namespace IronCanis.archetypes.cardArchs
+{
+    public class TutorialLastDaysofSummerOne : IronArchetype
+    {
+        public  static new ArchetypeID archID = new ArchetypeID(353);
+
+        public TutorialLastDaysofSummerOne() : base()
+        {
+            this.archetypeID = archID;
+
+            this.Has(IronAttributes.ArchID, archetypeID);
+            this.Has(TCAttributes.Name, new LocalizableText("lastdaysofsummer.title"));
+            this.Has(IronAttributes.Description, new LocalizableText("lastdaysofsummer.description"));
+
+            this.Has(IronAttributes.Image, "T_crd_westeros_lastdaysofsummer");
+            this.Has(IronAttributes.Phase, 1);
+            this.Has(IronAttributes.CardFrame, CardFrames.Westeros);
+
+        }
+    }
+}

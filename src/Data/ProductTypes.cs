@@ -1,0 +1,7 @@
+namespace IronCanis.data
+{
+    public enum ProductTypes
+    {
+        DLC
+    }
+}

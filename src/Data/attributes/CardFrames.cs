@@ -1,0 +1,11 @@
+namespace IronCanis.data
+{
+    public enum CardFrames
+    {
+        House,
+        Westeros,
+        Wildling,
+        PublicObjective,
+        PrivateObjective
+    }
+}

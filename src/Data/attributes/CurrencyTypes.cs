@@ -1,0 +1,7 @@
+namespace IronCanis.data
+{
+    public enum CurrencyTypes
+    {
+        RMT = -2147483648
+    }
+}

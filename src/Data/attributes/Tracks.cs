@@ -1,0 +1,10 @@
+namespace IronCanis.data
+{
+    public enum Tracks
+    {
+        IronThrone,
+        KingsCourt,
+        Fiefdom,
+        Wildling
+    }
+}

@@ -1,0 +1,40 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.data;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCHouseArrynAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCHouseArrynAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCHouseArrynAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCHouseArrynAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            
+            var theEyrie = new LocationCostAction(FamilyHouses.Arryn, IronNodeIndex.TheEyrie, Match).Then(new MostPowerTokens(FamilyHouses.Arryn, Match));
+            return theEyrie;
+        }
+
+    }
+}

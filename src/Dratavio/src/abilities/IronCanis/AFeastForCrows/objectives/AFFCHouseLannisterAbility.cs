@@ -1,0 +1,39 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.data;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCHouseLannisterAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCHouseLannisterAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCHouseLannisterAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCHouseLannisterAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            var cost = new LocationCostAction(FamilyHouses.Lannister, IronNodeIndex.Lannisport, Match).Then(new LocationCostAction(FamilyHouses.Lannister, IronNodeIndex.KingsLanding, Match));
+            return cost;
+        }
+
+    }
+}

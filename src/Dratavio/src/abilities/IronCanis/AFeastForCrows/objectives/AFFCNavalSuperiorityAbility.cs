@@ -1,0 +1,38 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCNavalSuperiorityAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCNavalSuperiorityAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCNavalSuperiorityAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCNavalSuperiorityAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            var cost = new MostShipsOut(GetOurHouse(context), match);
+            return cost;
+        }
+
+    }
+}

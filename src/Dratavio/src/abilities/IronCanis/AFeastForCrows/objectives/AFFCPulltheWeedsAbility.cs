@@ -1,0 +1,42 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.data;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCPulltheWeedsAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCPulltheWeedsAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCPulltheWeedsAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCPulltheWeedsAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            var house = GetOurHouse(context);
+            var cost = new LocationCostAction(house, IronNodeIndex.SearoadMarches, Match).Then(
+                       new LocationCostAction(house, IronNodeIndex.Blackwater, Match)).Then(
+                       new LocationCostAction(house, IronNodeIndex.TheReach, Match));
+            return cost;
+        }
+
+    }
+}

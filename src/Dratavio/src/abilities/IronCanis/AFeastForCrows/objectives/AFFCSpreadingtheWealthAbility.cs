@@ -1,0 +1,39 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCSpreadingtheWealthAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCSpreadingtheWealthAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCSpreadingtheWealthAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCSpreadingtheWealthAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            var cost = new MostPowerTokensOut(GetOurHouse(context), match);
+            return cost;
+        }
+
+    }
+}

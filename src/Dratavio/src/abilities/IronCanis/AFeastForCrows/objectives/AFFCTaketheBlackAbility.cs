@@ -1,0 +1,40 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+using IronCanis.data;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCTaketheBlackAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCTaketheBlackAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCTaketheBlackAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCTaketheBlackAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            var cost = new LocationCostAction(GetOurHouse(context), IronNodeIndex.CastleBlack, Match);
+            return cost;
+        }
+
+    }
+}

@@ -1,0 +1,40 @@
+using Canis.actions;
+using Canis.Match;
+using gamelib.IronCanis.match.actions.CostActions;
+using IronCanis.match.entities;
+using Canis.utils.ids;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.Match;
+using IronCanis.data;
+
+namespace IronCanis.abilities.AFeastForCrows.objectives
+{
+    public class AFFCTheFinalHourAbility : IronObjectiveAbilityDefinition
+    {
+        public static AbilityID AbilityID = new AbilityID();
+        public static string AbilityName = "AFFCTheFinalHourAbility";
+
+        public override AbilityID GetAbilityID()
+        {
+            return AbilityID;
+        }
+
+        public AFFCTheFinalHourAbility(Canis.Match m, string name, PlayerEntity owningPlayer = null) : base(m, name, owningPlayer)
+        {
+        }
+
+        public AFFCTheFinalHourAbility(SerializedEntity se, Canis.Match m, Entity parent) : base(se, m, parent)
+        {
+        }
+
+
+        public override CostAction Cost(Canis.Match match, Context context)
+        {
+            var cost = new HouseCardCount(GetOurHouse(context), 1, match);
+            return cost;
+        }
+
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Canis.utils.ids;
+using IronCanis.data;
+using IronCanis.data.attributes;
+
+namespace IronCanis.archetypes {
+    public class DefenseOneMusterArchetype : IronArchetype {
+        public static ArchetypeID archID = new ArchetypeID(330);
+
+        public DefenseOneMusterArchetype() {
+            this.archetypeID = archID;
+
+            Has(IronAttributes.OrderType, new List<OrderTypes> {
+                OrderTypes.Defense, OrderTypes.Muster
+            });
+            Has(IronAttributes.Strength, 1);
+            Has(IronAttributes.IronType, IronTypes.Order);
+        } // end of ctor
+    } // end of class
+} // end of namespace

@@ -1,0 +1,18 @@
+using System.Linq;
+using Canis.utils.ids;
+using IronCanis.data;
+using IronCanis.data.attributes;
+
+namespace IronCanis.archetypes {
+    public class RaidPlusArchetype : IronArchetype {
+        public static ArchetypeID archID = new ArchetypeID(132);
+
+        public RaidPlusArchetype() {
+            this.archetypeID = archID;
+
+            Has(IronAttributes.OrderType, Utils.ListUtil.Only(OrderTypes.Raid).ToList());
+            Has(IronAttributes.HasStar, true);
+            Has(IronAttributes.IronType, IronTypes.Order);
+        } // end of ctor
+    } // end of class
+} // end of namespace

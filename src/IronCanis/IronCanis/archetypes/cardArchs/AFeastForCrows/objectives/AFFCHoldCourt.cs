@@ -1,0 +1,36 @@
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using IronCanis.abilities.AFeastForCrows.objectives;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using System.Collections.Generic;
+
+namespace IronCanis.archetypes.cardArchs.AFeastForCrows.objectives
+{
+    public class AFFCHoldCourt : IronArchetype
+    {
+        public AFFCHoldCourt()
+        {
+            archetypeID = archID;
+            Has(IronAttributes.ArchID, archetypeID);
+            Has(TCAttributes.Name, new LocalizableText("IronCanis.archetypes.cardArchs.AFeastForCrows.objectives.AFFCHoldCourt.name"));
+            Has(IronAttributes.Description, new LocalizableText("IronCanis.archetypes.cardArchs.AFeastForCrows.objectives.AFFCHoldCourt.description"));
+            Has(IronAttributes.AFFCArrynPoints, (int?)2);
+            Has(IronAttributes.AFFCBaratheonPoints, (int?)1);
+            Has(IronAttributes.AFFCLannisterPoints, (int?)1);
+            Has(IronAttributes.AFFCStarkPoints, (int?)4);
+            Has(IronAttributes.CardFrame, (CardFrames?)CardFrames.PrivateObjective);
+            Has(IronAttributes.AbilityIDs, new List<AbilityID>
+                {
+                AFFCHoldCourtAbility.AbilityID,
+                });
+            Has(IronAttributes.AFFCObjectiveAreas, new List<IronNodeIndex>
+                {
+                IronNodeIndex.KingsLanding
+                });
+        }
+
+        public static ArchetypeID archID = new ArchetypeID(313);
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Canis;
+using Canis.actions;
+using Canis.context;
+using Canis.entities;
+using Canis.messages;
+using Canis.networking.utils;
+using IronCanis.fsm;
+using IronCanis.match;
+using IronCanis.match.actions;
+using IronCanis.match.entities;
+
+namespace IronCanis.abilities.WesterosAbilities
+{
+    public class GameofThronesAbility: IronAbilityDefinition
+    {
+        public static new Canis.utils.ids.AbilityID AbilityID = new Canis.utils.ids.AbilityID();
+        public static string AbilityName = "GameofThronesAbility";
+        public override Canis.utils.ids.AbilityID GetAbilityID()
+        {
+            return GameofThronesAbility.AbilityID;
+        }
+
+        public GameofThronesAbility(Match m, string name, PlayerEntity owningPlayer = null):base(m, name, owningPlayer)
+        {
+
+        }
+
+        public GameofThronesAbility(SerializedEntity se, Match m, Entity parent):base(se, m, parent)
+        {
+
+        }
+        public override IEnumerable<Action> GetInternalActions(Match match, Context context)
+        {
+            yield return new GainPowerForAll(this.Match, true);
+
+        }
+        public override CostAction Cost(Match match, Context context)
+        {
+            return new NoCostAction(match);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Canis.attributes;
+using Canis.entities;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using IronCanis.abilities.ADanceWithDragons;
+using IronCanis.data;
+using IronCanis.data.attributes;
+
+namespace IronCanis.archetypes.cardArchs.ADanceWithDragons {
+    public class ADWDMelisandre : IronArchetype {
+        public static ArchetypeID archID = new ArchetypeID(247L);
+
+        public ADWDMelisandre() {
+            archetypeID = archID;
+
+            Has(IronAttributes.ArchID, this.archetypeID);
+
+            Has(TCAttributes.Name, new LocalizableText("adwd_melisandre.name"));
+            Has(IronAttributes.Description, new LocalizableText("adwd_melisandre.description"));
+            Has(IronAttributes.Image, "T_crd_2_baratheon_melisandre");
+            Has(IronAttributes.Strength, 2);
+            Has(IronAttributes.House, FamilyHouses.Baratheon);
+            Has(IronAttributes.CardFrame, CardFrames.House);
+            Has(IronAttributes.AbilityIDs, new List<AbilityID> {ADWD_MelisandreAbility.AbilityID});
+        }
+
+        protected override void onAbilityCreated(int index, AbilityDefinition ability) {
+            if (index == 0) {
+                ability.Has(IronAttributes.HouseAbilityType, HouseCardAbilities.AfterCombat);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Linq;
+using Canis;
+using Canis.actions;
+using IronCanis.match.entities;
+using IronCanis.data.attributes;
+using Canis.entities;
+using Utils;
+
+
+namespace IronCanis.match.actions
+{
+	//This chunk of code moves a card to the bottom of the pile (depending on raven input selection from ther player)
+	public class ViewWildlingChoice : Canis.actions.Action
+    {
+        public ViewWildlingChoice(Canis.Match m) : base(m) { }
+
+        public override IEnumerable<Canis.actions.Action> execute()
+        {
+            var im = (IronMatch)Match;
+            var ip = (IronPlaymat)Match.Playmat;
+            var raven = ((IronMatch)Match).GetRavenPlayer();
+
+            var deck = ip.WildlingDeck;
+
+            if(!deck.IsEmpty())
+            {
+                var topCard = deck.ChildAt(0);
+                var actions1 = new List<Canis.actions.Action>{
+                    ActionDecorators.Targeting(new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, topCard.EntityID, Match), raven)
+                };
+                actions1.AddRange(im.gameLogManager.RavenChoiceTop());
+
+                var actions2 = new List<Canis.actions.Action>{
+                    new ClearWildlingCardFromPlayers(Match),
+                    ActionDecorators.Targeting(new Canis.actions.Move(ip.WildlingDeck, Match, ip.WildlingDeck.Children.Count - 1), topCard)
+                };
+                actions2.AddRange(im.gameLogManager.RavenChoice());
+
+                var topCardPicker = new Canis.context.targetpickers.SelectedCustomChoice(Match, new [] { 
+                    new Canis.utils.localization.LocalizableText("IronCanis.match.actions.RavenChoice.LeaveOnTop"),
+                    new Canis.utils.localization.LocalizableText("IronCanis.match.actions.RavenChoice.MoveToBottom")
+                }).WithSource(raven.EntityID)
+                    .WithPrompt("IronCanis.match.actions.RavenChoice.LeaveCardOnTopOrMoveToBottom")
+                    .WithKind("RavenChoiceTopBottom");
+
+                topCardPicker.Has(IronAttributes.WildlingCard, topCard.EntityID);
+
+                var revealCardAction = ActionDecorators.Targeting(
+                    new Canis.actions.CustomChoiceActions(Match,
+                        // needs to be set to exactly these two options since they'll be hardcoded into JSON and the client expects it to be in a certain order
+                        new Canis.actions.Action[] { 
+                            new Canis.actions.ChainedAction(Match, actions1),
+                            new Canis.actions.ChainedAction(Match, actions2)
+                        }
+                    ), topCardPicker
+                ).WithContext(raven);
+                
+                yield return new SelectionAction(raven, revealCardAction, "IronCanis.match.actions.RavenChoice.OpponentLeaveCardOnTopOrMoveToBottom", Match);
+            }
+        }
+    }
+}

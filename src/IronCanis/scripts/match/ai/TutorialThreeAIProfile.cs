@@ -1,0 +1,51 @@
+namespace IronCanis.match.ai
+{
+    using System.Linq;
+    using System;
+
+    using Canis.entities;
+    using Canis.entities.ai;
+    using Networking.selection.messages;
+    using Networking.selection.definitions;
+    using Canis.utils.definitions;
+
+    using dwd.core.games.ai;
+    using dwd.core.match.messages.outgoing;
+
+    using IronCanis.data;
+    using IronCanis.archetypes;
+    using IronCanis.match.entities;
+    using IronCanis.networking.messages;
+    using IronCanis.data.attributes;
+    using IronCanis.match.vc;
+    using IronCanis.scenario;
+    using IronCanis.archetypes.mapArchs;
+    using IronCanis.scenario.utils;
+    using IronCanis.match.bg;
+    using gamelib.IronCanis.entities;
+    using Canis.attributes;
+    using Canis.match.entities.base_types;
+    using gamelib.IronCanis.networking.selection.messages;
+    using Canis.utils.ids;
+
+    public class TutorialThreeAIProfile : StandardAIProfile
+    {
+        public TutorialThreeAIProfile(IronPlayer ip, Match m) : base(ip, m)
+        {
+            player = ip;
+            match = (IronMatch)m;
+            playmat = (IronPlaymat)match.Playmat;
+        }
+        
+        public override void MakeChoice(SelectionMessage selection, AIChoiceContext context)
+        {
+            if (selection is IntChoiceRequired&& (selection as IntChoiceRequired).Kind.Contains("BidOnTrackWildling")) {
+                context.match.Write(new
+                        GameCustomChoice(selection.GameID, (selection as IntChoiceRequired).amount, selection.Counter),
+                    null);
+            }
+            else
+                base.MakeChoice(selection, context);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Canis.attributes;
+using IronCanis.data;
+using IronCanis.data.attributes;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    public class RiverrunMapNode : IronMapNodeArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(192);
+
+        public RiverrunMapNode()
+            : base()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.Riverrun);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.Riverrun"));
+            this.Has<int?>(IronAttributes.Power, 1);
+            this.Has<int?>(IronAttributes.Supply, 1);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Land);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, false);
+            this.Has<bool?>(IronAttributes.HasStronghold, true);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+            {
+                TheGoldenSoundMapNode.archID,
+                IronmansBayMapNode.archID,
+                StoneySeptMapNode.archID,
+                HarrenhalMapNode.archID,
+                SeagardMapNode.archID,
+                LannisportMapNode.archID
+            });
+        }
+    }
+}

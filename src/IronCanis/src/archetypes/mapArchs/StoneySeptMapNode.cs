@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Canis.attributes;
+using IronCanis.data;
+using IronCanis.data.attributes;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    public class StoneySeptMapNode : IronMapNodeArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(199);
+
+        public StoneySeptMapNode()
+            : base()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.StoneySept);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.StoneySept"));
+            this.Has<int?>(IronAttributes.Power, 1);
+            this.Has<int?>(IronAttributes.Supply, 0);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Land);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, false);
+            this.Has<bool?>(IronAttributes.HasStronghold, false);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+            {
+                LannisportMapNode.archID,
+                RiverrunMapNode.archID,
+                HarrenhalMapNode.archID,
+                SearoadMarchesMapNode.archID,
+                BlackwaterMapNode.archID
+            });
+        }
+    }
+}

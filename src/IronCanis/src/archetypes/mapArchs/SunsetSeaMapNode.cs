@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Canis.attributes;
+using IronCanis.data;
+using IronCanis.data.attributes;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    public class SunsetSeaMapNode : IronMapNodeArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(201);
+
+        public SunsetSeaMapNode()
+            : base()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.SunsetSea);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.SunsetSea"));
+            this.Has<int?>(IronAttributes.Power, 0);
+            this.Has<int?>(IronAttributes.Supply, 0);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Sea);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, false);
+            this.Has<bool?>(IronAttributes.HasStronghold, false);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+            {
+                BayofIceMapNode.archID,
+                FlintsFingerMapNode.archID,
+                IronmansBayMapNode.archID,
+                TheGoldenSoundMapNode.archID,
+                WestSummerSeaMapNode.archID,
+                SearoadMarchesMapNode.archID
+            });
+        }
+    }
+}

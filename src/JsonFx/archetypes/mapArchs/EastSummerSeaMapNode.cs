@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Google.Protobuf;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.utils;
+using JsonFx.Json;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    
+    public class EastSummerSeaMapNode : IronMapNodeArchetype 
+    {
+        public static ArchetypeID archID = new ArchetypeID(177L);
+
+        // archetypeo template factory data
+        public EastSummerSeaMapNode()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.EastSummerSea);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.EastSummerSea"));
+            this.Has<int?>(IronAttributes.Power, 0);
+            this.Has<int?>(IronAttributes.Supply, 0);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Sea);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, false);
+            this.Has<bool?>(IronAttributes.HasStronghold, false);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+			{
+				WestSummerSeaMapNode.archID,
+				StarfallMapNode.archID,
+				SaltShoreMapNode.archID,
+				SunspearMapNode.archID,
+				SeaofDorneMapNode.archID,
+				StormsEndMapNode.archID,
+				ShipbreakerBayMapNode.archID
+			});
+
+        }
+  
+     
+    }
+
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Google.Protobuf;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.utils;
+using JsonFx.Json;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    
+    public class HighgardenMapNode : IronMapNodeArchetype 
+    {
+        public static ArchetypeID archID = new ArchetypeID(181L);
+
+        // archetypeo template factory data
+        public HighgardenMapNode()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.Highgarden);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.Highgarden"));
+            this.Has<int?>(IronAttributes.Power, 0);
+            this.Has<int?>(IronAttributes.Supply, 2);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Land);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, false);
+            this.Has<bool?>(IronAttributes.HasStronghold, true);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+			{
+				WestSummerSeaMapNode.archID,
+				RedwyneStraightsMapNode.archID,
+				OldtownMapNode.archID,
+				SearoadMarchesMapNode.archID,
+				TheReachMapNode.archID,
+				DornishMarchesMapNode.archID
+			});
+
+        }
+  
+     
+    }
+
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Google.Protobuf;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.utils;
+using JsonFx.Json;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    
+    public class KingsLandingMapNode : IronMapNodeArchetype 
+    {
+        public static ArchetypeID archID = new ArchetypeID(184);
+
+        // archetypeo template factory data
+        public KingsLandingMapNode()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.KingsLanding);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.KingsLanding"));
+            this.Has<int?>(IronAttributes.Power, 2);
+            this.Has<int?>(IronAttributes.Supply, 0);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Land);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, false);
+            this.Has<bool?>(IronAttributes.HasStronghold, true);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+			{
+				CrackclawPointMapNode.archID,
+				BlackwaterMapNode.archID,
+				BlackwaterBayMapNode.archID,
+				TheReachMapNode.archID,
+				KingswoodMapNode.archID
+			});
+
+        }
+  
+     
+    }
+
+}

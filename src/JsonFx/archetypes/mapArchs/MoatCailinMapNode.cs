@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Google.Protobuf;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.utils;
+using JsonFx.Json;
+
+namespace IronCanis.archetypes.mapArchs
+{
+    
+    public class MoatCailinMapNode : IronMapNodeArchetype 
+    {
+        public static ArchetypeID archID = new ArchetypeID(187);
+
+        // archetypeo template factory data
+        public MoatCailinMapNode()
+        {
+            archetypeID = archID;
+
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<IronNodeIndex?>(IronAttributes.Index, IronNodeIndex.MoatCailin);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.MoatCailin"));
+            this.Has<int?>(IronAttributes.Power, 0);
+            this.Has<int?>(IronAttributes.Supply, 0);
+            this.Has<IronTypes?>(IronAttributes.IronType, IronTypes.Land);
+            this.Has<bool?>(IronAttributes.HasPort, false);
+            this.Has<bool?>(IronAttributes.HasCastle, true);
+            this.Has<bool?>(IronAttributes.HasStronghold, false);
+            this.Has<List<ArchetypeID>>(TCAttributes.NeighborArchs, new List<ArchetypeID>()
+			{
+				WinterfellMapNode.archID,
+				TheNarrowSeaMapNode.archID,
+				WhiteHarborMapNode.archID,
+				TheTwinsMapNode.archID,
+				SeagardMapNode.archID,
+				GreywaterWatchMapNode.archID
+			});
+
+        }
+  
+     
+    }
+
+}

@@ -1,0 +1,152 @@
+using Canis.entities;
+using Canis.messages;
+using Canis.utils.ids;
+using IronCanis.abilities.AFeastForCrows;
+using IronCanis.abilities.ADanceWithDragons;
+using IronCanis.abilities.AFeastForCrows.objectives;
+using IronCanis.abilities.WesterosAbilities;
+using IronCanis.abilities.Vassals;
+
+namespace IronCanis.abilities
+{
+    /// <summary>
+    /// This factory/catalog class allows you to create instances of <see cref="Ability"/> using a simple Id.
+    /// </summary>
+    /// <version>1.0.0</version>
+	public partial class IronAbilityFactory : EntityFactory<AbilityID, AbilityDefinition>
+	{
+		protected override void initializeEntities()
+		{
+			this.AddEntry(AThroneOfBladesAbility.AbilityID, (m) => { return new AThroneOfBladesAbility(m, AThroneOfBladesAbility.AbilityName); }, (se, m, parent) => { return new AThroneOfBladesAbility(se, m, parent); });
+			this.AddEntry(ClashofKingsAbility.AbilityID, (m) => { return new ClashofKingsAbility(m, ClashofKingsAbility.AbilityName); }, (se, m, parent) => { return new ClashofKingsAbility(se, m, parent); });
+			this.AddEntry(DarkWingsDarkWordsAbility.AbilityID, (m) => { return new DarkWingsDarkWordsAbility(m, DarkWingsDarkWordsAbility.AbilityName); }, (se, m, parent) => { return new DarkWingsDarkWordsAbility(se, m, parent); });
+			this.AddEntry(FeastforCrowsAbility.AbilityID, (m) => { return new FeastforCrowsAbility(m, FeastforCrowsAbility.AbilityName); }, (se, m, parent) => { return new FeastforCrowsAbility(se, m, parent); });
+			this.AddEntry(GameofThronesAbility.AbilityID, (m) => { return new GameofThronesAbility(m, GameofThronesAbility.AbilityName); }, (se, m, parent) => { return new GameofThronesAbility(se, m, parent); });
+			this.AddEntry(MusteringAbility.AbilityID, (m) => { return new MusteringAbility(m, MusteringAbility.AbilityName); }, (se, m, parent) => { return new MusteringAbility(se, m, parent); });
+            this.AddEntry(PuttotheSwordAbility.AbilityID, (m) => { return new PuttotheSwordAbility(m, PuttotheSwordAbility.AbilityName); }, (se, m, parent) => { return new PuttotheSwordAbility(se, m, parent); });
+            this.AddEntry(RainsofAutumnAbility.AbilityID, (m) => { return new RainsofAutumnAbility(m, RainsofAutumnAbility.AbilityName); }, (se, m, parent) => { return new RainsofAutumnAbility(se, m, parent); });
+            this.AddEntry(SeaofStormsAbility.AbilityID, (m) => { return new SeaofStormsAbility(m, SeaofStormsAbility.AbilityName); }, (se, m, parent) => { return new SeaofStormsAbility(se, m, parent); });
+            this.AddEntry(StormofSwordsAbility.AbilityID, (m) => { return new StormofSwordsAbility(m, StormofSwordsAbility.AbilityName); }, (se, m, parent) => { return new StormofSwordsAbility(se, m, parent); });
+            this.AddEntry(SupplyAbility.AbilityID, (m) => { return new SupplyAbility(m, SupplyAbility.AbilityName); }, (se, m, parent) => { return new SupplyAbility(se, m, parent); });
+            this.AddEntry(WebofLiesAbility.AbilityID, (m) => { return new WebofLiesAbility(m, WebofLiesAbility.AbilityName); }, (se, m, parent) => { return new WebofLiesAbility(se, m, parent); });
+			this.AddEntry(WildlingsAttackAbility.AbilityID, (m) => { return new WildlingsAttackAbility(m, WildlingsAttackAbility.AbilityName); }, (se, m, parent) => { return new WildlingsAttackAbility(se, m, parent); });
+			this.AddEntry(WinterisComingAbility.AbilityID, (m) => { return new WinterisComingAbility(m, WinterisComingAbility.AbilityName); }, (se, m, parent) => { return new WinterisComingAbility(se, m, parent); });
+            this.AddEntry(CerseiLannisterAbility.AbilityID, (m) => { return new CerseiLannisterAbility(m, CerseiLannisterAbility.AbilityName); }, (se, m, parent) => { return new CerseiLannisterAbility(se, m, parent); });
+            this.AddEntry(TyrionLannisterAbility.AbilityID, (m) => { return new TyrionLannisterAbility(m, TyrionLannisterAbility.AbilityName); }, (se, m, parent) => { return new TyrionLannisterAbility(se, m, parent); });
+            this.AddEntry(SerKevanLannisterAbility.AbilityID, (m) => { return new SerKevanLannisterAbility(m, SerKevanLannisterAbility.AbilityName); }, (se, m, parent) => { return new SerKevanLannisterAbility(se, m, parent); });
+            this.AddEntry(TywinLannisterAbility.AbilityID, (m) => { return new TywinLannisterAbility(m, TywinLannisterAbility.AbilityName); }, (se, m, parent) => { return new TywinLannisterAbility(se, m, parent); });
+            this.AddEntry(AshaGreyjoyAbility.AbilityID, (m) => { return new AshaGreyjoyAbility(m, AshaGreyjoyAbility.AbilityName); }, (se, m, parent) => { return new AshaGreyjoyAbility(se, m, parent); });
+            this.AddEntry(BalonGreyjoyAbility.AbilityID, (m) => { return new BalonGreyjoyAbility(m, BalonGreyjoyAbility.AbilityName); }, (se, m, parent) => { return new BalonGreyjoyAbility(se, m, parent); });
+            this.AddEntry(TheonGreyjoyAbility.AbilityID, (m) => { return new TheonGreyjoyAbility(m, TheonGreyjoyAbility.AbilityName); }, (se, m, parent) => { return new TheonGreyjoyAbility(se, m, parent); });
+            this.AddEntry(VictarionGreyjoyAbility.AbilityID, (m) => { return new VictarionGreyjoyAbility(m, VictarionGreyjoyAbility.AbilityName); }, (se, m, parent) => { return new VictarionGreyjoyAbility(se, m, parent); });
+            this.AddEntry(AeronDamphairAbility.AbilityID, (m) => { return new AeronDamphairAbility(m, AeronDamphairAbility.AbilityName); }, (se, m, parent) => { return new AeronDamphairAbility(se, m, parent); });
+            this.AddEntry(PatchfaceAbility.AbilityID, (m) => { return new PatchfaceAbility(m, PatchfaceAbility.AbilityName); }, (se, m, parent) => { return new PatchfaceAbility(se, m, parent); });
+            this.AddEntry(SalladhorSaanAbility.AbilityID, (m) => { return new SalladhorSaanAbility(m, SalladhorSaanAbility.AbilityName); }, (se, m, parent) => { return new SalladhorSaanAbility(se, m, parent); });
+            this.AddEntry(SerDavosSeaworthAbility.AbilityID, (m) => { return new SerDavosSeaworthAbility(m, SerDavosSeaworthAbility.AbilityName); }, (se, m, parent) => { return new SerDavosSeaworthAbility(se, m, parent); });
+            this.AddEntry(RenlyBaratheonAbility.AbilityID, (m) => { return new RenlyBaratheonAbility(m, RenlyBaratheonAbility.AbilityName); }, (se, m, parent) => { return new RenlyBaratheonAbility(se, m, parent); });
+            this.AddEntry(StannisBaratheonAbility.AbilityID, (m) => { return new StannisBaratheonAbility(m, StannisBaratheonAbility.AbilityName); }, (se, m, parent) => { return new StannisBaratheonAbility(se, m, parent); });
+            this.AddEntry(CatelynStarkAbility.AbilityID, (m) => { return new CatelynStarkAbility(m, CatelynStarkAbility.AbilityName); }, (se, m, parent) => { return new CatelynStarkAbility(se, m, parent); });
+            this.AddEntry(TheBlackfishAbility.AbilityID, (m) => { return new TheBlackfishAbility(m, TheBlackfishAbility.AbilityName); }, (se, m, parent) => { return new TheBlackfishAbility(se, m, parent); });
+            this.AddEntry(RooseBoltonAbility.AbilityID, (m) => { return new RooseBoltonAbility(m, RooseBoltonAbility.AbilityName); }, (se, m, parent) => { return new RooseBoltonAbility(se, m, parent); });
+            this.AddEntry(RobbStarkAbility.AbilityID, (m) => { return new RobbStarkAbility(m, RobbStarkAbility.AbilityName); }, (se, m, parent) => { return new RobbStarkAbility(se, m, parent); });
+            this.AddEntry(NymeriaSandAbility.AbilityID, (m) => { return new NymeriaSandAbility(m, NymeriaSandAbility.AbilityName); }, (se, m, parent) => { return new NymeriaSandAbility(se, m, parent); });
+            this.AddEntry(AriannaMartellAbility.AbilityID, (m) => { return new AriannaMartellAbility(m, AriannaMartellAbility.AbilityName); }, (se, m, parent) => { return new AriannaMartellAbility(se, m, parent); });
+            this.AddEntry(DoranMartellAbility.AbilityID, (m) => { return new DoranMartellAbility(m, DoranMartellAbility.AbilityName); }, (se, m, parent) => { return new DoranMartellAbility(se, m, parent); });
+            this.AddEntry(QueenofThornsAbility.AbilityID, (m) => { return new QueenofThornsAbility(m, QueenofThornsAbility.AbilityName); }, (se, m, parent) => { return new QueenofThornsAbility(se, m, parent); });
+            this.AddEntry(SerLorasTyrellAbility.AbilityID, (m) => { return new SerLorasTyrellAbility(m, SerLorasTyrellAbility.AbilityName); }, (se, m, parent) => { return new SerLorasTyrellAbility(se, m, parent); });
+            this.AddEntry(MaceTyrellAbility.AbilityID, (m) => { return new MaceTyrellAbility(m, MaceTyrellAbility.AbilityName); }, (se, m, parent) => { return new MaceTyrellAbility(se, m, parent); });
+            this.AddEntry(TutorialEuronCrowsEyeAbility.AbilityID, (m) => { return new TutorialEuronCrowsEyeAbility(m, TutorialEuronCrowsEyeAbility.AbilityName); }, (se, m, parent) => { return new TutorialEuronCrowsEyeAbility(se, m, parent); });
+            this.AddEntry(MassingontheMilkwaterAbility0.AbilityID, (m) => { return new MassingontheMilkwaterAbility0(m, MassingontheMilkwaterAbility0.AbilityName); }, (se, m, parent) => { return new MassingontheMilkwaterAbility0(se, m, parent); });
+            this.AddEntry(MassingontheMilkwaterAbility1.AbilityID, (m) => { return new MassingontheMilkwaterAbility1(m, MassingontheMilkwaterAbility1.AbilityName); }, (se, m, parent) => { return new MassingontheMilkwaterAbility1(se, m, parent); });
+            this.AddEntry(MassingontheMilkwaterAbility2.AbilityID, (m) => { return new MassingontheMilkwaterAbility2(m, MassingontheMilkwaterAbility2.AbilityName); }, (se, m, parent) => { return new MassingontheMilkwaterAbility2(se, m, parent); });
+            this.AddEntry(SkinchangerScoutAbility0.AbilityID, (m) => { return new SkinchangerScoutAbility0(m, SkinchangerScoutAbility0.AbilityName); }, (se, m, parent) => { return new SkinchangerScoutAbility0(se, m, parent); });
+            this.AddEntry(SkinchangerScoutAbility1.AbilityID, (m) => { return new SkinchangerScoutAbility1(m, SkinchangerScoutAbility1.AbilityName); }, (se, m, parent) => { return new SkinchangerScoutAbility1(se, m, parent); });
+            this.AddEntry(SkinchangerScoutAbility2.AbilityID, (m) => { return new SkinchangerScoutAbility2(m, SkinchangerScoutAbility2.AbilityName); }, (se, m, parent) => { return new SkinchangerScoutAbility2(se, m, parent); });
+            this.AddEntry(PreemptiveRaidAbility0.AbilityID, (m) => { return new PreemptiveRaidAbility0(m, PreemptiveRaidAbility0.AbilityName); }, (se, m, parent) => { return new PreemptiveRaidAbility0(se, m, parent); });
+            this.AddEntry(PreemptiveRaidAbility1.AbilityID, (m) => { return new PreemptiveRaidAbility1(m, PreemptiveRaidAbility0.AbilityName); }, (se, m, parent) => { return new PreemptiveRaidAbility1(se, m, parent); });
+            this.AddEntry(TheHordeDescendsAbility0.AbilityID, (m) => { return new TheHordeDescendsAbility0(m, TheHordeDescendsAbility0.AbilityName); }, (se, m, parent) => { return new TheHordeDescendsAbility0(se, m, parent); });
+            this.AddEntry(TheHordeDescendsAbility1.AbilityID, (m) => { return new TheHordeDescendsAbility1(m, TheHordeDescendsAbility1.AbilityName); }, (se, m, parent) => { return new TheHordeDescendsAbility1(se, m, parent); });
+            this.AddEntry(TheHordeDescendsAbility2.AbilityID, (m) => { return new TheHordeDescendsAbility2(m, TheHordeDescendsAbility2.AbilityName); }, (se, m, parent) => { return new TheHordeDescendsAbility2(se, m, parent); });
+            this.AddEntry(MammothRidersAbility0.AbilityID, (m) => { return new MammothRidersAbility0(m, MammothRidersAbility0.AbilityName); }, (se, m, parent) => { return new MammothRidersAbility0(se, m, parent); });
+            this.AddEntry(MammothRidersAbility1.AbilityID, (m) => { return new MammothRidersAbility1(m, MammothRidersAbility1.AbilityName); }, (se, m, parent) => { return new MammothRidersAbility1(se, m, parent); });
+            this.AddEntry(MammothRidersAbility2.AbilityID, (m) => { return new MammothRidersAbility2(m, MammothRidersAbility2.AbilityName); }, (se, m, parent) => { return new MammothRidersAbility2(se, m, parent); });
+            this.AddEntry(RattleshirtsRaidersAbility0.AbilityID, (m) => { return new RattleshirtsRaidersAbility0(m, RattleshirtsRaidersAbility0.AbilityName); }, (se, m, parent) => { return new RattleshirtsRaidersAbility0(se, m, parent); });
+            this.AddEntry(RattleshirtsRaidersAbility1.AbilityID, (m) => { return new RattleshirtsRaidersAbility1(m, RattleshirtsRaidersAbility1.AbilityName); }, (se, m, parent) => { return new RattleshirtsRaidersAbility1(se, m, parent); });
+            this.AddEntry(RattleshirtsRaidersAbility2.AbilityID, (m) => { return new RattleshirtsRaidersAbility2(m, RattleshirtsRaidersAbility2.AbilityName); }, (se, m, parent) => { return new RattleshirtsRaidersAbility2(se, m, parent); });
+            this.AddEntry(CrowKillersAbility0.AbilityID, (m) => { return new CrowKillersAbility0(m, CrowKillersAbility0.AbilityName); }, (se, m, parent) => { return new CrowKillersAbility0(se, m, parent); });
+            this.AddEntry(CrowKillersAbility1.AbilityID, (m) => { return new CrowKillersAbility1(m, CrowKillersAbility1.AbilityName); }, (se, m, parent) => { return new CrowKillersAbility1(se, m, parent); });
+            this.AddEntry(CrowKillersAbility2.AbilityID, (m) => { return new CrowKillersAbility2(m, CrowKillersAbility2.AbilityName); }, (se, m, parent) => { return new CrowKillersAbility2(se, m, parent); });
+            this.AddEntry(AKingBeyondtheWallAbility0.AbilityID, (m) => { return new AKingBeyondtheWallAbility0(m, AKingBeyondtheWallAbility0.AbilityName); }, (se, m, parent) => { return new AKingBeyondtheWallAbility0(se, m, parent); });
+            this.AddEntry(AKingBeyondtheWallAbility1.AbilityID, (m) => { return new AKingBeyondtheWallAbility1(m, AKingBeyondtheWallAbility1.AbilityName); }, (se, m, parent) => { return new AKingBeyondtheWallAbility1(se, m, parent); });
+            this.AddEntry(AKingBeyondtheWallAbility2.AbilityID, (m) => { return new AKingBeyondtheWallAbility2(m, AKingBeyondtheWallAbility2.AbilityName); }, (se, m, parent) => { return new AKingBeyondtheWallAbility2(se, m, parent); });
+            this.AddEntry(ADWD_AeronDamphairAbility.AbilityID, (m) => { return new ADWD_AeronDamphairAbility(m, ADWD_AeronDamphairAbility.AbilityName); }, (se, m, parent) => { return new ADWD_AeronDamphairAbility(se, m, parent); });
+            this.AddEntry(ADWD_DoranMartellAbility.AbilityID, (m) => { return new ADWD_DoranMartellAbility(m, ADWD_DoranMartellAbility.AbilityName); }, (se, m, parent) => { return new ADWD_DoranMartellAbility(se, m, parent); });
+            this.AddEntry(ADWD_EuronCrowsEyeAbility.AbilityID, (m) => { return new ADWD_EuronCrowsEyeAbility(m, ADWD_EuronCrowsEyeAbility.AbilityName); }, (se, m, parent) => { return new ADWD_EuronCrowsEyeAbility(se, m, parent); });
+            this.AddEntry(ADWD_JonSnowAbility.AbilityID, (m) => { return new ADWD_JonSnowAbility(m, ADWD_JonSnowAbility.AbilityName); }, (se, m, parent) => { return new ADWD_JonSnowAbility(se, m, parent); });
+            this.AddEntry(ADWD_ManceRayderAbility.AbilityID, (m) => { return new ADWD_ManceRayderAbility(m, ADWD_ManceRayderAbility.AbilityName); }, (se, m, parent) => { return new ADWD_ManceRayderAbility(se, m, parent); });
+            this.AddEntry(ADWD_MargaeryTyrellAbility.AbilityID, (m) => { return new ADWD_MargaeryTyrellAbility(m, ADWD_MargaeryTyrellAbility.AbilityName); }, (se, m, parent) => { return new ADWD_MargaeryTyrellAbility(se, m, parent); });
+            this.AddEntry(ADWD_MelisandreAbility.AbilityID, (m) => { return new ADWD_MelisandreAbility(m, ADWD_MelisandreAbility.AbilityName); }, (se, m, parent) => { return new ADWD_MelisandreAbility(se, m, parent); });
+            this.AddEntry(ADWD_PaxterRedwyneAbility.AbilityID, (m) => { return new ADWD_PaxterRedwyneAbility(m, ADWD_PaxterRedwyneAbility.AbilityName); }, (se, m, parent) => { return new ADWD_PaxterRedwyneAbility(se, m, parent); });
+            this.AddEntry(ADWD_QarltheMaidAbility.AbilityID, (m) => { return new ADWD_QarltheMaidAbility(m, ADWD_QarltheMaidAbility.AbilityName); }, (se, m, parent) => { return new ADWD_QarltheMaidAbility(se, m, parent); });
+            this.AddEntry(ADWD_QuentynMartellAbility.AbilityID, (m) => { return new ADWD_QuentynMartellAbility(m, ADWD_QuentynMartellAbility.AbilityName); }, (se, m, parent) => { return new ADWD_QuentynMartellAbility(se, m, parent); });
+            this.AddEntry(ADWD_QyburnAbility.AbilityID, (m) => { return new ADWD_QyburnAbility(m, ADWD_QyburnAbility.AbilityName); }, (se, m, parent) => { return new ADWD_QyburnAbility(se, m, parent); });
+            this.AddEntry(ADWD_RamsayBoltonAbility.AbilityID, (m) => { return new ADWD_RamsayBoltonAbility(m, ADWD_RamsayBoltonAbility.AbilityName); }, (se, m, parent) => { return new ADWD_RamsayBoltonAbility(se, m, parent); });
+            this.AddEntry(ADWD_ReekAbility.AbilityID, (m) => { return new ADWD_ReekAbility(m, ADWD_ReekAbility.AbilityName); }, (se, m, parent) => { return new ADWD_ReekAbility(se, m, parent); });
+            this.AddEntry(ADWD_ReekAbility2.AbilityID, (m) => { return new ADWD_ReekAbility2(m, ADWD_ReekAbility2.AbilityName); }, (se, m, parent) => { return new ADWD_ReekAbility2(se, m, parent); });
+            this.AddEntry(ADWD_RodriktheReaderAbility.AbilityID, (m) => { return new ADWD_RodriktheReaderAbility(m, ADWD_RodriktheReaderAbility.AbilityName); }, (se, m, parent) => { return new ADWD_RodriktheReaderAbility(se, m, parent); });
+            this.AddEntry(ADWD_SerAddamMarbrandAbility.AbilityID, (m) => { return new ADWD_SerAddamMarbrandAbility(m, ADWD_SerAddamMarbrandAbility.AbilityName); }, (se, m, parent) => { return new ADWD_SerAddamMarbrandAbility(se, m, parent); });
+            this.AddEntry(ADWD_SerGerrisDrinkwater.AbilityID, (m) => { return new ADWD_SerGerrisDrinkwater(m, ADWD_SerGerrisDrinkwater.AbilityName); }, (se, m, parent) => { return new ADWD_SerGerrisDrinkwater(se, m, parent); });
+            this.AddEntry(ADWD_SerIlynPayneAbility.AbilityID, (m) => { return new ADWD_SerIlynPayneAbility(m, ADWD_SerIlynPayneAbility.AbilityName); }, (se, m, parent) => { return new ADWD_SerIlynPayneAbility(se, m, parent); });
+            this.AddEntry(ADWD_StannisBaratheonAbility.AbilityID, (m) => { return new ADWD_StannisBaratheonAbility(m, ADWD_StannisBaratheonAbility.AbilityName); }, (se, m, parent) => { return new ADWD_StannisBaratheonAbility(se, m, parent); });
+            this.AddEntry(ADWD_WalderFreyAbility.AbilityID, (m) => { return new ADWD_WalderFreyAbility(m, ADWD_WalderFreyAbility.AbilityName); }, (se, m, parent) => { return new ADWD_WalderFreyAbility(se, m, parent); });
+            this.AddEntry(AFFC_AlyaneStoneAbility.AbilityID, (m) => { return new AFFC_AlyaneStoneAbility(m, AFFC_AlyaneStoneAbility.AbilityName); }, (se, m, parent) => { return new AFFC_AlyaneStoneAbility(se, m, parent); });
+            this.AddEntry(AFFC_BronzeYohnRoyceAbility.AbilityID, (m) => { return new AFFC_BronzeYohnRoyceAbility(m, AFFC_BronzeYohnRoyceAbility.AbilityName); }, (se, m, parent) => { return new AFFC_BronzeYohnRoyceAbility(se, m, parent); });
+            this.AddEntry(AFFC_LittlefingerAbility.AbilityID, (m) => { return new AFFC_LittlefingerAbility(m, AFFC_LittlefingerAbility.AbilityName); }, (se, m, parent) => { return new AFFC_LittlefingerAbility(se, m, parent); });
+            this.AddEntry(AFFC_LysaArrynAbility.AbilityID, (m) => { return new AFFC_LysaArrynAbility(m, AFFC_LysaArrynAbility.AbilityName); }, (se, m, parent) => { return new AFFC_LysaArrynAbility(se, m, parent); });
+            this.AddEntry(AFFC_FamineAbility.AbilityID, (m) => { return new AFFC_FamineAbility(m, AFFC_FamineAbility.AbilityName); }, (se, m, parent) => { return new AFFC_FamineAbility(se, m, parent); });
+            this.AddEntry(AFFC_IronbornRaidAbility.AbilityID, (m) => { return new AFFC_IronbornRaidAbility(m, AFFC_IronbornRaidAbility.AbilityName); }, (se, m, parent) => { return new AFFC_IronbornRaidAbility(se, m, parent); });
+            this.AddEntry(AFFC_NewInformationAbility.AbilityID, (m) => { return new AFFC_NewInformationAbility(m, AFFC_NewInformationAbility.AbilityName); }, (se, m, parent) => { return new AFFC_NewInformationAbility(se, m, parent); });
+            this.AddEntry(AFFC_RallytheMenAbility.AbilityID, (m) => { return new AFFC_RallytheMenAbility(m, AFFC_RallytheMenAbility.AbilityName); }, (se, m, parent) => { return new AFFC_RallytheMenAbility(se, m, parent); });
+            this.AddEntry(AFFC_ShiftingAmbitionsAbility.AbilityID, (m) => { return new AFFC_ShiftingAmbitionsAbility(m, AFFC_ShiftingAmbitionsAbility.AbilityName); }, (se, m, parent) => { return new AFFC_ShiftingAmbitionsAbility(se, m, parent); });
+            this.AddEntry(AFFC_TheBurdenofPowerAbility.AbilityID, (m) => { return new AFFC_TheBurdenofPowerAbility(m, AFFC_TheBurdenofPowerAbility.AbilityName); }, (se, m, parent) => { return new AFFC_TheBurdenofPowerAbility(se, m, parent); });
+            this.AddEntry(AFFCHouseArrynAbility.AbilityID, (m) => { return new AFFCHouseArrynAbility(m, AFFCHouseArrynAbility.AbilityName); }, (se, m, parent) => { return new AFFCHouseArrynAbility(se, m, parent); });
+            this.AddEntry(AFFCHouseBaratheonAbility.AbilityID, (m) => { return new AFFCHouseBaratheonAbility(m, AFFCHouseBaratheonAbility.AbilityName); }, (se, m, parent) => { return new AFFCHouseBaratheonAbility(se, m, parent); });
+            this.AddEntry(AFFCHouseLannisterAbility.AbilityID, (m) => { return new AFFCHouseLannisterAbility(m, AFFCHouseLannisterAbility.AbilityName); }, (se, m, parent) => { return new AFFCHouseLannisterAbility(se, m, parent); });
+            this.AddEntry(AFFCHouseStarkAbility.AbilityID, (m) => { return new AFFCHouseStarkAbility(m, AFFCHouseStarkAbility.AbilityName); }, (se, m, parent) => { return new AFFCHouseStarkAbility(se, m, parent); });
+            this.AddEntry(AFFCFriendlyConfinesAbility.AbilityID, (m) => { return new AFFCFriendlyConfinesAbility(m, AFFCFriendlyConfinesAbility.AbilityName); }, (se, m, parent) => { return new AFFCFriendlyConfinesAbility(se, m, parent); });
+            this.AddEntry(AFFCAStalwardPositionAbility.AbilityID, (m) => { return new AFFCAStalwardPositionAbility(m, AFFCAStalwardPositionAbility.AbilityName); }, (se, m, parent) => { return new AFFCAStalwardPositionAbility(se, m, parent); });
+            this.AddEntry(AFFCARiperFruitAbility.AbilityID, (m) => { return new AFFCARiperFruitAbility(m, AFFCARiperFruitAbility.AbilityName); }, (se, m, parent) => { return new AFFCARiperFruitAbility(se, m, parent); });
+            this.AddEntry(AFFCAFirmGripAbility.AbilityID, (m) => { return new AFFCAFirmGripAbility(m, AFFCAFirmGripAbility.AbilityName); }, (se, m, parent) => { return new AFFCAFirmGripAbility(se, m, parent); });
+            this.AddEntry(AFFCAMountainousTaskAbility.AbilityID, (m) => { return new AFFCAMountainousTaskAbility(m, AFFCAMountainousTaskAbility.AbilityName); }, (se, m, parent) => { return new AFFCAMountainousTaskAbility(se, m, parent); });
+            this.AddEntry(AFFCSpreadingtheWealthAbility.AbilityID, (m) => { return new AFFCSpreadingtheWealthAbility(m, AFFCSpreadingtheWealthAbility.AbilityName); }, (se, m, parent) => { return new AFFCSpreadingtheWealthAbility(se, m, parent); });
+            this.AddEntry(AFFCThePeoplesChosenAbility.AbilityID, (m) => { return new AFFCThePeoplesChosenAbility(m, AFFCThePeoplesChosenAbility.AbilityName); }, (se, m, parent) => { return new AFFCThePeoplesChosenAbility(se, m, parent); });
+            this.AddEntry(AFFCProtecttheNeckAbility.AbilityID, (m) => { return new AFFCProtecttheNeckAbility(m, AFFCProtecttheNeckAbility.AbilityName); }, (se, m, parent) => { return new AFFCProtecttheNeckAbility(se, m, parent); });
+            this.AddEntry(AFFCTheFinalHourAbility.AbilityID, (m) => { return new AFFCTheFinalHourAbility(m, AFFCTheFinalHourAbility.AbilityName); }, (se, m, parent) => { return new AFFCTheFinalHourAbility(se, m, parent); });
+            this.AddEntry(AFFCNothingbutGhostsAbility.AbilityID, (m) => { return new AFFCNothingbutGhostsAbility(m, AFFCNothingbutGhostsAbility.AbilityName); }, (se, m, parent) => { return new AFFCNothingbutGhostsAbility(se, m, parent); });
+            this.AddEntry(AFFCSupporttheCrownsAbility.AbilityID, (m) => { return new AFFCSupporttheCrownsAbility(m, AFFCSupporttheCrownsAbility.AbilityName); }, (se, m, parent) => { return new AFFCSupporttheCrownsAbility(se, m, parent); });
+            this.AddEntry(AFFCMercantileVenturesAbility.AbilityID, (m) => { return new AFFCMercantileVenturesAbility(m, AFFCMercantileVenturesAbility.AbilityName); }, (se, m, parent) => { return new AFFCMercantileVenturesAbility(se, m, parent); });
+            this.AddEntry(AFFCAmpleHarvestAbility.AbilityID, (m) => { return new AFFCAmpleHarvestAbility(m, AFFCAmpleHarvestAbility.AbilityName); }, (se, m, parent) => { return new AFFCAmpleHarvestAbility(se, m, parent); });
+            this.AddEntry(AFFCPulltheWeedsAbility.AbilityID, (m) => { return new AFFCPulltheWeedsAbility(m, AFFCPulltheWeedsAbility.AbilityName); }, (se, m, parent) => { return new AFFCPulltheWeedsAbility(se, m, parent); });
+            this.AddEntry(AFFCNavalSuperiorityAbility.AbilityID, (m) => { return new AFFCNavalSuperiorityAbility(m, AFFCNavalSuperiorityAbility.AbilityName); }, (se, m, parent) => { return new AFFCNavalSuperiorityAbility(se, m, parent); });
+            this.AddEntry(AFFCTheRavenAbility.AbilityID, (m) => { return new AFFCTheRavenAbility(m, AFFCTheRavenAbility.AbilityName); }, (se, m, parent) => { return new AFFCTheRavenAbility(se, m, parent); });
+            this.AddEntry(AFFCTheThroneAbility.AbilityID, (m) => { return new AFFCTheThroneAbility(m, AFFCTheThroneAbility.AbilityName); }, (se, m, parent) => { return new AFFCTheThroneAbility(se, m, parent); });
+            this.AddEntry(AFFCTheBladeAbility.AbilityID, (m) => { return new AFFCTheBladeAbility(m, AFFCTheBladeAbility.AbilityName); }, (se, m, parent) => { return new AFFCTheBladeAbility(se, m, parent); });
+            this.AddEntry(AFFCHoldCourtAbility.AbilityID, (m) => { return new AFFCHoldCourtAbility(m, AFFCHoldCourtAbility.AbilityName); }, (se, m, parent) => { return new AFFCHoldCourtAbility(se, m, parent); });
+            this.AddEntry(AFFCCrossingGuardAbility.AbilityID, (m) => { return new AFFCCrossingGuardAbility(m, AFFCCrossingGuardAbility.AbilityName); }, (se, m, parent) => { return new AFFCCrossingGuardAbility(se, m, parent); });
+            this.AddEntry(AFFCCavalryChargeAbility.AbilityID, (m) => { return new AFFCCavalryChargeAbility(m, AFFCCavalryChargeAbility.AbilityName); }, (se, m, parent) => { return new AFFCCavalryChargeAbility(se, m, parent); });
+            this.AddEntry(AFFCArborGoldAbility.AbilityID, (m) => { return new AFFCArborGoldAbility(m, AFFCArborGoldAbility.AbilityName); }, (se, m, parent) => { return new AFFCArborGoldAbility(se, m, parent); });
+            this.AddEntry(AFFCLandGrabAbility.AbilityID, (m) => { return new AFFCLandGrabAbility(m, AFFCLandGrabAbility.AbilityName); }, (se, m, parent) => { return new AFFCLandGrabAbility(se, m, parent); });
+            this.AddEntry(AFFCHomeInvasionAbility.AbilityID, (m) => { return new AFFCHomeInvasionAbility(m, AFFCHomeInvasionAbility.AbilityName); }, (se, m, parent) => { return new AFFCHomeInvasionAbility(se, m, parent); });
+            this.AddEntry(AFFCBackdoorPoliticsAbility.AbilityID, (m) => { return new AFFCBackdoorPoliticsAbility(m, AFFCBackdoorPoliticsAbility.AbilityName); }, (se, m, parent) => { return new AFFCBackdoorPoliticsAbility(se, m, parent); });
+            this.AddEntry(AFFCStoptheStormAbility.AbilityID, (m) => { return new AFFCStoptheStormAbility(m, AFFCStoptheStormAbility.AbilityName); }, (se, m, parent) => { return new AFFCStoptheStormAbility(se, m, parent); });
+            this.AddEntry(AFFCExtendYourReachAbility.AbilityID, (m) => { return new AFFCExtendYourReachAbility(m, AFFCExtendYourReachAbility.AbilityName); }, (se, m, parent) => { return new AFFCExtendYourReachAbility(se, m, parent); });
+            this.AddEntry(AFFCTaketheBlackAbility.AbilityID, (m) => { return new AFFCTaketheBlackAbility(m, AFFCTaketheBlackAbility.AbilityName); }, (se, m, parent) => { return new AFFCTaketheBlackAbility(se, m, parent); });
+            this.AddEntry(BronnAbility.AbilityID, (m) => { return new BronnAbility(m, BronnAbility.AbilityName); }, (se, m, parent) => { return new BronnAbility(se, m, parent); });
+            this.AddEntry(JonConningtonAbility.AbilityID, (m) => { return new JonConningtonAbility(m, JonConningtonAbility.AbilityName); }, (se, m, parent) => { return new JonConningtonAbility(se, m, parent); });
+            this.AddEntry(SyrioForelAbility.AbilityID, (m) => { return new SyrioForelAbility(m, SyrioForelAbility.AbilityName); }, (se, m, parent) => { return new SyrioForelAbility(se, m, parent); });
+            this.AddEntry(VarysAbility.AbilityID, (m) => { return new VarysAbility(m, VarysAbility.AbilityName); }, (se, m, parent) => { return new VarysAbility(se, m, parent); });
+            this.AddEntry(BericDondarrionAbility.AbilityID, (m) => { return new BericDondarrionAbility(m, BericDondarrionAbility.AbilityName); }, (se, m, parent) => { return new BericDondarrionAbility(se, m, parent); });
+            this.AddEntry(JaqenHgharAbility.AbilityID, (m) => { return new JaqenHgharAbility(m, JaqenHgharAbility.AbilityName); }, (se, m, parent) => { return new JaqenHgharAbility(se, m, parent); });
+		}
+	}
+}

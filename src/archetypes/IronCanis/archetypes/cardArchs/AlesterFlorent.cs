@@ -1,0 +1,46 @@
+using IronCanis.match.ai;
+using Canis.attributes;
+using Canis.match.cards;
+using IronCanis.phases.implementations.westeros.cards;
+using Canis.expressions;
+using Canis.orders;
+using Canis.match.combat;
+using IronCanis.abilities.arguments;
+using Canis.players;
+using Canis.phases;
+using Canis.expressions.literals;
+using Canis.abilities;
+using Canis.utils;
+using IronCanis.phases.combat;
+using IronCanis.data.attributes;
+using Canis.attributes.cards;
+using IronCanis.data;
+using Canis.entities;
+using IronCanis.archetypes.neutralForceTokens;
+using IronCanis.archetypes.cardArchs;
+using Canis.attributes.players;
+using Canis.entities.players;
+using IronCanis.abilities.WesterosAbilities;
+using Canis.utils.localization;
+using Canis.utils.ids;
+using IronCanis.match;
+
+namespace IronCanis.archetypes.cardArchs
+{
+    public class AlesterFlorent : IronArchetype
+	{
+		public static ArchetypeID archID = new ArchetypeID (3);
+
+		public AlesterFlorent ()
+		{
+			archetypeID = archID;
+			Has (IronAttributes.ArchID, archetypeID);
+			Has (TCAttributes.Name, new LocalizableText ("alesterflorent.title"));
+			Has (IronAttributes.Image, "T_crd_tyrell_alester");
+			Has<int?> (IronAttributes.Strength, 1);
+			Has<FamilyHouses?> (IronAttributes.House, FamilyHouses.Tyrell);
+			Has<CardFrames?> (IronAttributes.CardFrame, CardFrames.House);
+			Has<int?> (IronAttributes.Fortifications, 1);
+		}
+	}
+}

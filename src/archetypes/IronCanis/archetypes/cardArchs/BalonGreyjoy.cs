@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using IronCanis.match.ai;
+using Canis.attributes;
+using Canis.match.cards;
+using IronCanis.phases.implementations.westeros.cards;
+using Canis.expressions;
+using Canis.orders;
+using Canis.match.combat;
+using IronCanis.abilities.arguments;
+using Canis.players;
+using Canis.phases;
+using Canis.expressions.literals;
+using Canis.abilities;
+using Canis.utils;
+using IronCanis.phases.combat;
+using IronCanis.data.attributes;
+using Canis.attributes.cards;
+using IronCanis.data;
+using Canis.entities;
+using IronCanis.archetypes.neutralForceTokens;
+using IronCanis.archetypes.cardArchs;
+using Canis.attributes.players;
+using Canis.entities.players;
+using IronCanis.abilities.WesterosAbilities;
+using Canis.utils.localization;
+using Canis.utils.ids;
+using IronCanis.match;
+
+namespace IronCanis.archetypes.cardArchs
+{
+    public class BalonGreyjoy : IronArchetype
+	{
+		public static ArchetypeID archID = new ArchetypeID (8);
+
+		public BalonGreyjoy ()
+		{
+			archetypeID = archID;
+			Has (IronAttributes.ArchID, archetypeID);
+			Has (TCAttributes.Name, new LocalizableText ("balongreyjoy.title"));
+			Has(IronAttributes.Description, new LocalizableText("balongreyjoy.description"));
+			Has (IronAttributes.Image, "T_crd_greyjoy_balon");
+			Has<int?> (IronAttributes.Strength, 2);
+			Has<FamilyHouses?> (IronAttributes.House, FamilyHouses.Greyjoy);
+			Has<CardFrames?> (IronAttributes.CardFrame, CardFrames.House);
+			Has (IronAttributes.AbilityIDs, new List<AbilityID> {
+                BalonGreyjoyAbility.AbilityID
+            });
+		}
+
+		protected override void onAbilityCreated (int index, AbilityDefinition ability)
+		{
+			if (index == 0) {
+				ability.Has<HouseCardAbilities?> (IronAttributes.HouseAbilityType, HouseCardAbilities.PostCardsChosen);
+			}
+		}
+
+        public override int cardTextValue(AICombatInformation info) {
+            return 3;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Canis.archetypes;
+using Canis.data;
+using Canis.data.archetypes;
+
+using Canis.utils.localization;
+using IronCanis.data.attributes;
+using Canis.attributes;
+using IronCanis.abilities.AFeastForCrows.objectives;
+using Canis.elements.cards;
+using IronCanis.data;
+using IronCanis.elements.cards;
+using UnityEngine;
+using IronCanis.utils;
+using IronCanis.elements.views.card;
+using Canis.utils.ids;
+using System.Collections.Generic;
+
+namespace IronCanis.archetypes.cardArchs.AFeastForCrows.objectives
+{
+    public class AFFCTaketheBlack : IronArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(322L);
+
+        public AFFCTaketheBlack() : base()
+        {
+            //Add Archetype ID
+            archetypeID = archID;
+            Has(IronAttributes.ArchID, archetypeID);
+
+            //Add Attributes
+            Has(TCAttributes.Name, new LocalizableText("IronCanis.archetypes.cardArchs.AFeastForCrows.objectives.AFFCTaketheBlack.name"));
+            Has(IronAttributes.Description, new LocalizableText("IronCanis.archetypes.cardArchs.AFeastForCrows.objectives.AFFCTaketheBlack.description"));
+            Has(IronAttributes.AFFCArrynPoints, 1);
+            Has(IronAttributes.AFFCBaratheonPoints, 2);
+            Has(IronAttributes.AFFCLannisterPoints, 1);
+            Has(IronAttributes.AFFCStarkPoints, 1);
+            Has(IronAttributes.CardFrame, CardFrames.PrivateObjective);//Private Objective Frame
+            Has(IronAttributes.AbilityIDs, new List<AbilityID> { AFFCTaketheBlackAbility.AbilityID });  //Passive Ability(ies)
+            Has(IronAttributes.AFFCObjectiveAreas, new List<IronNodeIndex>
+            {
+                IronNodeIndex.CastleBlack
+            });
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Canis.attributes;
+using Canis.utils.ids;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.archetypes.neutralForceTokens;
+using IronCanis.archetypes.cardArchs;
+using Utils;
+
+namespace IronCanis.archetypes.houseArchs.C3
+{
+    public class C3Lannister : IronArchetype
+    {
+        public static readonly ArchetypeID archID = new ArchetypeID(340);
+
+        public C3Lannister() : base()
+        {
+            archetypeID = archID;
+            Has(TCAttributes.Name, new Canis.utils.localization.LocalizableText(FamilyHouses.Lannister.ToString()));
+            Has(IronAttributes.House, FamilyHouses.Lannister);
+            Has(IronAttributes.Supply, 5);
+            Has(IronAttributes.Score, 4);
+            Has(IronAttributes.StartingFootmen, new IronNodeIndex[] {
+                IronNodeIndex.Lannisport, IronNodeIndex.Riverrun, IronNodeIndex.Riverrun,
+                IronNodeIndex.Harrenhal, IronNodeIndex.KingsLanding, IronNodeIndex.KingsLanding
+            });
+            Has(IronAttributes.StartingShips, new IronNodeIndex[] { IronNodeIndex.TheGoldenSound });
+            Has(IronAttributes.StartingPowerTokens, new IronNodeIndex[] { IronNodeIndex.StoneySept, IronNodeIndex.Blackwater, IronNodeIndex.KingsLanding });
+            Has(IronAttributes.IronThroneSpot, 0);
+            Has(IronAttributes.FiefdomSpot, 4);
+            Has(IronAttributes.KingsCourtSpot, 3);
+
+            Has(IronAttributes.GarrisonID, new List<ArchetypeID>() { LannisportGarrison.archID, Campaign3KingsLandingGarrison.archID });
+            Has(IronAttributes.Deck, new List<ArchetypeID>() { 
+                CerseiLannister.archID,
+                SerKevanLannister.archID,
+                TyrionLannister.archID,
+                TheHound.archID,
+                SerJaimeLannister.archID,
+                SerGregorClegane.archID,
+                TywinLannister.archID
+            });
+        }
+    }
+}

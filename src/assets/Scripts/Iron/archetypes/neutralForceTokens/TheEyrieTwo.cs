@@ -1,0 +1,29 @@
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using IronCanis.data.attributes;
+using System;
+using System.Linq;
+using UnityEngine;
+
+namespace IronCanis.archetypes.neutralForceTokens
+{
+    public class TheEyrieTwo : IronArchetype
+    {
+        public TheEyrieTwo()
+        {
+            archetypeID = archID;
+
+            Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            Has<LocalizableText>(TCAttributes.Name, new LocalizableText("mapNode.TheEyrie"));
+            Has<int?>(IronAttributes.Strength, 6);
+            Has<int?>(IronAttributes.MinPlayers, 4);
+            Has<int?>(IronAttributes.MaxPlayers, 6);
+            Has<data.IronNodeIndex?>(IronAttributes.Index, data.IronNodeIndex.TheEyrie);
+            Has<data.IronTypes?>(IronAttributes.IronType, data.IronTypes.NeutralForceToken);
+            Has<data.FamilyHouses?>(IronAttributes.House, data.FamilyHouses.NeutralForce);
+
+        }
+        public static ArchetypeID archID = new ArchetypeID(164);
+    }
+}

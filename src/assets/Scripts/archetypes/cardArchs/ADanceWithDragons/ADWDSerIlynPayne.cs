@@ -1,0 +1,44 @@
+using Canis.attributes;
+using Canis.entities;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Canis.world;
+using IDLib;
+using IronCanis.abilities.ADanceWithDragons;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.match.ai;
+using IronCanis.match.decks;
+using IronCanis.match.entities;
+using System.Collections.Generic;
+
+namespace IronCanis.archetypes.cardArchs.ADanceWithDragons
+{
+    public class ADWDSerIlynPayne : IronArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(237);
+
+        public ADWDSerIlynPayne()
+        {
+            this.archetypeID = archID;
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("adwd_serilynpayne.name"));
+            this.Has<LocalizableText>(IronAttributes.Description, new LocalizableText("adwd_serilynpayne.description"));
+            this.Has<string>(IronAttributes.Image, "T_crd_2_lannister_ilyn");
+            this.Has<int?>(IronAttributes.Strength, 2);
+            this.Has<FamilyHouses?>(IronAttributes.House, FamilyHouses.Lannister);
+            this.Has<CardFrames?>(IronAttributes.CardFrame, CardFrames.House);
+            this.Has<List<AbilityID>>(IronAttributes.AbilityIDs, new List<AbilityID> {
+                ADWD_SerIlynPayneAbility.AbilityID
+            });
+        }
+
+        protected override void onAbilityCreated(int index, AbilityDefinition ability)
+        {
+            if (index == 0)
+            {
+                ability.Has<HouseCardAbilities?>(IronAttributes.HouseAbilityType, HouseCardAbilities.WinCombat);
+            }
+        }
+    }
+}

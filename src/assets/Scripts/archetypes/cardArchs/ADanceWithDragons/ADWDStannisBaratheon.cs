@@ -1,0 +1,45 @@
+using Canis.attributes;
+using Canis.entities;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Canis.world;
+using IDLib;
+using IronCanis.abilities.ADanceWithDragons;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.match.ai;
+using IronCanis.match.decks;
+using IronCanis.match.entities;
+using System.Collections.Generic;
+
+namespace IronCanis.archetypes.cardArchs.ADanceWithDragons
+{
+    public class ADWDStannisBaratheon : IronArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(241);
+
+        public ADWDStannisBaratheon()
+        {
+            this.archetypeID = archID;
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("adwd_stannisbaratheon.name"));
+            this.Has<LocalizableText>(IronAttributes.Description, new LocalizableText("adwd_stannisbaratheon.description"));
+            this.Has<string>(IronAttributes.Image, "T_crd_2_baratheon_stannis");
+            this.Has<int?>(IronAttributes.Strength, 4);
+            this.Has<FamilyHouses?>(IronAttributes.House, FamilyHouses.Baratheon);
+            this.Has<CardFrames?>(IronAttributes.CardFrame, CardFrames.House);
+            this.Has<List<AbilityID>>(IronAttributes.AbilityIDs, new List<AbilityID> {
+                ADWD_StannisBaratheonAbility.AbilityID
+            });
+            this.Has<bool?>(IronAttributes.RequiresSelfSupportSelection, true);
+        }
+
+        protected override void onAbilityCreated(int index, AbilityDefinition ability)
+        {
+            if (index == 0)
+            {
+                ability.Has<HouseCardAbilities?>(IronAttributes.HouseAbilityType, HouseCardAbilities.PostCardsChosen);
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Canis.attributes;
+using Canis.utils.ids;
+using Canis.utils.localization;
+using Canis.world;
+using IDLib;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.match.entities;
+
+namespace IronCanis.archetypes.cardArchs.ADanceWithDragons
+{
+    public class ADWDVictarionGreyjoy : IronArchetype
+    {
+        public static ArchetypeID archID = new ArchetypeID(257);
+
+        public ADWDVictarionGreyjoy()
+        {
+            this.archetypeID = archID;
+            this.Has<ArchetypeID>(IronAttributes.ArchID, archetypeID);
+            this.Has<LocalizableText>(TCAttributes.Name, new LocalizableText("adwd_victariongreyjoy.name"));
+            // victarion has no X description
+            this.Has<string>(IronAttributes.Image, "T_crd_2_greyjoy_victarion");
+            this.Has<int?>(IronAttributes.Strength, 3);
+            this.Has<FamilyHouses?>(IronAttributes.House, FamilyHouses.Greyjoy);
+            this.Has<CardFrames?>(IronAttributes.CardFrame, CardFrames.House);
+            this.Has<int?>(IronAttributes.Swords, 2);
+        }
+    }
+}

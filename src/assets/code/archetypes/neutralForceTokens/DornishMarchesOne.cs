@@ -1,0 +1,27 @@
+using IronCanis.data;
+using IronCanis.data.attributes;
+using Canis.attributes;
+using Canis.networking;
+using Canis.utils.ids;
+using Canis.utils.localization;
+
+namespace IronCanis.archetypes.neutralForceTokens {
+	
+	public class DornishMarchesOne : IronArchetype {
+		public static ArchetypeID archID = new ArchetypeID(138);
+		
+		public DornishMarchesOne() {
+			archetypeID = archID;
+			
+			Has(IronAttributes.ArchID, archetypeID);
+			Has(TCAttributes.Name, new LocalizableText("mapNode.DornishMarches"));
+			Has(IronAttributes.Strength, 3);
+			Has(IronAttributes.MinPlayers, 4);
+			Has(IronAttributes.MaxPlayers, 4);
+			Has(IronAttributes.Index, IronNodeIndex.DornishMarches);
+			Has(IronAttributes.IronType, IronTypes.NeutralForceToken);
+			Has<FamilyHouses>(IronAttributes.House, FamilyHouses.NeutralForce);
+		}
+	}
+	
+}

@@ -1,0 +1,26 @@
+using IronCanis.data;
+using IronCanis.data.attributes;
+using Canis.attributes;
+using Canis.networking;
+using Canis.utils.ids;
+using Canis.utils.localization;
+
+namespace IronCanis.archetypes.neutralForceTokens {
+	
+	public class PrincesPassOne : IronArchetype {
+		public static ArchetypeID archID = new ArchetypeID(148);
+		
+		public PrincesPassOne() {
+			archetypeID = archID;
+			
+			Has(IronAttributes.ArchID, archetypeID);
+			Has(TCAttributes.Name, new LocalizableText("mapNode.PrincesPass"));
+			Has(IronAttributes.Strength, 0);
+			Has(IronAttributes.MaxPlayers, 3);
+			Has(IronAttributes.Index, IronNodeIndex.PrincesPass);
+			Has(IronAttributes.IronType, IronTypes.NeutralForceToken);
+			Has<FamilyHouses>(IronAttributes.House, FamilyHouses.NeutralForce);
+		}
+	}
+	
+}

@@ -1,0 +1,45 @@
+using System.Linq;
+using System.Collections.Generic;
+using Canis.actions;
+using Canis.context;
+using IronCanis.match;
+using IronCanis.match.entities;
+using IronCanis.data;
+
+namespace gamelib.IronCanis.match.actions.CostActions
+{
+    public class MostStrongholdsCheck : CostAction
+    {
+        private FamilyHouses house;
+
+        public MostStrongholdsCheck(FamilyHouses house, Canis.Match m) : base(m)
+        {
+            this.house = house;
+        }
+
+        public override bool CanBePaid(Context context)
+        {
+            var im = (IronMatch)Match;
+            var playmat = (IronPlaymat)Match.Playmat;
+            var player = im.GetPlayerFromHouse(house);
+
+            var count = player.GetControlledNodes().Count(node => playmat.HasStronghold(node));
+            
+            
+            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            {
+                var strongHoldsHad = playerTier.GetControlledNodes().Count(node => playmat.HasStronghold(node));
+                
+                if(playerTier != player && strongHoldsHad >= count)
+                    return false;
+            }
+
+            return true;
+        }
+
+        public override IEnumerable<Action> execute()
+        {
+            yield break;
+        }
+    }
+}
