@@ -1,11 +1,6 @@
 using Canis.attributes;
 using Canis.messages;
-using Canis.Objectives;
-using Canis.payload;
-using Canis.scoring;
 using Canis.utils.localization;
-using IronCanis.scoringtypes;
-using IronCanis.utils.ids;
 
 namespace IronCanis.data
 {

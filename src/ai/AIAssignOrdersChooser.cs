@@ -8,7 +8,6 @@ using IronCanis.data;
 using Canis.utils.ids;
 using Canis.attributes;
 using Networking.selection.targetinformation;
-using Canis.archetypes;
 using IronCanis.match.entities;
 using canis.archetypes;
 using IronCanis.data.attributes;

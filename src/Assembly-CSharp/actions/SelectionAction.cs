@@ -4,7 +4,6 @@ using Canis.actions;
 using Canis.attributes;
 using Canis.entities;
 using Canis.events;
-using Canis.utils.extensions;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using gamelib.IronCanis.entities;

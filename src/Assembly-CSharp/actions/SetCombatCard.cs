@@ -2,8 +2,6 @@ using System.Linq;
 using Canis;
 using Canis.actions;
 using Canis.attributes;
-using Canis.match;
-using Canis.networking.messages;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;

@@ -3,7 +3,6 @@ using System.Linq;
 using Canis;
 using Canis.actions;
 using Canis.entities;
-using Canis.utils.extensions;
 using IronCanis.match.entities;
 
 namespace IronCanis.match.actions {

@@ -2,7 +2,6 @@ using System.Linq;
 using Canis;
 using Canis.entities;
 using Canis.entities.ai;
-using Canis.utils;
 using gamelib.IronCanis.entities;
 using IronCanis.match.entities;
 using IronCanis.data;

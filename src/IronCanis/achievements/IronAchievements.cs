@@ -1,4 +1,3 @@
-using Canis.achievements;
 
 namespace IronCanis.achievements
 {

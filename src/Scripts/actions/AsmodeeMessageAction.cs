@@ -5,7 +5,6 @@ using Canis.actions;
 using Canis.entities;
 using Canis.events;
 using Canis.json.events;
-using Canis.match.generatedentities;
 using IronCanis.match;
 using IronCanis.match.entities;
 using Networking.selection.messages;

@@ -4,7 +4,6 @@ using Canis.actions;
 using Canis.entities;
 using Canis.events;
 using Canis.json.events;
-using Canis.match.generatedentities;
 using IronCanis.match;
 using Networking.selection.messages;
 

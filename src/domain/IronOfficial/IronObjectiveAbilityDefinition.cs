@@ -6,7 +6,6 @@ using Canis.context;
 using Canis.entities;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.entities.Boards;
 using IronCanis.match;
 using IronCanis.match.ai;
 using gamelib.IronCanis.entities;

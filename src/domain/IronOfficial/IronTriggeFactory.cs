@@ -1,4 +1,3 @@
-using Canis.domains;
 using Canis.entities;
 using Canis.messages;
 using Canis.triggers;

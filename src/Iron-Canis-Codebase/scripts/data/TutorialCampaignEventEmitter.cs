@@ -12,7 +12,6 @@ namespace IronCanis.data
     using IronCanis.match;
     using IronCanis.match.entities;
     using IronCanis.networking.messages.effect;
-    using AsmodeeNet.Utils.Extensions;
     using Canis.attributes;
 
     public static class TutorialCampaignEventEmitter

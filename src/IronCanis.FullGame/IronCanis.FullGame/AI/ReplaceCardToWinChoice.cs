@@ -3,7 +3,6 @@ using Canis.attributes;
 using Canis.entities;
 using Canis.utils.ids;
 using IronCanis.archetypes;
-using IronCanis.attributes;
 using IronCanis.match.entities;
 using IronCanis.data;
 using IronCanis.data.attributes;

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Canis.abilities;
 using Canis.actions;
-using Canis.archetypes;
 using Canis.attributes;
-using Canis.communication;
 using Canis.context;
-using Canis.utils;
 using Canis.utils.ids;
 using Canis.messages.effect;
-using Canis.match.entities;
-using Canis.data;
 using Canis.json;
 using Canis.entities;
 using IronCanis.match.entities;

@@ -8,10 +8,8 @@ using Canis.context;
 using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.entities.ai;
-using Canis.extensions;
 using Canis.messages;
 using Canis.utils.ids;
-using gamelib.Canis.extensions;
 
 using IronCanis.match;
 using IronCanis.match.actions;
@@ -19,7 +17,6 @@ using IronCanis.match.entities;
 using IronCanis.match.targetpickers;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetinformation;
-using gamelib.IronCanis.data.attributes;
 using IronCanis.match.actions.HouseActions;
 
 namespace IronCanis.abilities.ADanceWithDragons

@@ -1,10 +1,8 @@
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.attributes;
 using Canis.context;
 using Canis.context.targetpickers;
-using Canis.data;
 using Canis.entities;
 using Canis.entities.ai;
 using Canis.messages;

@@ -1,9 +1,7 @@
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.context.targetpickers;
-using Canis.data;
 using Canis.entities;
 using Canis.entities.ai;
 using Canis.messages;
@@ -14,7 +12,6 @@ using IronCanis.data.attributes;
 using IronCanis.match.actions;
 using System.Collections.Generic;
 using System.Linq;
-using AsmodeeNet.Utils.Extensions;
 using IronCanis.match.entities;
 
 namespace IronCanis.abilities.ADanceWithDragons

@@ -1,5 +1,4 @@
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.entities;

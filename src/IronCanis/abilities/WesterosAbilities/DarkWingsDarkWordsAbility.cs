@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using Canis;
 using Canis.actions;
-using Canis.actions.players;
 using Canis.context;
 using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.messages;
-using Canis.networking.utils;
 using Canis.utils.localization;
-using IronCanis.fsm;
 using IronCanis.match;
 using IronCanis.match.actions;
 using IronCanis.match.entities;

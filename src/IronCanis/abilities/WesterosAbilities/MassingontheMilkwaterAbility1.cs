@@ -17,19 +17,14 @@ using Canis.attributes;
 using Canis.context;
 using Canis.entities;
 using Canis.events;
-using Canis.math;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetinformation;
 using Canis.messages.effect;
 using Canis.messages;
-using Networking.selection.messages.incoming;
-using Networking.selection.messages.outgoing.response.results;
 using Canis.json.events;
 using Canis.utils.ids;
 using IronCanis.match.targetpickers;
 using Canis.utils.localization;
-using Networking.selection.targetinformation.mapping;
-using IronCanis.data.mapping;
 
 namespace IronCanis.abilities.WesterosAbilities
 {

@@ -17,7 +17,6 @@ using Canis.attributes;
 using Canis.context;
 using Canis.entities;
 using Canis.events;
-using Canis.math;
 using Canis.messages;
 using Canis.messages.effect;
 using Canis.json.events;

@@ -15,23 +15,16 @@ using Canis.attributes;
 using Canis.context;
 using Canis.entities;
 using Canis.events;
-using Canis.math;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetinformation;
 using Canis.messages.effect;
 using Canis.messages;
-using Networking.selection.messages.incoming;
-using Networking.selection.messages.outgoing.response.results;
 using Canis.json.events;
 using Canis.utils.ids;
 using Canis.context.targetpickers;
 using Canis.utils.localization;
 using System;
 using IronCanis.match;
-using Canis.boards.orientedboard;
-using IronCanis.boards;
-using Networking.selection.targetinformation.mapping;
-using IronCanis.boards.combat;
 using Action = Canis.actions.Action;
 
 namespace IronCanis.abilities.WesterosAbilities

@@ -4,8 +4,6 @@ using Canis.actions;
 using Canis.context;
 using Canis.entities;
 using Canis.messages;
-using Canis.networking.utils;
-using IronCanis.fsm;
 using IronCanis.match;
 using IronCanis.match.actions;
 using IronCanis.match.entities;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Canis;
 using Canis.actions;
-using Canis.actions.players;
 using Canis.attributes;
 using Canis.context;
 using Canis.context.targetpickers;
@@ -10,10 +9,8 @@ using Canis.entities.ai;
 using Canis.events;
 using Canis.messages;
 using Canis.utils.localization;
-using IronCanis.attributes;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.fsm;
 using IronCanis.match;
 using IronCanis.match.actions;
 using IronCanis.match.entities;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using AsmodeeNet.Utils.Extensions;
 using Canis;
 using Canis.actions;
 using Canis.attributes;
@@ -8,7 +7,6 @@ using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.utils.ids;
 using Canis.utils.localization;
-using Canis.utils.playerids;
 using gamelib.IronCanis.entities;
 using IronCanis.data;
 using IronCanis.data.attributes;

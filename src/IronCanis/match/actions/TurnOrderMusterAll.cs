@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Canis;
 using Canis.actions;
-using Canis.match.actions;
-using IronCanis.match.actions.choice;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.data;
-using Networking;
 using Canis.context;
 using Networking.selection.targetresponse;
 using Networking.selection.messages.outgoing;
@@ -17,9 +14,7 @@ using gamelib.IronCanis.entities;
 using IronCanis.networking.messages.effect;
 using Canis.messages.effect;
 using Canis.json.events;
-using Canis.utils.math;
 using IronCanis.data.constants;
-using IronCanis.match.playmatspots;
 using IronCanis.achievements;
 
 namespace IronCanis.match.actions

@@ -5,7 +5,6 @@ using Canis.actions;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
 using Canis.entities;
-using Canis.utils;
 using IronCanis.data;
 using IronCanis.data.constants;
 using IronCanis.achievements;

@@ -7,7 +7,6 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using System.Collections.Generic;
 using System.Linq;
-using Networking;
 using Networking.selection.targetresponse;
 using Networking.selection.messages.outgoing;
 

@@ -1,14 +1,10 @@
 using IronCanis.data;
-using IronCanis.data.common;
 using IronCanis.data.attributes;
 using Canis.attributes;
-using Canis.archetypes.ids;
 using Canis.utils.localization;
 using Canis.utils.ids;
 using System.Collections.Generic;
-using IronCanis.data.common.images;
 using System;
-using IronCanis.archetypes.settings;
 
 namespace IronCanis.archetypes.mapArchs
 {

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Canis.utils.localization;
-using Canis.json.messages;
 using Utils;
 using Canis.json.events;
 using Canis.attributes;

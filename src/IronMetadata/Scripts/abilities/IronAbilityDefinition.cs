@@ -5,7 +5,6 @@ using Canis.actions;
 using Canis.context;
 using Canis.entities;
 using Canis.entities.ai;
-using Canis.match.generatedentities;
 using Canis.messages;
 using Canis.utils.ids;
 using Networking.selection.messages;

@@ -6,7 +6,6 @@ using Canis.utils.localization;
 using Google.Protobuf;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.utils;
 using JsonFx.Json;
 
 namespace IronCanis.archetypes.mapArchs

@@ -2,14 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DwdJson;
 
 using Canis.entities;
 using Canis.attributes;
-using Canis.network;
 using Canis.utils.ids;
 using Canis.actions;
-using Canis.interop;
 using Canis.context;
 using Canis;
 

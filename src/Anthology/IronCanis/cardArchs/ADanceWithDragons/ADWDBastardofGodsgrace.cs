@@ -1,7 +1,4 @@
 using IronCanis.data.attributes;
-using Canis.data;
-using Canis.data.attributes;
-using Canis.utils.directories;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.data;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using IronCanis.data.attributes;
-using Canis.data;
-using Canis.data.attributes;
-using Canis.utils.directories;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.data;

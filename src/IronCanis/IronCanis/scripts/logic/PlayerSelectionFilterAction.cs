@@ -7,7 +7,6 @@ using Canis.entities;
 using Canis.utils.ids;
 using Canis.attributes;
 using IronCanis.data.attributes;
-using IronCanis.data.robert;
 using IronCanis.match.entities;
 using MatchActions = Canis.actions;
 using IronCanis.networking.messages;

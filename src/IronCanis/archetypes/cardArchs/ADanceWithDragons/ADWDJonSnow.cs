@@ -6,7 +6,6 @@ using Canis.utils.localization;
 using IronCanis.abilities.ADanceWithDragons;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.match.types;
 
 namespace IronCanis.archetypes.cardArchs.ADanceWithDragons {
     public class ADWDJonSnow : IronArchetype {

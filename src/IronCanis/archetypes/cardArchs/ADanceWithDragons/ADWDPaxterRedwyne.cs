@@ -7,7 +7,6 @@ using IronCanis.abilities.ADanceWithDragons;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.ai;
-using IronCanis.match.types;
 
 namespace IronCanis.archetypes.cardArchs.ADanceWithDragons {
     public class ADWDPaxterRedwyne : IronArchetype {

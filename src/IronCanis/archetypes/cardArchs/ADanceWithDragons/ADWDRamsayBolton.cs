@@ -8,7 +8,6 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.ai;
 using IronCanis.match.entities;
-using IronCanis.match.types;
 
 namespace IronCanis.archetypes.cardArchs.ADanceWithDragons {
     public class ADWDRamsayBolton : IronArchetype {

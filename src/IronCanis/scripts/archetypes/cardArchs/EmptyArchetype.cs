@@ -1,7 +1,6 @@
 using Canis.attributes;
 using Canis.utils.ids;
 using Canis.utils.localization;
-using IronCanis.archetypes.westerosArchs;
 using IronCanis.data;
 using IronCanis.data.attributes;
 

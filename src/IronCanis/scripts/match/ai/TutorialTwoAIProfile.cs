@@ -7,10 +7,7 @@ namespace IronCanis.match.ai
     using Canis.entities;
     using Canis.entities.ai;
     using Networking.selection.messages;
-    using Networking.selection.definitions;
-    using Canis.utils.definitions;
 
-    using dwd.core.games.ai;
     using dwd.core.match.messages.outgoing;
 
     using IronCanis.data;
@@ -18,15 +15,10 @@ namespace IronCanis.match.ai
     using IronCanis.match.entities;
     using IronCanis.networking.messages;
     using IronCanis.data.attributes;
-    using IronCanis.match.vc;
     using IronCanis.scenario;
     using IronCanis.archetypes.mapArchs;
-    using IronCanis.scenario.utils;
-    using IronCanis.match.bg;
     using gamelib.IronCanis.entities;
     using Canis.attributes;
-    using Canis.match.entities.base_types;
-    using gamelib.IronCanis.networking.selection.messages;
     using Canis.utils.ids;
 
     public class TutorialTwoAIProfile : StandardAIProfile

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AsmodeeNet.Bot;
 using AsmodeeNet.Foundation;
 using AsmodeeNet.Network.ScalableServer;
 using Canis;

@@ -1,7 +1,6 @@
 using IronCanis.data;
 using IronCanis.data.attributes;
 using Canis.attributes;
-using Canis.networking;
 using Canis.utils.ids;
 using Canis.utils.localization;
 

@@ -1,6 +1,5 @@
 namespace IronCanis.match.actions
 {
-	using AsmodeeNet.Utils.Extensions;
 	using Canis;
 	using Canis.actions;
 	using Canis.attributes;
@@ -15,7 +14,6 @@ namespace IronCanis.match.actions
 	using IronCanis.data;
 	using IronCanis.data.attributes;
 	using IronCanis.match.entities;
-	using lib.IronCanis.match.actions;
 	using System.Collections.Generic;
 	using System.Linq;
 	using Utils;

@@ -12,7 +12,6 @@ namespace IronCanis.abilities.WesterosAbilities
     using Canis.entities;
     using Canis.json.events;
     using Canis.messages.effect;
-    using Canis.utils;
     using IronCanis.match.actions;
     using IronCanis.match.entities;
 

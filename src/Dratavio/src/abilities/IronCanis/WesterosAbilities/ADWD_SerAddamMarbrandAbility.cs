@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Canis;
 using Canis.actions;
-using Canis.Match;
 using Canis.utils.ids;
 using IronCanis.networking.messages.effect;
 using Canis.context;

@@ -16,7 +16,6 @@ using IronCanis.match.targetpickers;
 using gamelib.IronCanis.entities;
 using IronCanis.networking.messages.effect;
 using gamelib.IronCanis.match.actions;
-using lib.IronCanis.match.actions;
 
 namespace IronCanis.match.actions
 {

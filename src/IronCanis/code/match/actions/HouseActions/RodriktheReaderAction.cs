@@ -3,7 +3,6 @@ using System.Linq;
 using Canis;
 using Canis.actions;
 using Canis.entities;
-using Canis.networking;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetinformation;
 using Networking.selection.targetresponse;

@@ -7,7 +7,6 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
 using IronCanis.networking.protobuf;
-using IronCanis.utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Canis.attributes;
 using Canis.entities;
-using Canis.utils.extensions;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.abilities.WesterosAbilities;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Canis.attributes;
-using Canis.utils.extensions;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.abilities.WesterosAbilities;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Canis.Extensions;
 using IronCanis.archetypes.mapArchs;
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.entities;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.entities;

@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using IronCanis.archetypes.houseArchs;
 using IronCanis.archetypes.mapArchs;
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.events;
 using Canis.messages;
-using Canis.sets;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.data;
@@ -17,7 +15,6 @@ using IronCanis.data.attributes;
 using IronCanis.match;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
-using IronCanis.sets;
 using Canis.entities.ai;
 
 namespace IronCanis.abilities.AFeastForCrows

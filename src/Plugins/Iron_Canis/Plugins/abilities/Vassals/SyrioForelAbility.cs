@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.entities;
-using Canis.sets;
 using Canis.events;
 using Canis.json.events;
 using Canis.messages;

@@ -3,7 +3,6 @@ using System.Linq;
 using Canis;
 using Canis.actions;
 using Canis.events;
-using gamelib.IronCanis.data.cards;
 using gamelib.IronCanis.entities;
 using IronCanis.data;
 using IronCanis.match.entities;

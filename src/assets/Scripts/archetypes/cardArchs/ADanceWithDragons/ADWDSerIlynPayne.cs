@@ -2,13 +2,10 @@ using Canis.attributes;
 using Canis.entities;
 using Canis.utils.ids;
 using Canis.utils.localization;
-using Canis.world;
-using IDLib;
 using IronCanis.abilities.ADanceWithDragons;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.ai;
-using IronCanis.match.decks;
 using IronCanis.match.entities;
 using System.Collections.Generic;
 

@@ -1,8 +1,6 @@
 using Canis.attributes;
 using Canis.utils.ids;
 using Canis.utils.localization;
-using Canis.world;
-using IDLib;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;

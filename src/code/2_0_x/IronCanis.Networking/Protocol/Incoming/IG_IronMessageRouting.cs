@@ -3,7 +3,6 @@ using Google.Protobuf;
 
 using Canis;
 using Canis.messageRouters;
-using Networking;
 
 namespace IronCanis.messageRouters {
     public class GameLogRouter : MessageRouter {

@@ -17,34 +17,20 @@ namespace IronCanis.abilities.WesterosAbilities
     using Canis.attributes;
     using Canis.entities;
     using Canis.entities.ai;
-    using Canis.effects;
     using Canis.events;
-    using Canis.interfaces;
     using Canis.json;
     using Canis.json.events;
-    using Canis.json.messages;
     using Canis.messages;
     using Canis.messages.effect;
-    using Canis.messages.internalmessages;
-    using Canis.utils;
 	using Canis.utils.ids;
     using Canis.utils.localization;
-    using Canis.utils.matchoptions;
 	
     using Canis.context;				 
-using gamelib.IronCanis;
-using gamelib.IronCanis.context;
 using IronCanis.abilities;
-using IronCanis.attributes;
-using IronCanis.context;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.entities;
-using IronCanis.entities.ai;
-using IronCanis.entities.kingdoms_court;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
-using IronCanis.networking.actions;
 using IronCanis.networking.messages.effect;
 
     public class SerKevanLannisterAbility: IronAbilityDefinition 

@@ -7,22 +7,14 @@ using Canis.attributes;
 using Canis.entities;
 using Canis.events;
 using Canis.utils.ids;
-using Canis.utils.interfaces;
 using gamelib.IronCanis.match.actions;
-using gamelib.IronCanis.match.handlers;
-using gamelib.IronCanis.match.hud;
-using IronCanis;
 using IronCanis.archetypes;
 using IronCanis.abilities;
 using IronCanis.data;
-using IronCanis.data.actions;
 using IronCanis.data.attributes;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
-using IronCanis.gui;
-using Canis.utils;
 using PopupMovie = Canis.actions.PopupMovie;
-using IronCanis.data.files;
 using Action = Canis.actions.Action;
 
 namespace IronCanis.match.actions

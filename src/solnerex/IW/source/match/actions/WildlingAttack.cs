@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Canis;
 using Canis.actions;
-using Canis.localization;
 using Canis.utils.ids;
 using IronCanis.data;
 using IronCanis.data.attributes;
@@ -11,7 +10,6 @@ using IronCanis.match.entities;
 using IronMatch = IronCanis.IronMatch;
 using PopupMovie = Canis.actions.PopupMovie;
 using IronPlayer = IronCanis.match.entities.IronPlayer;
-using IronCanis.data.actions;
 using Action = Canis.actions.Action;
 
 

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using IronCanis.abilities.adwd;
-using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.data;
 using IronCanis.data.attributes;
 

@@ -1,17 +1,12 @@
 using IronCanis.data.attributes;
 using System.Collections.Generic;
-using Canis.utils;
 using Canis.utils.ids;
-using Canis.match.entities.zones.areaTypes;
 using IronCanis.data;
 using Canis.attributes;
-using Canis.cards;
 using Canis.utils.localization;
 using IronCanis.abilities.AFeastForCrows;
-using IronCanis.match.entities.cards;
 using IronCanis.match.entities;
 using IronCanis.match;
-using IronCanis.utils.catalog.unityComponents;
 using IronCanis.match.ai;
 using Canis.entities;
 

@@ -7,9 +7,7 @@ using IronCanis.data.attributes;
 using IronCanis.match;
 using IronCanis.match.ai;
 using IronCanis.match.entities;
-using IronCanis.match.entities.zones.areaTypes;
 using Canis.attributes;
-using Canis.cards;
 using Canis.utils.localization;
 using IronCanis.abilities.AFeastForCrows;
 

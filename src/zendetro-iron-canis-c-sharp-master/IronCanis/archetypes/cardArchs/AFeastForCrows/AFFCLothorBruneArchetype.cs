@@ -1,31 +1,12 @@
 using IronCanis.data.attributes;
-using Canis.match;
 using Canis.utils.ids;
-using Canis.match.entities.zones;
-using Canis.utils;
-using Canis.match.entities.zones.areaTypes;
 using IronCanis.match.entities;
-using IronCanis.match.entities.cards;
-using IronCanis.interactions;
-using IronCanis.match.entities.markers;
-using Canis.match.entities.zones.cardTypes;
-using Canis.match.entities.zones.cellTypes;
-using Canis.match.entities.markers;
-using Canis.abilities;
 using Canis.entities;
-using IronCanis.abilities._common;
 using IronCanis.match;
-using Canis.cards;
-using Canis.metrics;
 using IronCanis.data;
 using UnityEngine;
 using Canis.attributes;
-using Canis.match.interaction;
-using Canis.ui.match.actions;
-using Canis.ui.match.pages;
 using Canis.utils.localization;
-using Canis.ui.match;
-using Canis.ui.animations;
 
 namespace IronCanis.archetypes.cardArchs.AFeastForCrows
 { 

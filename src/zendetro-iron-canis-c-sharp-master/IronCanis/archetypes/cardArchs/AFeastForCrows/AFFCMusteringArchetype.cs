@@ -1,6 +1,5 @@
 using IronCanis.data.attributes;
 using System.Collections.Generic;
-using IronCanis.abilities._common;
 using IronCanis.abilities.WesterosAbilities;
 
 namespace IronCanis.archetypes.cardArchs.AFeastForCrows

@@ -1,7 +1,6 @@
 using IronCanis.data.attributes;
 using Canis.utils.ids;
 using Canis.attributes;
-using Canis.cards;
 using Canis.utils.localization;
 using IronCanis.abilities.AFeastForCrows;
 

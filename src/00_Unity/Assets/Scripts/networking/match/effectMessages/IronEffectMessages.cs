@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using IronCanis.data;
-using Networking;
 using JsonFx.Json;
 using Canis.json;
 using Canis.messages.effect;

@@ -4,7 +4,6 @@ using IronCanis.match;
 using Canis.utils.ids;
 using Canis.json;
 using JsonFx.Json;
-using Networking;
 
 namespace IronCanis.networking.messages.effect {
     [DwdJsonMessage(isBroadcast: false)]

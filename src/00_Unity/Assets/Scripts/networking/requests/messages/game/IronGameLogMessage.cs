@@ -2,7 +2,6 @@ using Canis.json;
 using Canis.messages;
 using IronCanis.match;
 using IronCanis.data;
-using Networking;
 using JsonFx.Json;
 
 namespace IronCanis.networking.messages {
