@@ -142,7 +142,7 @@ namespace IronCanis.match.ai
         // Chooses the location node for a raid order
         int GetRaidInitialValue()
         {
-            if (player.aiProfile.Difficulty == (int)DifficultyLevel.Novice)
+            if (player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Easy)
                 return -10;
             else if (player.aiProfile.Personality == IronAIPlayer.Types.Personality.Defensive)
                 return -5;
@@ -256,7 +256,7 @@ namespace IronCanis.match.ai
 
         int GetSupportInitialValue()
         {
-            if (player.aiProfile.Difficulty == (int)DifficultyLevel.Novice)
+            if (player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Easy)
                 return -10;
             else if (player.aiProfile.Personality == IronAIPlayer.Types.Personality.Defensive)
                 return -5;
@@ -547,7 +547,7 @@ namespace IronCanis.match.ai
                 weight += AIConstants.Constants.Consolidate_High_Power;
             }
 
-            if(hasStar && player.aiProfile.Difficulty > (int)DifficultyLevel.Novice)
+            if(hasStar && player.aiProfile.Difficulty > (int)IronAIPlayer.Types.Difficulty.Easy)
             {
                 if (playmat.HasCastle(mapLocation))
                     weight += AIConstants.Constants.Consolidate_Star_Has_Castle;

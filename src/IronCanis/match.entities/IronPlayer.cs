@@ -493,7 +493,7 @@ namespace IronCanis.match.entities
 
                 EntityID[] validIDs = manualTargetList.Where(target => target.GetAttributeValue<List<OrderTypes>>(IronAttributes.OrderType, new List<OrderTypes>())
                                                                                                 .Exists(oType => validList.Contains(oType)) &&
-                                                                                            (IsVassal() ? target.OwningPlayer.AccountID != GetVassalCommander().AccountID : true) &&
+                                                                                            (this.IsVassal() ? target.OwningPlayer.AccountID != GetVassalCommander().AccountID : true) &&
                                                                                             (GetAttributeValue<List<AccountID>>(IronAttributes.CommandsVassals, new List<AccountID>()).Any() ? !GetAttributeValue<List<AccountID>>(IronAttributes.CommandsVassals, new List<AccountID>()).Contains(target.OwningPlayer.AccountID) : true))
                                                  .Select(a => a.Parent)
                                                  .Select(a => a.EntityID)
@@ -531,7 +531,7 @@ namespace IronCanis.match.entities
             int strengthLeft = marchInfo.orderToken.Strength();
             FamilyHouses[] commandVassalHouses = this.CommandsVassals().Where(a => a != AccountID).Select(a => Match.GetPlayerEntity(a).House()).ToArray();
 
-            var commandingVassal = IsVassal();
+            var commandingVassal = this.IsVassal();
             var vassalCommander = GetVassalCommander();
             var vassalCommandingVassal = vassalCommander.House();
             FamilyHouses[] vassalsCommandingVassal = vassalCommander.CommandsVassals().Where(a => a != AccountID).Select(a => Match.GetPlayerEntity(a).House()).ToArray();
@@ -839,7 +839,7 @@ namespace IronCanis.match.entities
             FamilyHouses house = this.House();
             IronPlaymat ip = this.IronMatch.IronPlaymat;
             CombatInfo combatInfo = ip.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
-            var isVassal = IsVassal();
+            var isVassal = this.IsVassal();
 
             Entity[] neighbors = combatZone.NeighborEntities().ToArray();
             IronTypes combatTerrain = combatZone.IronType();

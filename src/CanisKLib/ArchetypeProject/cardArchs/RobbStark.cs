@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using static IronCanis.data.attributes.IronAttributes;
 using static IronCanis.data.CardFrames;
 using static IronCanis.data.FamilyHouses;
-using static IronCanis.data.HouseCardAbilities;
+using static IronCanis.data.attributes.HouseCardAbilities;
 
 namespace IronCanis.archetypes.cardArchs
 {

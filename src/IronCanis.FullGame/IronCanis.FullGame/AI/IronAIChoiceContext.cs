@@ -289,8 +289,8 @@ namespace IronCanis.match.ai
             IronTypes uType = unit.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None);
             switch (uType)
             {
-                case IronTypes.Raider:
-                case IronTypes.Rider:
+                case IronTypes.Footman:
+                case IronTypes.SiegeEngine:
                     return new SimpleAIChoice(unit.EntityID, 5);
                 case IronTypes.Knight:
                     return new SimpleAIChoice(unit.EntityID, 2);

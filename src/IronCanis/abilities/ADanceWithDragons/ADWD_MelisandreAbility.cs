@@ -69,7 +69,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                 var choiceTargets = new SelectTargetsFrom(targetOptions, Match, keyCheck: false);
                 var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithContext(player);
                 Action pickMelisandreAction = new MelisandreAction(Match, Parent.Parent).Targeting(pickContext);
-                yield return new SelectionAction(player, pickMelisandreAction, rootKey: "IronCanis.abilities.ADanceWithDragons.ADWD_MelisandreAbility.Opponent", Match);
+                yield return new SelectionAction(player, pickMelisandreAction, loc: "IronCanis.abilities.ADanceWithDragons.ADWD_MelisandreAbility.Opponent", Match);
             }
         }
 

@@ -22,7 +22,7 @@ namespace IronCanis.abilities.ADanceWithDragons
 	public class ADWD_PaxterRedwyneAbility : IronAbilityDefinition
     {
 		public static AbilityID AbilityID = new AbilityID();
-		public static string AbilityName = nameof(VictarionGreyjoyAbility);
+		public static string AbilityName = nameof(ADWD_PaxterRedwyneAbility);
 
 		public override AbilityID GetAbilityID()
         {

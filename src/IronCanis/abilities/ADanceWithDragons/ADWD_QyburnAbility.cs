@@ -73,7 +73,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                     var choiceTargets = new SelectTargetsFrom(targetOptions, Match, keyCheck: false);
                     var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithContext(player);
                     Action pickQyburnAction = new QyburnAction(Match, Parent.Parent).Targeting(pickContext);
-                    yield return new SelectionAction(player, pickQyburnAction, rootKey: $"IronCanis.abilities.ADanceWithDragons.ADWD_QyburnAbility.Opponent", Match);
+                    yield return new SelectionAction(player, pickQyburnAction, loc: $"IronCanis.abilities.ADanceWithDragons.ADWD_QyburnAbility.Opponent", Match);
                 }
             }
 		}

@@ -47,7 +47,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                 .WithKind("CustomChoicePick")
             ).WithContext(player);
 
-                yield return new SelectionAction(player, reekChoice, rootKey: "IronCanis.match.actions.OpponentADWD_ReekAbility2", Match);
+                yield return new SelectionAction(player, reekChoice, loc: "IronCanis.match.actions.OpponentADWD_ReekAbility2", Match);
         }
 
         public override AIChoice Evaluate(AIChoiceContext context)

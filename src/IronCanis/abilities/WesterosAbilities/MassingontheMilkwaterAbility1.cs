@@ -77,7 +77,7 @@ namespace IronCanis.abilities.WesterosAbilities
 										Forced = true,
 										OverrideKind = ""
 									}
-								}}}, Match).WithPrompt(pickerID).WithContext(player);
+								}}}, Match, false).WithPrompt(pickerID).WithContext(player);
 
 					yield return new SelectionAction(player, ActionDecorators.Targeting(
 						new MassingOntheMilkwaterAbility1Action(this.Match, Parent.Parent), tpOpponent), pickerID+".Opponent", Match);

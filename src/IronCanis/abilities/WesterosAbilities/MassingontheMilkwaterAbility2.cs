@@ -60,7 +60,7 @@ namespace IronCanis.abilities.WesterosAbilities
 					yield return ActionDecorators.Send(new EffectPlayed
 					{ EffectMessage = new GeneralCenterCameraEffect{house=house} }, Match, true, false);
 
-                    yield return new ChooseCardToDiscard(player: player, targetPile: player.Hand, pickerID: "IronCanis.abilities.WesterosAbilities.MassingontheMilkwaterAbility2", host: Match, context: null, recipeCard: Parent.Parent);
+                    yield return new ChooseCardToDiscard(player: player, pile: player.Hand, prompt: "IronCanis.abilities.WesterosAbilities.MassingontheMilkwaterAbility2", m: Match, excludedCards: null, source: Parent.Parent);
                 }
 				else
 				{

@@ -99,7 +99,7 @@ namespace IronCanis.match.actions
               yield return SelectionUpdater.MakesSelection(
                 selectingPlayer,
                 "IronCanis.match.actions.ActionPhase.OpponentMarchChoice",
-                Match: Match);
+                match: Match);
 
               var marchRes = new MarchResolution(Match, orderPlayer);
 
@@ -261,7 +261,7 @@ namespace IronCanis.match.actions
                 "IronCanis.match.actions.ActionPhaseConsolidatePowerTokenSubPhase.ChooseOrderToConsolidate");
               targetPicker = (TargetPicker<Entity>)targetPicker.WithContext(player);
               yield return new SelectionAction(player,
-                new gamelib.IronCanis.match.actions.ChooseOrderToConsolidate(im).Targeted(targetPicker),
+                new ChooseHowToConsolidate(im).Targeted(targetPicker),
                 "IronCanis.match.actions.ActionPhaseConsolidatePowerTokenSubPhase.ChooseOrderToConsolidate.Opponent",
                 im);
             }

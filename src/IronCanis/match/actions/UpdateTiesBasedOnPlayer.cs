@@ -35,7 +35,7 @@ namespace IronCanis.match.actions
             {
                 var entityList = (EntityListTargetResponse)entityIdResponse.targetResponses.First();
                 var im = ((IronMatch)Match);
-                var track = trackAttr == IronAttributes.KingsCourtSpot ? Tracks.KingsCourt : trackAttr == IronAttributes.IronThroneSpot ? Tracks.IronThrone : Tracks.Supply;
+                var track = trackAttr == IronAttributes.KingsCourtSpot ? Tracks.KingsCourt : trackAttr == IronAttributes.IronThroneSpot ? Tracks.IronThrone : Tracks.Fiefdom;
 
                 var gameLogMessages = im.gameLogManager.GeneralTieBreaking(entityList.EntityList.ToList(), track, FamilyHouses.None);
                 

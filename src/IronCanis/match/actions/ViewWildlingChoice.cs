@@ -5,6 +5,7 @@ using Canis.actions;
 using IronCanis.match.entities;
 using IronCanis.data.attributes;
 using Canis.entities;
+using Canis.utils.ids;
 using Utils;
 
 

@@ -99,7 +99,7 @@ namespace IronCanis.match.ai
 
                     if (wantsToBetHighForReward)
                     {
-                        if (Difficulty == IronAIPlayer.Types.Difficulty.Hard)
+                        if (Difficulty == (int)IronAIPlayer.Types.Difficulty.Hard)
                         {
                             var bidAmount = intResponse.amount;
 

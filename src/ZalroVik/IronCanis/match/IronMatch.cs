@@ -165,7 +165,7 @@ namespace IronCanis.match
                 
                 
                 newPlayer = player.isHuman ? 
-                    new IronPlayer(this, player.accountID, "Human Player" + x, house) : 
+                    new IronPlayer(this, player.accountID, "Human Player" + x, house, false) : 
                     new IronPlayer(this, player.accountID, "AIPlayer" + x, house, true);
                 
                 newPlayer.MoveTo(Playmat);

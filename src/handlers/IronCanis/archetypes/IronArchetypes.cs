@@ -16,6 +16,8 @@ using IronCanis.archetypes.houseArchs.ADanceWithDragons;
 using IronCanis.archetypes.houseArchs.AFeastForCrows;
 using IronCanis.archetypes.houseArchs.Campaign;
 using IronCanis.archetypes.houseArchs.Tutorial;
+using IronCanis.archetypes.houseArchs.C3;
+using IronCanis.archetypes.houseArchs.C3TutorialWithStartingValyria;
 using IronCanis.archetypes.houseArchs.Vassals;
 using IronCanis.archetypes.neutralForceTokens;
 using IronCanis.archetypes.tidesOfBattle;

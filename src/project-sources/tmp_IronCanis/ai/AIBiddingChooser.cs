@@ -92,7 +92,7 @@ namespace IronCanis.match.ai {
 						} else if (percentageAgg < 90) {
 							thisAmt = RandomRound(startI, 0.75f);
 						}
-						if (player.aiProfile.Personality == AIPersonality.Agressive) {
+						if (player.aiProfile.Personality == IronCanis.networking.protobuf.IronAIPlayer.Types.Personality.Aggressive) {
 							thisAmt = System.Math.Min(startI, thisAmt + 2);
 						}
 					}

@@ -4,6 +4,7 @@ namespace IronCanis.match.actions {
     using Canis;
     using Canis.actions;
     using Canis.entities;
+    using Canis.utils.ids;
     using data;
     using data.attributes;
     using gamelib.IronCanis.entities;

@@ -3,6 +3,7 @@ namespace IronCanis.match.ai
     using System.Linq;
     using System;
 
+    using Canis;
     using Canis.entities;
     using Canis.entities.ai;
     using Networking.selection.messages;

@@ -4,6 +4,7 @@ namespace IronCanis.match.ai
     using System;
     using System.Collections.Generic;
 
+    using Canis;
     using Canis.entities;
     using Canis.entities.ai;
     using Networking.selection.messages;

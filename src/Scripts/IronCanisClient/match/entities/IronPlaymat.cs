@@ -79,7 +79,7 @@ namespace IronCanis.match.entities
         public IronPlaymat(Match m, string name) : base(m, name)
         {
             this.localMatch = (IronMatch)m;
-            IronMatchInitData mySetup = localMatch.matchInitData;
+            IronMatchInitData mySetup = (IronMatchInitData)localMatch.matchInitData;
 
             Map = new Entity(m, "Map").MoveTo(this);
             RavenToken = new Entity(m, "RavenToken").MoveTo(this);
@@ -204,12 +204,12 @@ namespace IronCanis.match.entities
         /// <param name="m">Match entity</param>
         public void BuildNeutralForceTokens(Match m)
         {
-            IronMatchInitData mySetup = localMatch.matchInitData;
+            IronMatchInitData mySetup = (IronMatchInitData)localMatch.matchInitData;
             foreach (ArchetypeID tokenArch in NeutralForceTokens.tokens(mySetup))
             {
                 Archetype tokenObj = localMatch.Archetypes.Get(tokenArch);
 
-                int playerCount = localMatch.matchInitData.ironPlayers.Count;
+                int playerCount = ((IronMatchInitData)localMatch.matchInitData).ironPlayers.Count;
                 if (mySetup.FeastForCrows)
                 {
                     playerCount = 3;

@@ -54,7 +54,7 @@ namespace IronCanis.match.actions
                     {
                         biggestLoser = (IronPlayer)p;
                         player = mat.GetIronThronePlayer();
-                        yield return player.SelectionFinished(Match);
+                        yield return SelectionUpdater.SelectionFinished(player, Match);
                         if (player != biggestLoser)
                         {
                             var d = new TextVariables().WithObject("[tieBreaker]",

@@ -14,6 +14,7 @@ namespace IronCanis.match.actions
 	using IronCanis.data;
 	using IronCanis.data.attributes;
 	using IronCanis.match.entities;
+	using lib.IronCanis.match.actions;
 	using System.Collections.Generic;
 	using System.Linq;
 	using Utils;
@@ -94,7 +95,7 @@ namespace IronCanis.match.actions
 			yield return new SimultaneousAction(new List<IEnumerator<Action>> { attackerAction.GetEnumerator(), defenderAction.GetEnumerator() }, Match);
 		
 			CombatInfo selectedCardsResolution = ip.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
-			foreach (Action action in ChosenCardsResolution(selectedCardsResolution, data.HouseCardAbilities.PreFlipAction))
+			foreach (Action action in ChosenCardsResolution(selectedCardsResolution, data.attributes.HouseCardAbilities.PreFlipAction))
 			{
 				yield return action;
 			}
@@ -115,33 +116,33 @@ namespace IronCanis.match.actions
 			
 			if (attackerFow < defenderFow)
 			{
-				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.HouseCardAbilities.CancelIgnore, true))
+				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.CancelIgnore, true))
 				{
 					yield return action;
 				}
-				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.HouseCardAbilities.CancelIgnore))
+				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.CancelIgnore))
 				{
 					yield return action;
 				}
 			}
 			else
 			{
-				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.HouseCardAbilities.CancelIgnore, true))
+				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.CancelIgnore, true))
 				{
 					yield return action;
 				}
-				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.HouseCardAbilities.CancelIgnore))
+				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.CancelIgnore))
 				{
 					yield return action;
 				}
 			}
 			
-			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.HouseCardAbilities.ImmediateChosenAction))
+			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.ImmediateChosenAction))
 			{
 				yield return action;
 			}
 			
-			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.HouseCardAbilities.PostCardsChosen))
+			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.PostCardsChosen))
 			{
 				yield return action;
 			}
@@ -338,11 +339,11 @@ namespace IronCanis.match.actions
 					}
 				}
 				
-				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.HouseCardAbilities.WinCombat))
+				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.WinCombat))
 				{
 					yield return action;
 				}
-				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.HouseCardAbilities.LoseCombat))
+				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.LoseCombat))
 				{
 					yield return action;
 				}
@@ -501,11 +502,11 @@ namespace IronCanis.match.actions
 					}
 				}
 
-				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.HouseCardAbilities.WinCombat))
+				foreach (Action action in DefenderCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.WinCombat))
 				{
 					yield return action;
 				}
-				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.HouseCardAbilities.LoseCombat))
+				foreach (Action action in AttackerCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.LoseCombat))
 				{
 					yield return action;
 				}
@@ -560,7 +561,7 @@ namespace IronCanis.match.actions
 				}
 			}
 			
-			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.HouseCardAbilities.AfterCombat))
+			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.AfterCombat))
 			{
 				yield return action;
 			}
@@ -626,7 +627,7 @@ namespace IronCanis.match.actions
 				yield return ActionDecorators.Targeting(new Move(defender.Discard, Match), finalCombatInfo.GetDefendingCardEntity(Match));
 			}
 			
-			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.HouseCardAbilities.AfterDiscardCombat))
+			foreach (Action action in ChosenCardsResolution(finalCombatInfo, data.attributes.HouseCardAbilities.AfterDiscardCombat))
 			{
 				yield return action;
 			}
@@ -690,7 +691,7 @@ namespace IronCanis.match.actions
 				.WithContext(player);
 		}
 
-		private IEnumerable<Action> ChosenCardsResolution(CombatInfo combatInfo, data.HouseCardAbilities abilityType)
+		private IEnumerable<Action> ChosenCardsResolution(CombatInfo combatInfo, data.attributes.HouseCardAbilities abilityType)
 		{
 			bool attackerIgnoresCard = combatInfo.GetAttackingCardEntity(Match).GetAttributeValue<bool>(IronAttributes.IgnoreText, false);
 			bool defenderIgnoresCard = combatInfo.GetDefendingCardEntity(Match).GetAttributeValue<bool>(IronAttributes.IgnoreText, false);
@@ -698,7 +699,7 @@ namespace IronCanis.match.actions
 			Entity attackingCardEntity = combatInfo.GetAttackingCardEntity(Match)?.Children.First();
 			if (attackingCardEntity != null && attackingCardEntity.Children.Any())
 			{
-				Entity ability = attackingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.HouseCardAbilities.None) == abilityType);
+				Entity ability = attackingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.attributes.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.attributes.HouseCardAbilities.None) == abilityType);
 				if (ability != null && !defenderIgnoresCard)
 				{
 					attackerAbility = (abilities.IronAbilityDefinition) ability;
@@ -709,7 +710,7 @@ namespace IronCanis.match.actions
 			
 			if (defendingCardEntity != null && defendingCardEntity.Children.Any())
 			{
-				Entity ability = defendingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.HouseCardAbilities.None) == abilityType);
+				Entity ability = defendingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.attributes.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.attributes.HouseCardAbilities.None) == abilityType);
 				if (ability != null && !attackerIgnoresCard)
 				{
 					defenderAbility = (abilities.IronAbilityDefinition) ability;
@@ -747,14 +748,14 @@ namespace IronCanis.match.actions
 			}
 		}
 
-		private IEnumerable<Action> AttackerCardsResolution(CombatInfo combatInfo, data.HouseCardAbilities abilityType, bool skipIgnoreCheck = false)
+		private IEnumerable<Action> AttackerCardsResolution(CombatInfo combatInfo, data.attributes.HouseCardAbilities abilityType, bool skipIgnoreCheck = false)
 		{
 			bool defenderIgnoresCard = combatInfo.GetDefendingCardEntity(Match).GetAttributeValue<bool>(IronAttributes.IgnoreText, false);
 			abilities.IronAbilityDefinition attackerAbility = null;
 			Entity attackingCardEntity = combatInfo.GetAttackingCardEntity(Match)?.Children.First();
 			if (attackingCardEntity != null && attackingCardEntity.Children.Any())
 			{
-				Entity ability = attackingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.HouseCardAbilities.None) == abilityType);
+				Entity ability = attackingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.attributes.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.attributes.HouseCardAbilities.None) == abilityType);
 				if (ability != null && !defenderIgnoresCard || skipIgnoreCheck)
 				{
 					attackerAbility = (abilities.IronAbilityDefinition) ability;
@@ -772,7 +773,7 @@ namespace IronCanis.match.actions
 			}
 		}
 		
-		private IEnumerable<Action> DefenderCardsResolution(CombatInfo combatInfo, data.HouseCardAbilities abilityType, bool skipIgnoreCheck = false)
+		private IEnumerable<Action> DefenderCardsResolution(CombatInfo combatInfo, data.attributes.HouseCardAbilities abilityType, bool skipIgnoreCheck = false)
 		{
 			bool attackerIgnoresCard = combatInfo.GetAttackingCardEntity(Match).GetAttributeValue<bool>(IronAttributes.IgnoreText, false);
 			abilities.IronAbilityDefinition defenderAbility = null;
@@ -780,7 +781,7 @@ namespace IronCanis.match.actions
 			
 			if (defendingCardEntity != null && defendingCardEntity.Children.Any())
 			{
-				Entity ability = defendingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.HouseCardAbilities.None) == abilityType);
+				Entity ability = defendingCardEntity.Children.Find(ability => ability.GetAttributeValue<data.attributes.HouseCardAbilities>(IronAttributes.HouseAbilityType, data.attributes.HouseCardAbilities.None) == abilityType);
 				if (ability != null && !attackerIgnoresCard || skipIgnoreCheck)
 				{
 					defenderAbility = (abilities.IronAbilityDefinition) ability;

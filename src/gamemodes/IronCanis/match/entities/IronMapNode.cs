@@ -67,7 +67,7 @@ namespace IronCanis.match.entities {
         public FamilyHouses GetRulingHouse() {
             foreach (Entity child in Children) {
                 var type = child.IronType();
-                if (type == IronTypes.Goth || type == IronTypes.Visi || type == IronTypes.Rome || type == IronTypes.Vand || type == IronTypes.Salian || type == IronTypes.Merov) {
+                if (type == IronTypes.Footman || type == IronTypes.Knight || type == IronTypes.SiegeEngine || type == IronTypes.Ship) {
                     return child.House();
                 }
             }

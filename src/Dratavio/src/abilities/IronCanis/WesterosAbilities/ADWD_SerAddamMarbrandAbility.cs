@@ -66,7 +66,7 @@ namespace IronCanis.abilities.WesterosAbilities
                 return new List<Entity>();
             }
 
-            var losingSupportList = new List<Utils.ids.EntityID>();
+            var losingSupportList = new List<EntityID>();
             var lannister = ((IronPlayer)m.GetPlayerEntity(combat.Attacker)).GetAttributeValue<FamilyHouses>(IronAttributes.House);
             if (lannister == FamilyHouses.Lannister)
             {

@@ -37,7 +37,7 @@ namespace gamelib.IronCanis.match.actions
             var player = vassal.GetVassalCommander();
 
             yield return new ChangeAttribute<AccountID>(IronAttributes.SelectingForVassal, vassal.AccountID, Match).Targeting(player);
-            yield return player.MakesSelection("IronCanis.match.actions.OpponentAssignOrders", Match);
+            yield return SelectionUpdater.MakesSelection(player, "IronCanis.match.actions.OpponentAssignOrders", Match);
 
             while(notDone)
             {
@@ -47,7 +47,7 @@ namespace gamelib.IronCanis.match.actions
                     ? "IronCanis.match.actions.ConfirmOrders"
                     : "IronCanis.match.actions.AssignOrders";
 
-                var assignOrders = new SelectTargetsFrom(ordersChoices, Match)
+                var assignOrders = new SelectTargetsFrom(ordersChoices, Match, false)
                     .WithKind("VassalAssignOrders")
                     .WithPrompt(prompt)
                     .WithSelectionCounter(selectionCounter)
@@ -64,7 +64,7 @@ namespace gamelib.IronCanis.match.actions
                 notDone = moveOrders.SelectionMade;
             }
 
-            yield return player.SelectionFinished(Match);
+            yield return SelectionUpdater.SelectionFinished(player, Match);
             yield return new ChangeAttribute<AccountID>(IronAttributes.SelectingForVassal, AccountID.Empty, Match).Targeting(player);
         }
         

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using gamelib.IronCanis.entities;
+using lib.IronCanis.match.actions;
 
 namespace IronCanis.match.actions
 {

@@ -16,6 +16,7 @@ using IronCanis.match.targetpickers;
 using gamelib.IronCanis.entities;
 using IronCanis.networking.messages.effect;
 using gamelib.IronCanis.match.actions;
+using lib.IronCanis.match.actions;
 
 namespace IronCanis.match.actions
 {

@@ -26,7 +26,7 @@ namespace IronCanis.match.actions.FeastForCrows
             IronMatch im = (IronMatch) Match;
             IronPlaymat ip = (IronPlaymat) Match.Playmat;
 
-            yield return new SimultaneousSupplyAndReconcile(Match, isAFFC:true);
+            yield return new SimultaneousSupplyAndReconcile(Match, updateSupplies:true);
 
             var failedToScorePlayers = new System.Collections.Generic.List<IronPlayer>(im.TurnOrderedPlayers.Count);
 

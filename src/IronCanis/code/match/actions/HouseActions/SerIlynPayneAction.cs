@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using IronCanis.data;
 using IronCanis.data.attributes;
+using lib.IronCanis.match.actions;
 using IronCanis.match.entities;
 using Canis;
 using Canis.attributes;

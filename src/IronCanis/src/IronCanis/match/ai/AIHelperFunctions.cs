@@ -100,7 +100,7 @@ namespace IronCanis.match.ai
             {
                 FamilyHouses house = child.GetAttributeValue(IronAttributes.House, FamilyHouses.None);
                 IronTypes type = child.GetAttributeValue(IronAttributes.IronType, IronTypes.None);
-                if (type == IronTypes.Knight || type == IronTypes.Footman || type == IronTypes.Lancer || type == IronTypes.SiegeEngine)
+                if (type == IronTypes.Knight || type == IronTypes.Footman || type == IronTypes.Ship || type == IronTypes.SiegeEngine)
                 {
                     if (enemy)
                     {

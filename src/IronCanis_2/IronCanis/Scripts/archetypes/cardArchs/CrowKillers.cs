@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Canis.attributes;
+using Canis.entities;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.abilities.WesterosAbilities;

@@ -10,6 +10,7 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
 using IronCanis.networking.messages.effect;
+using lib.IronCanis.match.actions;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetresponse;
 

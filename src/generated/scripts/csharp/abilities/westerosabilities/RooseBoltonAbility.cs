@@ -54,7 +54,7 @@ using IronCanis.networking.messages.effect;
             
 			IronPlayer player = (IronPlayer)Parent.Parent.OwningPlayer;
 
-            var sh = new SequenceHelper(nameof(DrawCardsPerEffect), Match);
+            var sh = new SequenceHelper(IronSequenceNames.DrawCardsPerEffect, Match);
             sh.Has(IronAttributes.ArchID, Parent.Parent.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty));
             sh.Has<FamilyHouses?>(IronAttributes.House, FamilyHouses.Stark);
             sh.Has(IronAttributes.Description, new LocalizableText("roosebolton.title"));

@@ -24,10 +24,10 @@ namespace IronCanis.data {
             var type = child.IronType();
             switch (type)
             {
-            case IronTypes.ArmyFootman:
-            case IronTypes.ArmyKnight:
-            case IronTypes.ArmySiegeEngine:
-            case IronTypes.Fleet:
+            case IronTypes.Footman:
+            case IronTypes.Knight:
+            case IronTypes.SiegeEngine:
+            case IronTypes.Ship:
               return true;
             default:
               return false;
@@ -49,11 +49,11 @@ namespace IronCanis.data {
                     bool found = false;
                     switch (type)
                     {
-                        case IronTypes.GarrisonToken:
-                        case IronTypes.ArmyFootman:
-                        case IronTypes.ArmyKnight:
-                        case IronTypes.ArmySiegeEngine:
-                        case IronTypes.Fleet:
+                        case IronTypes.Garrison:
+                        case IronTypes.Footman:
+                        case IronTypes.Knight:
+                        case IronTypes.SiegeEngine:
+                        case IronTypes.Ship:
                         case IronTypes.NeutralForceToken:
                             found = true;
                             break;

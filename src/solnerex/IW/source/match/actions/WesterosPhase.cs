@@ -101,7 +101,7 @@ namespace IronCanis.match.actions
 			yield return AddTimeForAnimations.FromSeconds(2, Match);
 			SequenceHelper popupPhaseName = new SequenceHelper("PhaseChange", Match);
 			yield return popupPhaseName.Start();
-			yield return new ChangeAttribute<int?>(IronAttributes.Phase, (int)IronPhase.Westeros, Match ).Targeting(ip);
+			yield return new ChangeAttribute<int?>(IronAttributes.Phase, (int)IronPhases.Westeros, Match ).Targeting(ip);
 			yield return popupPhaseName.Stop();
 			yield return new ChangeAttribute<int?>(IronAttributes.ActionSubPhase, 0, Match );
 			int onTurn = Match.Playmat.GetAttributeValue<int>(TCAttributes.OnTurn, -1);

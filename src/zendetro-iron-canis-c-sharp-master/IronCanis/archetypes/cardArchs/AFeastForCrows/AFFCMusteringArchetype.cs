@@ -1,4 +1,5 @@
 using IronCanis.data.attributes;
+using IronCanis.data;
 using System.Collections.Generic;
 using IronCanis.abilities.WesterosAbilities;
 

@@ -1,4 +1,5 @@
 using IronCanis.data.attributes;
+using IronCanis.data;
 using Canis.utils.ids;
 using Canis.attributes;
 using Canis.utils.localization;

@@ -373,4 +373,88 @@ namespace IronCanis.match.actions.Campaign
         }
     }
 
+    //Campaign4
+    //Counts the human's land units for the objective; completing it wins
+    public class TotalLandUnitsCheck : Canis.actions.Action
+    {        
+        public TotalLandUnitsCheck(Canis.Match m) : base(m){}
+        public override IEnumerable<Canis.actions.Action> execute()
+        {          
+            var playmat = Match.Playmat as IronPlaymat;
+            var human = playmat.GetHumanPlayer();
+            var house = human.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None);
+            var total = playmat.GetWarPiecesInPlay(house).Count(unit => unit.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) != IronTypes.Ship);
+
+            yield return new SetAndCompleteObjective(401, total, Match);
+
+            if (playmat.GetAttributeValue<int[]>(IronAttributes.CompletedObjectives, new int[]{}).Contains(401)) {
+                yield return new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match).Targeting(playmat);
+                yield return new ChangeAttribute<AccountID>(IronAttributes.OverrideWinner, human.AccountID, Match).Targeting(playmat);
+                yield return new ChangeAttribute<string>(IronAttributes.GameOverReason, "challenge_4_completed_total_land_units", Match).Targeting(playmat);
+            }
+        }
+    }
+
+    //Campaign5
+    //The human reached the top of King's Court
+    public class WinOnTopOfKingsCourt : Canis.actions.Action
+    {        
+        public WinOnTopOfKingsCourt(Canis.Match m) : base(m){}
+        public override IEnumerable<Canis.actions.Action> execute()
+        {          
+            var playmat = Match.Playmat as IronPlaymat;
+            var human = playmat.GetHumanPlayer();
+
+            if (playmat.GetKingsCourtIndex(human.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None)) == 0) {
+                yield return new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match).Targeting(playmat);
+                yield return new ChangeAttribute<AccountID>(IronAttributes.OverrideWinner, human.AccountID, Match).Targeting(playmat);
+                yield return new ChangeAttribute<string>(IronAttributes.GameOverReason, "challenge_5_completed_top_kings_court", Match).Targeting(playmat);
+            }
+        }
+    }
+
+    //Campaign10
+    //Take Winterfell
+    public class WinterfellStolen : Canis.actions.Action
+    {        
+        public WinterfellStolen(Canis.Match m) : base(m){}
+        public override IEnumerable<Canis.actions.Action> execute()
+        {             
+            var playmat = Match.Playmat as IronPlaymat;
+            var human = playmat.GetHumanPlayer();
+            var winterfell = playmat.GetMapNodeWithIndex(IronNodeIndex.Winterfell);
+
+            if (playmat.FriendlyPieceCountGreaterThanExists(human.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None), 0, winterfell)) {
+                yield return new IncrementAndCompleteObjective(1001, 1, Match);
+                yield return new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match).Targeting(playmat);
+                yield return new ChangeAttribute<AccountID>(IronAttributes.OverrideWinner, human.AccountID, Match).Targeting(playmat);
+                yield return new ChangeAttribute<string>(IronAttributes.GameOverReason, "challenge_10_completed_take_winterfell", Match).Targeting(playmat);
+            }
+        }
+    }
+
+    //Campaign3
+    //Each wildfire the human reaches is spent to strengthen the King's Landing garrison
+    public class WildfireIncreaseStrength : Canis.actions.Action
+    {        
+        public WildfireIncreaseStrength(Canis.Match m) : base(m){}
+        public override IEnumerable<Canis.actions.Action> execute()
+        {             
+            var playmat = Match.Playmat as IronPlaymat;
+            var house = playmat.GetHumanPlayer().GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None);
+            var garrison = playmat.GetMapNodeWithIndex(IronNodeIndex.KingsLanding).Children.FirstOrDefault(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Garrison);
+
+            foreach (var node in playmat.Map.Children.ToList()) {
+                var wildfire = node.Children.FirstOrDefault(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Wildfire);
+
+                if (wildfire != null && playmat.FriendlyWarPieceExists(house, node)) {
+                    yield return new Move(playmat.GarrisonDiscard, Match).Targeting(wildfire);
+                    if (garrison != null) {
+                        yield return new ModifyAttribute(IronAttributes.Strength, 1, Match).Targeting(garrison);
+                    }
+                }
+            }
+        }
+    }
+
 }

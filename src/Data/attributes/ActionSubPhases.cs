@@ -1,0 +1,10 @@
+namespace IronCanis.data
+{
+    public enum ActionSubPhases
+    {
+        ResolveRaids = 0,
+        March = 1,
+        ConsolidatePowerTokens = 2,
+        Cleanup = 3
+    }
+}
