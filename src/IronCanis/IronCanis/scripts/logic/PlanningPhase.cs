@@ -4,13 +4,19 @@ using System.Linq;
 using Canis;
 using Canis.actions;
 using Canis.context;
+using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.utils.ids;
+using Canis.utils.localization;
+using gamelib.IronCanis.entities;
+using gamelib.IronCanis.match.actions;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetinformation;
 using Networking.selection.targetresponse;
+using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
+using IronCanis.match.targetpickers;
 using IronCanis.networking.messages.effect;
 using IronCanis.networking.messages;
 using Networking.selection;
@@ -29,44 +35,55 @@ namespace IronCanis.match.actions
 		{
 			IronMatch ironMatch = ((IronMatch)Match);
 
-			IronPlaymat playmat = ironMatch.Playmat;
+			IronPlaymat playmat = ironMatch.IronPlaymat;
 
-            /* Part I - Uncommanded Vassals Choose Orders together */
-		    // Get all uncommanded vassals
-		    List<IronPlayer> allVassals = GetUncommandedVassals();
+			SequenceHelper phaseSequence = new SequenceHelper("PhaseChange", Match);
+			yield return phaseSequence.Start();
+			yield return new ChangeAttribute<int?>(IronAttributes.Phase, (int)IronPhases.Planning, Match).Targeting(playmat);
+			yield return phaseSequence.Stop();
 
-                // Choose Orders together
-		    SequenceHelper sequenceHelper = new SequenceHelper("PlanningPhase.1", Match);
+			/* Part I - Uncommanded Vassals Choose Orders together */
+			List<IronPlayer> allVassals = GetUncommandedVassals();
+			foreach (Action action in AssignTogether(allVassals))
+				yield return action;
+
+			/* Part II - Every other Player chooses orders together, commanders also for their vassals */
+			foreach (Action action in AssignTogether(ironMatch.TurnOrderedPlayers.Except(allVassals).ToList()))
+				yield return action;
+
+			/* Part III - The holder of the Messenger Raven may replace an order or look at the top wildling card */
+			if (((IronMatchInitData)Match.matchInitData).SkipRavenChoice)
+				yield break;
+
+			IronPlayer raven = ironMatch.GetRavenPlayer();
+			var replaceOrder = ActionDecorators.Targeting(new RavenChoice(Match),
+				new SelectTargetsFrom(raven.GetRavenChoices(), Match, false, false).WithKind("RavenChoice").WithPrompt("IronCanis.match.actions.RavenChoice.ReplaceOrder").WithContext(raven));
+			var ravenChoice = ActionDecorators.Targeting(
+				new CustomChoiceActions(Match, replaceOrder, new ViewWildlingChoice(Match)),
+				new SelectedCustomChoice(Match,
+					new LocalizableText("IronCanis.match.actions.RavenChoice.ReplaceOrder"),
+					new LocalizableText("IronCanis.match.actions.RavenChoice.ViewWildlingCard"))
+					.WithSource(raven.EntityID).WithPrompt("IronCanis.match.actions.RavenChoice").WithKind("RavenChoice")).WithContext(raven);
+			yield return new SelectionAction(raven, ravenChoice, "IronCanis.match.actions.RavenChoice.OpponentRavenChoice", Match);
+		}
+
+		private IEnumerable<Action> AssignTogether(List<IronPlayer> players)
+		{
+			if (!players.Any())
+				yield break;
+
+			List<IronPlayer> uncommanded = GetUncommandedVassals();
 			var subActions = new List<IEnumerator<Action>>();
-
-		    foreach (IronPlayer p in allVassals)
-		    {
-				subActions.Add(
-				    new PlayerPlan(Match, p).Targeting(
-				        p.Orders.Children,
-				        p.Orders.Children.Count(), p.Orders.Children.Count(), false,
-                        FiniteTargetPicker.SelectionSubtype.Orders
-				    ));
-		    }
-
-			yield return sequenceHelper.Start();
-
-			Context cc = new Context(Match, null);
-			yield return new ConcurrentCompoundAction(subActions, cc).Until(() => allVassals.All(p => p.GetOrdersAssignments().Any()));
-			yield return sequenceHelper.Stop();
-
-            /* Part II - Every Player (including vassals) chooses orders one after another */
-		    int numOrders = playmat.AllOrders
-                .Select(o => o.Cards.Children.Count())
-                .Sum();
-
-            foreach (IronPlayer p in ironMatch.TurnOrderedPlayers)
-		    {
-				if (p.PlanningGranted)
-					continue;
-				
-				yield return new SelectedFrom<Entity>(p.Orders.Children, numOrders, numOrders).Targeting(p);
+			foreach (IronPlayer p in players)
+			{
+				Action assign = p.IsVassal() && !uncommanded.Contains(p)
+					? new VassalAssignOrders(Match, p, Match.GetNextSelectionCounter())
+					: new AssignOrders(Match, p, Match.GetNextSelectionCounter());
+				subActions.Add(assign.GetEnumerator());
 			}
+
+			yield return new TurnOnSelections("IronCanis.match.actions.OpponentAssignOrders", Match, players.Where(p => !p.IsVassal() || uncommanded.Contains(p)));
+			yield return new SimultaneousAction(subActions, Match);
 		}
 
 		private List<IronPlayer> GetUncommandedVassals()
