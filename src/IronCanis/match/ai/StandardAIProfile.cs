@@ -539,7 +539,7 @@ namespace IronCanis.match.ai {
                 }
             } else if (selection is CustomChoiceRequired ccr10 && selection.Prompt.ID == "IronCanis.match.actions.AeronDamphairAbility") {
                 {
-                    CombatInfo combatInfo = match.Playmat.CombatInfo.Value;
+                    CombatInfo combatInfo = match.IronPlaymat.CombatInfo.Value;
                     int valyrianUserScore = 0;
                     int valyrianUserOpponantScore = 0;
                     // Since we are in this block we know that we are already either the attacker or the defender

@@ -2,6 +2,7 @@ using Canis.entities;
 using Canis.messages;
 using Canis.utils.ids;
 using IronCanis.abilities.AFeastForCrows;
+using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.abilities.ADanceWithDragons;
 using IronCanis.abilities.WesterosAbilities;
 using IronCanis.abilities.Vassals;

@@ -73,6 +73,9 @@ namespace IronCanis.match.entities
         public readonly Entity CancelEntity;
 
         public Entity VassalDeck;
+
+        public AttributeValue<MarchInfo> MarchInfo => GetAttribute(IronAttributes.MarchInfo);
+        public AttributeValue<CombatInfo> CombatInfo => GetAttribute(IronAttributes.CombatInfo);
         #endregion
 
         #region Constructors
