@@ -1,0 +1,9 @@
+namespace Networking.selection
+{
+	public enum TargetStrength
+	{
+		Hint,
+		InsufficientStrength,
+		InsufficientSupply
+	}
+}
