@@ -2,6 +2,7 @@ using Canis.context;
 using Canis.entities;
 using Canis.messages;
 using Canis.utils.ids;
+using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.abilities.Vassals;
 using IronCanis.match.ai;
 

@@ -3,6 +3,7 @@ using Canis.entities;
 using Canis.messages;
 using Canis.utils.ids;
 using IronCanis.abilities.AFeastForCrows;
+using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.abilities.ADanceWithDragons;
 using IronCanis.abilities.WesterosAbilities;
 

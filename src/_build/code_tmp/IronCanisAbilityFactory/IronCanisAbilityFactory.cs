@@ -3,6 +3,7 @@ using Canis.messages;
 using Canis.utils.ids;
 using IronCanis.abilities.AFeastForCrows;
 using IronCanis.abilities.ADanceWithDragons;
+using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.abilities.WesterosAbilities;
 using IronCanis.abilities.Vassals;
 

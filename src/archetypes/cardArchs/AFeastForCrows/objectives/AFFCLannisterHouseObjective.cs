@@ -1,16 +1,9 @@
-using Canis.archetypes;
 using Canis.attributes;
-using Canis.data;
-using Canis.data.archetypes;
-using Canis.elements.cards;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.elements.cards;
-using IronCanis.elements.views.card;
-using IronCanis.utils;
 using UnityEngine;
 using System.Collections.Generic;
 

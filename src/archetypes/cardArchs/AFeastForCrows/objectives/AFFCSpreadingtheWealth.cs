@@ -1,17 +1,10 @@
-using Canis.archetypes;
-using Canis.data;
-using Canis.data.archetypes;
 
 using Canis.utils.localization;
 using IronCanis.data.attributes;
 using Canis.attributes;
 using IronCanis.abilities.AFeastForCrows.objectives;
-using Canis.elements.cards;
 using IronCanis.data;
-using IronCanis.elements.cards;
 using UnityEngine;
-using IronCanis.utils;
-using IronCanis.elements.views.card;
 using Canis.utils.ids;
 using System.Collections.Generic;
 

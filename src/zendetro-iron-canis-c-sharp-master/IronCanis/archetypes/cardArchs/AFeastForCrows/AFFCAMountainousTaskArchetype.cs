@@ -1,3 +1,4 @@
+using IronCanis.abilities.AFeastForCrows.objectives;
 using System.Collections.Generic;
 using IronCanis.data;
 using IronCanis.data.attributes;

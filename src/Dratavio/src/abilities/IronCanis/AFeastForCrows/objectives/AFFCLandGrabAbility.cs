@@ -1,12 +1,10 @@
 using Canis.actions;
-using Canis.Match;
 using gamelib.IronCanis.match.actions.CostActions;
 using IronCanis.match.entities;
 using Canis.utils.ids;
 using Canis.context;
 using Canis.entities;
 using Canis.messages;
-using Canis.Match;
 
 namespace IronCanis.abilities.AFeastForCrows.objectives
 {

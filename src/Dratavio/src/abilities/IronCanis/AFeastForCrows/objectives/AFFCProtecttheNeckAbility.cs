@@ -1,5 +1,4 @@
 using Canis.actions;
-using Canis.Match;
 using gamelib.IronCanis.match.actions.CostActions;
 using IronCanis.data;
 using IronCanis.match.entities;
@@ -7,7 +6,6 @@ using Canis.utils.ids;
 using Canis.context;
 using Canis.entities;
 using Canis.messages;
-using Canis.Match;
 
 namespace IronCanis.abilities.AFeastForCrows.objectives
 {

@@ -1,5 +1,4 @@
 using Canis.actions;
-using Canis.Match;
 using gamelib.IronCanis.match.actions.CostActions;
 using Canis.utils.ids;
 using Canis.context;

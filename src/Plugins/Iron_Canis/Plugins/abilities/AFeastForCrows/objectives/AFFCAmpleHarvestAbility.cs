@@ -1,16 +1,13 @@
 using Canis.entities.ai;
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.entities;
 using Canis.events;
 using Canis.messages;
-using Canis.sets;
 using Canis.utils.ids;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.match.IronAbilities;
 using gamelib.IronCanis.match.actions.CostActions;
 using IronCanis.match.actions;
 

@@ -1,6 +1,5 @@
 using Canis.entities.ai;
 using Canis;
-using Canis.abilities;
 using Canis.actions;
 using Canis.context;
 using Canis.entities;
@@ -8,7 +7,6 @@ using Canis.messages;
 using Canis.utils.ids;
 using IronCanis.data;
 using IronCanis.data.attributes;
-using IronCanis.match.IronAbilities;
 using gamelib.IronCanis.match.actions.CostActions;
 using IronCanis.match.actions;
 
