@@ -1,0 +1,7 @@
+namespace Canis.actions
+{
+	public class NoopAction : Action
+	{
+		public NoopAction(Match m) : base(m) { }
+	}
+}
