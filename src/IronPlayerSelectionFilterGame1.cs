@@ -54,7 +54,7 @@ namespace IronCanis.match
                 MarchResolutionDone(2, NumUnitsAt(FamilyHouses.Stark, IronNodeIndex.GreywaterWatch, 3)),
 
                 // 6
-                LeavePowerBehind(2, FamilyHouses.Stark, null),
+                LeavePowerBehind(2, 0, null),
 
                 // 8
 

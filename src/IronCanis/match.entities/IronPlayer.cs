@@ -648,10 +648,10 @@ namespace IronCanis.match.entities
                         {
                             
                             bool hasCastleOrStronghold = ip.HasCastleOrStronghold(node);
-                            var addedSupportFromKnight = ip.GetAttackPowerForNode(house, node, includeKnight: false, includeArea: hasCastleOrStronghold);
+                            var addedSupportFromKnight = ip.GetAttackPowerForNode(house, node, attackDefense: 0, siegeEngineValid: hasCastleOrStronghold);
                             var addedSupportFromSupport = GetPotentialSupportForLocation(node);
                             var moveToLocationStrength = neutralForce.GetAttributeValue<int>(IronAttributes.Strength, -1);
-                            int myCombatStrength = ip.GetAttackPowerForNode(house, marchInfo.orderToken.Parent, includeKnight: false, includeArea: hasCastleOrStronghold) //totalCombatStrength
+                            int myCombatStrength = ip.GetAttackPowerForNode(house, marchInfo.orderToken.Parent, attackDefense: 0, siegeEngineValid: hasCastleOrStronghold) //totalCombatStrength
                                                    + strengthLeft
                                                    + addedSupportFromKnight
                                                    + addedSupportFromSupport;
@@ -752,7 +752,7 @@ namespace IronCanis.match.entities
                 Entity neutralForce = ip.GetNeutralForce(node);
                 if (neutralForce != null)
                 {
-                    int enemyStr = ip.GetAttackPowerForNode(house, node, includeKnight: false, includeArea: true);
+                    int enemyStr = ip.GetAttackPowerForNode(house, node, attackDefense: 0, siegeEngineValid: true);
                     int supportStr = GetPotentialSupportForLocation(node);
 
                     int moveToLocationStrength = neutralForce.GetAttributeValue<int>(IronAttributes.Strength, -1);

@@ -236,17 +236,17 @@ namespace IronCanis.match {
         }
 
         protected Func<Entity, bool> SelectArchetype(ArchetypeID archID) => ent =>
-            ent[IronAttributes.ArchID].Value == archID;
+            ent.GetAttributeValue(IronAttributes.ArchID) == archID;
 
-        protected Func<Entity, bool> SelectNodeWithIndex(IronNodeIndex index) => ent => ent[IronAttributes.Index].Value == index;
+        protected Func<Entity, bool> SelectNodeWithIndex(IronNodeIndex index) => ent => ent.GetAttributeValue(IronAttributes.Index) == index;
 
         protected Func<Entity, bool> SelectPort() => ent => ent.GetAttributeValue(IronAttributes.IronType, IronTypes.None) == IronTypes.Port;
 
         protected Func<Entity, bool> SelectType(IronTypes ironType, IronNodeIndex source) => ent => {
-            bool isType = ent[IronAttributes.IronType].Value == ironType;
-            bool atSource = ent.Parent[IronAttributes.Index].Value == source;
+            bool isType = ent.GetAttributeValue(IronAttributes.IronType) == ironType;
+            bool atSource = ent.Parent.GetAttributeValue(IronAttributes.Index) == source;
             if (ent.Parent.GetAttributeValue(IronAttributes.IronType, IronTypes.None) == IronTypes.Port) {
-                atSource = ent.Parent.Parent[IronAttributes.Index].Value == source;
+                atSource = ent.Parent.Parent.GetAttributeValue(IronAttributes.Index) == source;
             }
 
             return isType && atSource;

@@ -66,7 +66,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                     }
                 };
 
-                var choiceTargets = new SelectTargetsFrom(targetOptions, Match, keyCheck: false);
+                var choiceTargets = new SelectTargetsFrom(targetOptions, Match, false, ignoreFirst: true);
                 var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithContext(player);
                 Action pickMelisandreAction = new MelisandreAction(Match, Parent.Parent).Targeting(pickContext);
                 yield return new SelectionAction(player, pickMelisandreAction, loc: "IronCanis.abilities.ADanceWithDragons.ADWD_MelisandreAbility.Opponent", Match);

@@ -24,7 +24,7 @@ namespace IronCanis.match.actions
 
             var deck = ip.WildlingDeck;
 
-            if(!deck.IsEmpty())
+            if(!deck.Children.IsEmpty())
             {
                 var topCard = deck.ChildAt(0);
                 var actions1 = new List<Canis.actions.Action>{

@@ -7,6 +7,7 @@ namespace IronCanis.match.ai {
     using dwd.core.match.messages.outgoing;
     using gamelib.IronCanis.entities;
 	using IronCanis.archetypes;
+	using cardArchs = IronCanis.archetypes.cardArchs;
 	using IronCanis.data;
 	using IronCanis.data.attributes;
 	using IronCanis.match;

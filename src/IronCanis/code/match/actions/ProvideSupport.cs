@@ -10,6 +10,7 @@ namespace IronCanis.match.actions {
     using data.attributes;
     using gamelib.IronCanis.entities;
     using match.entities;
+    using Action = Canis.actions.Action;
     
     /// <summary>
     /// Action for current Support after following one.

@@ -7,6 +7,7 @@ namespace IronCanis.match.actions {
     using Canis.entities;
     using data.attributes;
     using match.entities;
+    using Action = Canis.actions.Action;
     
     /// <summary>
     /// Remove a given number of power tokens from the target player.

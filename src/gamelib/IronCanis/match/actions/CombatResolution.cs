@@ -455,7 +455,7 @@ namespace IronCanis.match.actions
 				finalCombatInfo.Winner = defender.AccountID;
 				finalCombatInfo.combatPhase = CombatPhases.Resolution;
 				yield return ActionDecorators.Targeting(new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, finalCombatInfo, Match), ip);
-				foreach (Action action in TutorialCampaignEventEmitter.PostCombatWinAgainstHouse((IronMatch)Match, attackerHouse, defender))
+				foreach (Action action in TutorialCampaignEventEmitter.PostCombatWinAgainstHouse((IronMatch)Match, attackerHouse, defender, false))
 				{
 					yield return action;
 				}

@@ -46,7 +46,7 @@ namespace IronCanis.match.entities {
                     neighbors.AddRange(newNeighborLandNodes.Concat(newNeighborSeaNodes).ToList());
 
                     foreach (var neighbor in newNeighborSeaNodes) {
-                        var newValidRegions = IP.GetLandRegionsOffOfOwnedWater(house, new(), neighbor);
+                        var newValidRegions = IP.GetLandRegionsOffOfOwnedWater(house, new List<Entity>(), neighbor);
                         neighbors.AddRange(newValidRegions);
                     }
                 }

@@ -18,6 +18,7 @@ using IronCanis.match;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
 using IronCanis.networking.messages.effect;
+using Action = Canis.actions.Action;
 
 namespace IronCanis.abilities.WesterosAbilities
 {

@@ -74,7 +74,7 @@ namespace IronCanis.match.actions.FeastForCrows
                     string text = tuple.Item1;
                     var selectionPlayers = tuple.Item2;
 
-                    TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(selectionPlayers, Match, false, false, overrideForce:true).WithPrompt(text).WithKind("ChooseObjectiveToScore");
+                    TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(selectionPlayers, Match, false, false, ignoreFirst:true).WithPrompt(text).WithKind("ChooseObjectiveToScore");
                     picker = (TargetPicker<EntityIDTargetResponses>) picker.WithContext(player);
 
                     // Send the toggle visibility message

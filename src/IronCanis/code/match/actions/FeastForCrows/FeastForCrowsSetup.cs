@@ -38,12 +38,12 @@ namespace IronCanis.match.actions.FeastForCrows
                 var resp = new LocalizableTextVariables("IronCanis.match.actions.FeastForCrows.OpponentFeastForCrowsSetup", variables);
                 responses.Add(player.AccountID, resp);
 
-                TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(player.GetAFFCInitialSelection(), Match, false, true, overrideForce:true)
+                TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(player.GetAFFCInitialSelection(), Match, false, true, ignoreFirst:true)
                                                             .WithPrompt("IronCanis.match.actions.FeastForCrows.FeastForCrowsSetup");
 
                 picker = (TargetPicker<EntityIDTargetResponses>) picker.WithKind("AFFCInitialSelection").WithContext(player);
 
-                Action actionToRun = new MoveStepTwoTargetTo(Match, player.ObjectivesHand, rotationOverriden:true, facingPlayer:player)
+                Action actionToRun = new MoveStepTwoTargetTo(Match, player.ObjectivesHand, turnOffSelection:true, player:player)
                                                             .Targeting(picker);
 
                 actions.Add(actionToRun.GetEnumerator());
@@ -59,7 +59,7 @@ namespace IronCanis.match.actions.FeastForCrows
             foreach (IronPlayer p in im.TurnOrderedPlayers){
                 System.Collections.Generic.List<Entity> scoredCards = p.ScoredObjectives.Children.ToList();
                 foreach(Entity c in scoredCards){
-                    yield return new MoveChosenTargetTo(Match, ip.ObjectiveDeck).Targeting(c);
+                    yield return new Canis.actions.Move(ip.ObjectiveDeck, Match).Targeting(c);
                 }
             }
 

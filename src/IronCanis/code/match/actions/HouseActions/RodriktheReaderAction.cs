@@ -73,7 +73,7 @@ namespace IronCanis.match.actions.HouseActions
                             }
                         } };
 
-            TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(selectionPlayers, Match, false, overrideForce:true);
+            TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(selectionPlayers, Match, false, ignoreFirst:true);
             picker = (TargetPicker<EntityIDTargetResponses>) picker.WithContext(player);
             Action selectedAction = new RodriktheReaderAction2(Match, entity).Targeting(picker);
             // Send the UI to the player to make a selection

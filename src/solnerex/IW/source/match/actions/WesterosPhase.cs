@@ -9,6 +9,7 @@ using Canis.events;
 using Canis.utils.ids;
 using gamelib.IronCanis.match.actions;
 using IronCanis.archetypes;
+using cardArchs = IronCanis.archetypes.cardArchs;
 using IronCanis.abilities;
 using IronCanis.data;
 using IronCanis.data.attributes;

@@ -7,7 +7,7 @@ using Canis.utils.ids;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
-using IronMatch = IronCanis.IronMatch;
+using IronMatch = IronCanis.match.IronMatch;
 using PopupMovie = Canis.actions.PopupMovie;
 using IronPlayer = IronCanis.match.entities.IronPlayer;
 using Action = Canis.actions.Action;
