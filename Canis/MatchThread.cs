@@ -53,11 +53,12 @@ namespace Canis
 			{
 				while (frames.Count > 0)
 				{
-					IEnumerator<Action> top = frames[frames.Count - 1];
+					int i = frames.Count - 1;
+					IEnumerator<Action> top = frames[i];
 					match.currentAction = owner;
 					if (!top.MoveNext())
 					{
-						frames.RemoveAt(frames.Count - 1);
+						frames.RemoveAt(i);
 						continue;
 					}
 					if (top.Current == null)
