@@ -2,7 +2,6 @@ using Canis.entities;
 using Canis.messages;
 using Canis.utils.ids;
 using IronCanis.abilities.AFeastForCrows;
-using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.abilities.ADanceWithDragons;
 using IronCanis.abilities.AFeastForCrows.objectives;
 using IronCanis.abilities.WesterosAbilities;
