@@ -15,6 +15,8 @@ namespace Canis
 			this.match = match;
 		}
 
+		public bool IsEmpty => stack.Done;
+
 		public void PushAction(Action action) => stack.Push(action.GetEnumerator());
 
 		public void Run()

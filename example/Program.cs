@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Canis.json;
+using Canis.utils.ids;
+using IronCanis.data;
+using IronCanis.match;
+using IronCanis.networking.protobuf;
+
+namespace IronCanis.Example
+{
+	/// <summary>Does what the Unity client did: builds the init data, runs the match, prints what it sends and hands typed replies back.</summary>
+	public static class Program
+	{
+		const string Usage = @"usage: dotnet run --project example -- [options]
+  --players N          3 to 6 seats (default 3)
+  --human S,..         seats played from the console (default none)
+  --level L,..         each AI seat's level: 1 easy, 2 medium, 3 hard (default 2)
+  --personality P,..   Balanced, Aggressive, Defensive, Offensive, Builder (default Balanced)
+  --house H,..         each seat's starting house, or None for a random one (default None)
+  --vassal S,..        vassal seats
+  --castles N          castles to win (default 7)
+  --rounds N           rounds (default 10)
+  --seed N             the game's seed (default 1)
+  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons";
+
+		public static int Main(string[] args)
+		{
+			if (args.Contains("--help"))
+			{
+				Console.WriteLine(Usage);
+				return 0;
+			}
+			Dictionary<string, string> opts;
+			try { opts = Parse(args); }
+			catch (ArgumentException e) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
+
+			var initData = BuildInitData(opts);
+			var match = new IronMatch((int)initData.GameID._ID);
+			return Play(match, initData, Console.In, Console.Out);
+		}
+
+		public static Dictionary<string, string> Parse(string[] args)
+		{
+			var opts = new Dictionary<string, string>();
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (!args[i].StartsWith("--"))
+					throw new ArgumentException("unexpected " + args[i]);
+				string key = args[i].Substring(2);
+				bool flag = key == "tides" || key == "affc" || key == "adwd";
+				if (!flag && i + 1 >= args.Length)
+					throw new ArgumentException("--" + key + " needs a value");
+				opts[key] = flag ? "True" : args[++i];
+			}
+			return opts;
+		}
+
+		static List<string> List(Dictionary<string, string> opts, string key, int count, string dflt)
+		{
+			var values = opts.TryGetValue(key, out var v) ? v.Split(',').ToList() : new List<string>();
+			while (values.Count < count)
+				values.Add(values.Count > 0 && key != "house" ? values[values.Count - 1] : dflt);
+			return values;
+		}
+
+		public static IronMatchInitData BuildInitData(Dictionary<string, string> opts)
+		{
+			int Int(string key, int dflt) => opts.TryGetValue(key, out var v) ? int.Parse(v) : dflt;
+			int players = Int("players", 3);
+			if (players < 3 || players > 6)
+				throw new ArgumentException("--players takes 3 to 6");
+			var humans = opts.TryGetValue("human", out var h) ? h.Split(',').Select(int.Parse).ToHashSet() : new HashSet<int>();
+			var vassals = opts.TryGetValue("vassal", out var vs) ? vs.Split(',').Select(int.Parse).ToHashSet() : new HashSet<int>();
+			var levels = List(opts, "level", players, "2");
+			var personalities = List(opts, "personality", players, "Balanced");
+			var houses = List(opts, "house", players, "None");
+
+			var initData = new IronMatchInitData(new GameID(Int("seed", 1)));
+			initData.options["Skirmish"] = "True";
+			initData.CastlesToWin = Int("castles", initData.CastlesToWin);
+			initData.MaxRounds = Int("rounds", initData.MaxRounds);
+			initData.TidesOfBattle = opts.ContainsKey("tides");
+			initData.FeastForCrows = opts.ContainsKey("affc");
+			initData.DanceWithDragons = opts.ContainsKey("adwd");
+			initData.ironPlayers = new List<IronPlayerMatchInitData>();
+			for (int seat = 0; seat < players; seat++)
+			{
+				var account = new AccountID(seat + 1);
+				var player = vassals.Contains(seat) ? new IronPlayerMatchInitData(0, account)
+					: humans.Contains(seat) ? new IronPlayerMatchInitData("Seat" + seat, account)
+					: new IronPlayerMatchInitData(int.Parse(levels[seat]), account);
+				player.StartingHouse = Enum.Parse<FamilyHouses>(houses[seat], true);
+				player.Personality = Enum.Parse<IronAIPlayer.Types.Personality>(personalities[seat], true);
+				initData.ironPlayers.Add(player);
+			}
+			return initData;
+		}
+
+		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
+		{
+			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
+			match.Configure(initData, null);
+			match.InitPVEGame();
+			match.Start();
+			var thread = match.GetThread("match");
+			while (!thread.IsEmpty)
+			{
+				string line = input.ReadLine();
+				if (line == null)
+					return 1;
+				object reply = null;
+				try { reply = JSON.Deserialize(line); } catch (Exception) { }
+				if (reply == null)
+				{
+					output.WriteLine("not JSON: " + line);
+					continue;
+				}
+				match.Write(reply);
+			}
+			foreach (var result in match.GetOrderedPlayerResults())
+				output.WriteLine(JSON.ToJSON(result));
+			return 0;
+		}
+	}
+}
