@@ -1,0 +1,58 @@
+using System.Linq;
+using Canis.actions;
+using Canis.entities;
+using gamelib.IronCanis.entities;
+using IronCanis.data;
+using IronCanis.data.attributes;
+using IronCanis.match.actions;
+using Xunit;
+
+namespace IronCanis.Tests
+{
+	public class CombatTests
+	{
+		[Fact]
+		public void TheLoserLosesItsRoutedUnitsAndAsManyMoreAsTheWinnersSwordsLessItsFortifications()
+		{
+			var match = RuntimeTests.NewMatch();
+			var ip = match.IronPlaymat;
+			var attacker = match.TurnOrderedPlayers[1];
+			var defender = match.TurnOrderedPlayers[2];
+			Entity from = match.Entities.Values.Single(e => e.EntityName == "mapNode.TheFingers");
+			Entity zone = match.Entities.Values.Single(e => e.EntityName == "mapNode.TheTwins");
+
+			// Four knights march from The Fingers into The Twins, held by a routed footman and a footman.
+			var order = attacker.OrderPool.Children.First(o => o.OrderTypes().Contains(OrderTypes.March));
+			order.MoveTo(from);
+			foreach (var knight in attacker.KnightPool.Children.Take(4).ToList())
+				knight.MoveTo(from);
+			var routed = defender.FootmanPool.Children[0];
+			var footman = defender.FootmanPool.Children[1];
+			routed.MoveTo(zone);
+			footman.MoveTo(zone);
+			routed.SetAttribute<bool?>(IronAttributes.Routed, true);
+			// Each side holds one house card: the attacker its most swords, the defender its strongest.
+			foreach (var card in attacker.Hand.Children.OrderByDescending(c => c.GetAttributeValue(IronAttributes.Swords, 0)).Skip(1).ToList())
+				card.MoveTo(attacker.Discard);
+			foreach (var card in defender.Hand.Children.OrderByDescending(c => c.GetAttributeValue(IronAttributes.Strength, 0)).Skip(1).ToList())
+				card.MoveTo(defender.Discard);
+
+			// As MarchResolution starts a combat.
+			var marchInfo = new MarchInfo(order, ip);
+			foreach (var knight in marchInfo.entities)
+				knight.MoveTo(zone);
+			var combat = new CombatInfo(match, zone.EntityID, attacker.AccountID, from.EntityID) { combatPhase = CombatPhases.Initiated };
+			combat.InitialAttackingStrength = combat.GetAttackOrderAndSupportAmt(match);
+			combat.InitialDefendingStrength = combat.GetDefendOrderAndSupportAmt(match);
+			match.Run("match", new AddInitialDefendingSupport(match, combat));
+			match.Run("match", new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, match).Targeting(ip));
+			match.Run("match", new CombatResolution(marchInfo, match));
+
+			Assert.True(match.GetThread("match").IsEmpty);
+			int casualties = attacker.Discard.Children.Single().GetAttributeValue(IronAttributes.Swords, 0)
+				- defender.Discard.Children.Single().GetAttributeValue(IronAttributes.Fortifications, 0);
+			Assert.True(casualties >= 1);
+			Assert.Empty(ip.GetWarPiecesInPlay(defender.House()).Intersect(new[] { routed, footman }));
+		}
+	}
+}
