@@ -35,7 +35,9 @@ namespace IronCanis.Example
 			try { opts = Parse(args); }
 			catch (ArgumentException e) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 
-			var initData = BuildInitData(opts);
+			IronMatchInitData initData;
+			try { initData = BuildInitData(opts); }
+			catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 			var match = new IronMatch((int)initData.GameID._ID);
 			return Play(match, initData, Console.In, Console.Out);
 		}
@@ -118,8 +120,10 @@ namespace IronCanis.Example
 				}
 				match.Write(reply);
 			}
-			foreach (var result in match.GetOrderedPlayerResults())
-				output.WriteLine(JSON.ToJSON(result));
+			var results = match.GetMatchResults();
+			output.WriteLine("Results:");
+			foreach (var p in results.players)
+				output.WriteLine($"  {p.house,-10} castles {p.castles}, land {p.totalLand}, supply {p.supply}{(p.didWin ? "  winner" : "")}");
 			return 0;
 		}
 	}

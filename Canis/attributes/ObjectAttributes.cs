@@ -42,8 +42,9 @@ namespace Canis.attributes
 		public T GetAttributeValue<T>(AttributeDefinition<T?> def, T defaultValue = default) where T : struct
 			=> GetAttribute(def)?.Value ?? defaultValue;
 
+		/// <summary>The stored attribute, or an unstored one holding the default value.</summary>
 		public AttributeValue<T> GetAttribute<T>(AttributeDefinition<T> def)
-			=> attributes.TryGetValue(def.Key, out var attr) ? attr as AttributeValue<T> : null;
+			=> attributes.TryGetValue(def.Key, out var attr) && attr is AttributeValue<T> stored ? stored : new AttributeValue<T>(def.Key, default);
 
 		public SerializableAttributes SerializeAttributes()
 		{

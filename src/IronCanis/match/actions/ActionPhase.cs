@@ -261,7 +261,7 @@ namespace IronCanis.match.actions
                 "IronCanis.match.actions.ActionPhaseConsolidatePowerTokenSubPhase.ChooseOrderToConsolidate");
               targetPicker = (TargetPicker<Entity>)targetPicker.WithContext(player);
               yield return new SelectionAction(player,
-                new ChooseHowToConsolidate(im).Targeted(targetPicker),
+                new gamelib.IronCanis.match.actions.ChooseOrderToConsolidate(im).Targeted(targetPicker),
                 "IronCanis.match.actions.ActionPhaseConsolidatePowerTokenSubPhase.ChooseOrderToConsolidate.Opponent",
                 im);
             }

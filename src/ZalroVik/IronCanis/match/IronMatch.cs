@@ -440,7 +440,8 @@ namespace IronCanis.match
             string gamesPath = Path.Combine(Application.persistentDataPath, "savedGames");
             string jsonGame = ((IronMatchInitData)matchInitData).scenarioID + ".json";
             if (IsSkirmish) jsonGame = "Skirmish.json";
-            File.Delete(Path.Combine(gamesPath, jsonGame));
+            if (File.Exists(Path.Combine(gamesPath, jsonGame)))
+                File.Delete(Path.Combine(gamesPath, jsonGame));
         }
 
         public void applyGameAction(string gameAction)
