@@ -42,6 +42,13 @@ namespace IronCanis.match.actions
 			yield return new ChangeAttribute<int?>(IronAttributes.Phase, (int)IronPhases.Planning, Match).Targeting(playmat);
 			yield return phaseSequence.Stop();
 
+			/* Part 0 - In Iron Throne order, each player takes the next vassal to command this round */
+			List<IronPlayer> commanders = ironMatch.GetNonVassalPlayers(), vassals = ironMatch.GetVassalPlayers();
+			for (int i = 0; i < vassals.Count; i++)
+				yield return new ChangeAttribute<AccountID>(IronAttributes.IsVassalTo, commanders[i % commanders.Count].AccountID, Match).Targeting(vassals[i]);
+			foreach (IronPlayer commander in commanders)
+				yield return new ChangeAttribute<List<AccountID>>(IronAttributes.CommandsVassals, vassals.Where(v => v.IsVassalTo() == commander).Select(v => v.AccountID).ToList(), Match).Targeting(commander);
+
 			/* Part I - Uncommanded Vassals Choose Orders together */
 			List<IronPlayer> allVassals = GetUncommandedVassals();
 			foreach (Action action in AssignTogether(allVassals))

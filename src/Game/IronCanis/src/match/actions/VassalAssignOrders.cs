@@ -6,6 +6,8 @@ using Canis.attributes;
 using Canis.context;
 using Canis.entities;
 using Canis.utils.ids;
+using gamelib.IronCanis.entities;
+using IronCanis.data;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
 using IronCanis.match.targetpickers;
@@ -43,11 +45,12 @@ namespace gamelib.IronCanis.match.actions
             {
                 var ordersChoices = vassal.GetVassalOrdersAssignments();
                 //Assign if there are orders in the pool
-                var prompt = ordersChoices.Keys.All(key => Match.Entities[key].Parent != vassal.OrderPool)
+                var moreToAssign = ordersChoices.Keys.Any(key => Match.Entities[key].IronType() != IronTypes.Order) && vassal.GetValidPlayOrders(true).Any();
+                var prompt = !moreToAssign
                     ? "IronCanis.match.actions.ConfirmOrders"
                     : "IronCanis.match.actions.AssignOrders";
 
-                var assignOrders = new SelectTargetsFrom(ordersChoices, Match, false)
+                var assignOrders = new SelectTargetsFrom(ordersChoices, Match, false, moreToAssign)
                     .WithKind("VassalAssignOrders")
                     .WithPrompt(prompt)
                     .WithSelectionCounter(selectionCounter)
