@@ -39,9 +39,11 @@ namespace Canis.actions
 
 		public Action WithContext(Entity e) => WithContext(new Context(e));
 
+		/// <summary>Gives the action its context; an attached picker asks whoever is now acting (SelectionAction hands a vassal's choice to its commander).</summary>
 		public Action WithContext(Context c)
 		{
 			given = c;
+			(picker as Action)?.WithContext(c);
 			return this;
 		}
 

@@ -100,7 +100,7 @@ namespace IronCanis.Tests
 		}
 
 		[Fact]
-		public void TheCommanderPlacesItsVassalsOrders()
+		public void TheCommanderPlacesItsVassalsOrdersAndMakesItsChoices()
 		{
 			// Seat 0, a console seat, plays Baratheon, first on the Iron Throne track; seat 3 is a vassal.
 			var match = Configured("--players", "4", "--human", "0", "--house", "Baratheon", "--vassal", "3");
@@ -119,6 +119,11 @@ namespace IronCanis.Tests
 			var vassalOrders = requests.Single(r => r.TargetType == "VassalAssignOrders");
 			var vassalAreas = match.IronPlaymat.GetNodesToPlaceOrders(vassal.House()).Select(n => n.EntityID);
 			Assert.Equal(vassalAreas.OrderBy(id => id._ID), vassalOrders.TargetMap.Keys.OrderBy(id => id._ID));
+
+			// A choice the rules give the vassal goes to its commander too (SelectionAction).
+			match.Run("effect", new DestroyUnits(match, 1, vassal));
+			Assert.Equal(vassal.AccountID, human.GetAttributeValue(IronAttributes.SelectingForVassal, AccountID.Empty));
+			Assert.Equal("IronCanis.match.actions.DestroyUnits.ChooseUnits", requests.Last().Prompt.ID);
 		}
 	}
 }
