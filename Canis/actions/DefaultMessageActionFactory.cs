@@ -42,6 +42,7 @@ namespace Canis.actions
 				yield return Match.PreProcessPlayerChoiceWithPlayer(selection, player);
 				if (player.IsAI)
 				{
+					Match.ReseedRandom();
 					yield return Match.GetPreAIDecisionAction(selection);
 					yield return player.GetPlayerPreAIDecisionAction(selection);
 					IEnumerator choice = player.SelectFrom(selection, Match);

@@ -23,10 +23,10 @@ namespace Canis.entities
 
 		public virtual Action GetPlayerPreAIDecisionAction(SelectionMessage selection) => new NoopAction(Match);
 
-		/// <summary>Writes a random valid reply (drawn from Match.SelectionRandom) to the framework's request kinds.</summary>
+		/// <summary>Writes a random valid reply (drawn from Match.Random, as the AI profiles draw) to the framework's request kinds.</summary>
 		public void DefaultRandomChoice(SelectionMessage selection, AIChoiceContext context)
 		{
-			System.Random random = context.match.SelectionRandom;
+			System.Random random = context.match.Random;
 			switch (selection)
 			{
 				case SelectionWithTargetsRequired swtr:
