@@ -22,7 +22,8 @@ namespace IronCanis.Example
   --castles N          castles to win (default 7)
   --rounds N           rounds (default 10)
   --seed N             the game's seed (default 1)
-  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons";
+  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons
+  --load FILE          go on with a saved game (savedGames/Skirmish.json), given the arguments it was started with";
 
 		public static int Main(string[] args)
 		{
@@ -36,7 +37,7 @@ namespace IronCanis.Example
 			catch (ArgumentException e) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 
 			IronMatchInitData initData;
-			try { initData = BuildInitData(opts); }
+			try { initData = SaveGame.Load(opts, BuildInitData(opts)); }
 			catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 			var match = new IronMatch((int)initData.GameID._ID);
 			return Play(match, initData, Console.In, Console.Out);
@@ -104,7 +105,8 @@ namespace IronCanis.Example
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
 			match.Configure(initData, null);
 			match.InitPVEGame();
-			match.Start();
+			if (!initData.IsReconnect)
+				match.Start();
 			var thread = match.GetThread("match");
 			while (!thread.IsEmpty)
 			{
@@ -124,6 +126,11 @@ namespace IronCanis.Example
 			output.WriteLine("Results:");
 			foreach (var p in results.players)
 				output.WriteLine($"  {p.house,-10} castles {p.castles}, land {p.totalLand}, supply {p.supply}{(p.didWin ? "  winner" : "")}");
+			foreach (var p in results.players)
+			{
+				var done = ((IronCanis.match.entities.IronPlayer)match.GetPlayerEntity(p.accountID)).achievements.CompletedAchievements();
+				output.WriteLine($"  {p.house,-10} achievements: {(done.Any() ? string.Join(", ", done) : "none")}");
+			}
 			return 0;
 		}
 	}
