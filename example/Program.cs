@@ -22,7 +22,9 @@ namespace IronCanis.Example
   --castles N          castles to win (default 7)
   --rounds N           rounds (default 10)
   --seed N             the game's seed (default 1)
-  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons";
+  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons
+  --scenario ID        a tutorial or campaign (Tutorial01, Tutorial02, Tutorial02Reload, Tutorial03, Campaign01..Campaign10)
+                       with seat 0 played from the console; takes --seed only";
 
 		public static int Main(string[] args)
 		{
@@ -36,7 +38,7 @@ namespace IronCanis.Example
 			catch (ArgumentException e) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 
 			IronMatchInitData initData;
-			try { initData = BuildInitData(opts); }
+			try { initData = opts.TryGetValue("scenario", out var id) ? Scenario.BuildInitData(id, int.Parse(opts.GetValueOrDefault("seed", "1"))) : BuildInitData(opts); }
 			catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 			var match = new IronMatch((int)initData.GameID._ID);
 			return Play(match, initData, Console.In, Console.Out);
@@ -102,7 +104,8 @@ namespace IronCanis.Example
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
-			match.Configure(initData, null);
+			var drops = Scenario.FilterHumanSeat(match, output);
+			match.Configure(initData, Scenario.BuildAction(match, initData));
 			match.InitPVEGame();
 			match.Start();
 			var thread = match.GetThread("match");
@@ -116,6 +119,11 @@ namespace IronCanis.Example
 				if (reply == null)
 				{
 					output.WriteLine("not JSON: " + line);
+					continue;
+				}
+				if (drops(reply))
+				{
+					output.WriteLine("the scenario's filter drops: " + line);
 					continue;
 				}
 				match.Write(reply);
