@@ -104,7 +104,7 @@ namespace IronCanis.Example
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
-			var drops = Scenario.FilterHumanSeat(match, output);
+			var drops = Scenario.Attach(match, output);
 			match.Configure(initData, Scenario.BuildAction(match, initData));
 			match.InitPVEGame();
 			match.Start();

@@ -68,10 +68,11 @@ namespace IronCanis.Example
 			}
 			return new ChainedAction(match, actions);
 		}
-	
+
 		/// <summary>Does what the client did with a tutorial's selection filter (IronMatch.PreProcessPlayerChoiceWithPlayer hands it to the seat):
-		/// prints the filter before each request it applies to, and gives back a check that refuses a reply the filter drops.</summary>
-		public static Func<object, bool> FilterHumanSeat(IronMatch match, TextWriter output)
+		/// prints the filter before each request it applies to, and gives back a check that refuses a reply the filter drops.
+		/// At the end of a scenario, prints its objectives, CompletedScenarioTasks and the reason the game ended.</summary>
+		public static Func<object, bool> Attach(IronMatch match, TextWriter output)
 		{
 			var names = typeof(IronAttributes).GetFields().Where(f => f.Name.StartsWith("Force") || f.Name.StartsWith("Filter"))
 				.ToDictionary(f => ((IAttributeDefinition)f.GetValue(null)).Key, f => f.Name);
