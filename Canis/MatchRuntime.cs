@@ -17,7 +17,6 @@ namespace Canis
 		readonly Dictionary<int, MatchThread> awaiting = new Dictionary<int, MatchThread>();
 		readonly Dictionary<int, object> responses = new Dictionary<int, object>();
 		int lastSelectionCounter;
-		internal int responsesReceived;
 		internal MatchThread runningThread;
 		internal Action currentAction;
 		internal readonly List<EventListener> listeners = new List<EventListener>();
@@ -65,7 +64,6 @@ namespace Canis
 			if (!awaiting.Remove(counter, out thread))
 				return false;
 			responses[counter] = response;
-			responsesReceived++;
 			return true;
 		}
 

@@ -22,7 +22,9 @@ namespace IronCanis.Example
   --castles N          castles to win (default 7)
   --rounds N           rounds (default 10)
   --seed N             the game's seed (default 1)
-  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons";
+  --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons
+  --online             play through AsmodeeMatch and the Asmodee server stand-in (one --human seat)
+  --reconnect N        online: leave after turn index N and reconnect from the server's state";
 
 		public static int Main(string[] args)
 		{
@@ -38,6 +40,8 @@ namespace IronCanis.Example
 			IronMatchInitData initData;
 			try { initData = BuildInitData(opts); }
 			catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
+			if (opts.ContainsKey("online"))
+				return Online.Play(opts, initData, Console.In, Console.Out);
 			var match = new IronMatch((int)initData.GameID._ID);
 			return Play(match, initData, Console.In, Console.Out);
 		}
@@ -50,7 +54,7 @@ namespace IronCanis.Example
 				if (!args[i].StartsWith("--"))
 					throw new ArgumentException("unexpected " + args[i]);
 				string key = args[i].Substring(2);
-				bool flag = key == "tides" || key == "affc" || key == "adwd";
+				bool flag = key == "tides" || key == "affc" || key == "adwd" || key == "online";
 				if (!flag && i + 1 >= args.Length)
 					throw new ArgumentException("--" + key + " needs a value");
 				opts[key] = flag ? "True" : args[++i];

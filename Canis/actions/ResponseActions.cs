@@ -42,16 +42,15 @@ namespace Canis.actions
 		}
 	}
 
-	/// <summary>Blocks the thread until the next reply, to any request, has come.</summary>
+	/// <summary>Blocks the thread once, until it is run again (a reply came, or the server changed whose turn it is);
+	/// the caller's loop checks again what it waits for.</summary>
 	public class WaitForParallelResponse : Action
 	{
 		public WaitForParallelResponse(Match m) : base(m) { }
 
 		public override IEnumerable<Action> execute()
 		{
-			int seen = Match.responsesReceived;
-			while (Match.responsesReceived == seen)
-				yield return null;
+			yield return null;
 		}
 	}
 }

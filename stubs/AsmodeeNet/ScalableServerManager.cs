@@ -100,13 +100,14 @@ namespace AsmodeeNet.Network.ScalableServer
 		public int TurnIndex { get; internal set; } = 1;
 		public GameStatus Status { get; internal set; } = GameStatus.Running;
 		public List<FinalScore> FinalScores { get; internal set; }
+		// The turn time given with the last commit, in seconds (0: the server's default).
+		public int IdleTime { get; internal set; }
+		public int PauseTime { get; internal set; }
 
 		internal List<int> NextPlayerIds;
 		internal List<int> SimultaneousPlayers = new List<int>();
 		internal readonly Dictionary<int, byte[]> UserData = new Dictionary<int, byte[]>();
 		internal readonly List<int> Forfeiters = new List<int>();
-		internal int PauseTime;
-		internal int IdleTime;
 
 		internal bool IsLocal(int playerId) => playerId == LocalPlayerId || AiPlayerIds.Contains(playerId);
 

@@ -70,6 +70,7 @@ namespace IronCanis.match
             {
                 ironmatch.addToAllianceMsgs(glm);
             }
+            ironmatch.AsmodeeMatch?.UpdateAllianceActions(glm);
         }
 
         public Action HandleGameLogMessage(GameLogMessage glm)

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AsmodeeNet.Foundation;
+using AsmodeeNet.Network.ScalableServer;
+using Canis.json;
+using com.daysofwonder;
+using IronCanis.match;
+using IronCanis.networking.protobuf;
+
+namespace IronCanis.Example
+{
+	/// <summary>--online: what the Unity client did in an online game, against the in-process Asmodee server stand-in
+	/// (stubs/AsmodeeNet). The match runs through AsmodeeMatch; the console seat is the local player, and this client
+	/// also plays the AI seats. A typed reply (it has a "counter") goes to IronMatch.Write; any other message
+	/// (ResignPBMGame, SetTimer, ClearTimer) to the match's message router. --reconnect N leaves the game after turn
+	/// index N and joins it again from the state the server keeps.</summary>
+	public static class Online
+	{
+		public static int Play(Dictionary<string, string> opts, IronMatchInitData initData, TextReader input, TextWriter output)
+		{
+			var humans = initData.ironPlayers.Where(p => p.isHuman).ToList();
+			if (humans.Count != 1)
+			{
+				Console.Error.WriteLine("--online needs one --human seat");
+				return 2;
+			}
+			initData.options.Remove("Skirmish");
+			initData.IsLiveGame = true;
+			int local = (int)humans[0].accountID._ID;
+			int reconnectAt = opts.TryGetValue("reconnect", out var r) ? int.Parse(r) : -1;
+
+			CoreApplication.Instance = new CoreApplication();
+			var server = CoreApplication.Instance.ScalableServerManager;
+			var game = server.CreateGame(initData.GameID._ID, local, initData.ironPlayers.Select(p => (int)p.accountID._ID),
+				initData.ironPlayers.Where(p => !p.isHuman).Select(p => (int)p.accountID._ID));
+			var match = Join(initData, local, output);
+			int turn = game.TurnIndex;
+			while (true)
+			{
+				if (server.Pump() > 0)
+				{
+					if (game.TurnIndex != turn)
+						output.WriteLine($"server: turn index {turn = game.TurnIndex}, state {game.State.Length} bytes, idle time {game.IdleTime} s, pause time {game.PauseTime} s, "
+							+ $"alliance actions {IronGameState.Parser.ParseFrom(game.State).AllianceActions.Count}");
+					if (reconnectAt >= 0 && turn > reconnectAt)
+					{
+						reconnectAt = -1;
+						output.WriteLine("client: leaves the game and reconnects");
+						match.ReloadingMatch = true;
+						match.CleanupAsmodeeMatch();
+						initData.IsReconnect = true;
+						match = Join(initData, local, output);
+					}
+					continue;
+				}
+				if (game.Status != GameStatus.Running)
+					break;
+				string line = input.ReadLine();
+				if (line == null)
+					return 1;
+				object reply = null;
+				try { reply = JSON.Deserialize(line); } catch (Exception) { }
+				if (reply == null)
+					output.WriteLine("not JSON: " + line);
+				else if (reply is Dictionary<string, object> message && !message.ContainsKey("counter"))
+					match.MessageRouter.Handle(reply, message.TryGetValue("name", out var name) ? name as string : null, humans[0].accountID);
+				else
+					match.Write(reply);
+			}
+			if (game.FinalScores == null)
+			{
+				output.WriteLine("Game over without scores (forfeited)");
+				return 0;
+			}
+			output.WriteLine("Final scores:");
+			foreach (var score in game.FinalScores)
+				output.WriteLine($"  player {score.PlayerId}  rank {score.GameRank}  score {score.GameScore}");
+			return 0;
+		}
+
+		// A new match on the game, fresh or (initData.IsReconnect) caught up from the server's state.
+		static IronMatch Join(IronMatchInitData initData, int local, TextWriter output)
+		{
+			var match = new IronMatch((int)initData.GameID._ID);
+			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
+			match.Configure(initData, null);
+			match.InitAsmodeeMatch(local);
+			if (!initData.IsReconnect)
+				match.Start();
+			return match;
+		}
+	}
+}
