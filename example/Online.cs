@@ -8,14 +8,19 @@ using Canis.json;
 using com.daysofwonder;
 using IronCanis.match;
 using IronCanis.networking.protobuf;
+using Canis.messages.sequence;
+using Networking.selection.messages;
+using Networking.selection.messages.outgoing;
 
 namespace IronCanis.Example
 {
 	/// <summary>--online: what the Unity client did in an online game, against the in-process Asmodee server stand-in
 	/// (stubs/AsmodeeNet). The match runs through AsmodeeMatch; the console seat is the local player, and this client
-	/// also plays the AI seats. A typed reply (it has a "counter") goes to IronMatch.Write; any other message
-	/// (ResignPBMGame, SetTimer, ClearTimer) to the match's message router. --reconnect N leaves the game after turn
-	/// index N and joins it again from the state the server keeps.</summary>
+	/// also plays the AI seats. Each pass steps the match thread (the client's frame) and delivers what the server sent;
+	/// with nothing to deliver, a typed line is read: a reply (it has a "counter") goes to IronMatch.Write, any other
+	/// message (ResignPBMGame, SetTimer, ClearTimer) to the match's message router. --reconnect N leaves the game after
+	/// turn index N and joins it again, a new match caught up from the state the server keeps; a reply to a request of
+	/// the match left behind is dropped.</summary>
 	public static class Online
 	{
 		public static int Play(Dictionary<string, string> opts, IronMatchInitData initData, TextReader input, TextWriter output)
@@ -35,10 +40,12 @@ namespace IronCanis.Example
 			var server = CoreApplication.Instance.ScalableServerManager;
 			var game = server.CreateGame(initData.GameID._ID, local, initData.ironPlayers.Select(p => (int)p.accountID._ID),
 				initData.ironPlayers.Where(p => !p.isHuman).Select(p => (int)p.accountID._ID));
-			var match = Join(initData, local, output);
-			int turn = game.TurnIndex;
+			var asked = new HashSet<int>();
+			var match = Join(initData, local, output, asked);
+			int turn = game.TurnIndex, timedOutAt = 0;
 			while (true)
 			{
+				match.GetThread("match").Run();
 				if (server.Pump() > 0)
 				{
 					if (game.TurnIndex != turn)
@@ -51,12 +58,26 @@ namespace IronCanis.Example
 						match.ReloadingMatch = true;
 						match.CleanupAsmodeeMatch();
 						initData.IsReconnect = true;
-						match = Join(initData, local, output);
+						asked.Clear();
+						match = Join(initData, local, output, asked);
 					}
 					continue;
 				}
 				if (game.Status != GameStatus.Running)
 					break;
+				if (!asked.Any(match.HasPendingResponse))
+				{
+					// Nothing is asked of the console seat, yet the server waits on it: its idle timer runs out.
+					if (timedOutAt == turn)
+					{
+						Console.Error.WriteLine("the game is stuck at turn index " + turn);
+						return 1;
+					}
+					output.WriteLine($"server: player {local} timed out");
+					server.TimeOut(game.GameId, local);
+					timedOutAt = turn;
+					continue;
+				}
 				string line = input.ReadLine();
 				if (line == null)
 					return 1;
@@ -66,6 +87,8 @@ namespace IronCanis.Example
 					output.WriteLine("not JSON: " + line);
 				else if (reply is Dictionary<string, object> message && !message.ContainsKey("counter"))
 					match.MessageRouter.Handle(reply, message.TryGetValue("name", out var name) ? name as string : null, humans[0].accountID);
+				else if (reply is ISelectionCounter selection && !asked.Contains(selection.GetCounter()))
+					output.WriteLine("client: drops a reply to a request this match didn't make: " + line);
 				else
 					match.Write(reply);
 			}
@@ -81,10 +104,15 @@ namespace IronCanis.Example
 		}
 
 		// A new match on the game, fresh or (initData.IsReconnect) caught up from the server's state.
-		static IronMatch Join(IronMatchInitData initData, int local, TextWriter output)
+		static IronMatch Join(IronMatchInitData initData, int local, TextWriter output, HashSet<int> asked)
 		{
 			var match = new IronMatch((int)initData.GameID._ID);
-			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
+			match.OnMessage = (account, message) =>
+			{
+				if (message is SequenceMessage { Message: SelectionMessage request })
+					asked.Add(request.Counter);
+				output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
+			};
 			match.Configure(initData, null);
 			match.InitAsmodeeMatch(local);
 			if (!initData.IsReconnect)

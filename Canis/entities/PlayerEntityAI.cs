@@ -26,7 +26,7 @@ namespace Canis.entities
 		/// <summary>Writes a random valid reply (drawn from Match.SelectionRandom) to the framework's request kinds.</summary>
 		public void DefaultRandomChoice(SelectionMessage selection, AIChoiceContext context)
 		{
-			System.Random random = context.match.SelectionRandom;
+			System.Random random = context.match.Random;
 			switch (selection)
 			{
 				case SelectionWithTargetsRequired swtr:
