@@ -6,6 +6,7 @@ using AsmodeeNet.Foundation;
 using AsmodeeNet.Network.ScalableServer;
 using Canis.json;
 using com.daysofwonder;
+using IronCanis.data.attributes;
 using IronCanis.match;
 using IronCanis.networking.protobuf;
 using Canis.messages.sequence;
@@ -86,7 +87,11 @@ namespace IronCanis.Example
 				if (reply == null)
 					output.WriteLine("not JSON: " + line);
 				else if (reply is Dictionary<string, object> message && !message.ContainsKey("counter"))
-					match.MessageRouter.Handle(reply, message.TryGetValue("name", out var name) ? name as string : null, humans[0].accountID);
+				{
+					bool handled = match.MessageRouter.Handle(reply, message.TryGetValue("name", out var name) ? name as string : null, humans[0].accountID);
+					output.WriteLine($"client: {name} {(handled ? "handled" : "not handled")}; turn timer {match.Playmat.GetAttributeValue(IronAttributes.IdleTimerOverride, 0)} s, "
+						+ $"pause {match.Playmat.GetAttributeValue(IronAttributes.PauseTimerAmount, 0)} ms");
+				}
 				else if (reply is ISelectionCounter selection && !asked.Contains(selection.GetCounter()))
 					output.WriteLine("client: drops a reply to a request this match didn't make: " + line);
 				else
