@@ -79,21 +79,18 @@ namespace IronCanis.Example
 					timedOutAt = turn;
 					continue;
 				}
-				string line = input.ReadLine();
-				if (line == null)
+				if (!Program.ReadReply(input, output, out object reply))
 					return 1;
-				object reply = null;
-				try { reply = JSON.Deserialize(line); } catch (Exception) { }
 				if (reply == null)
-					output.WriteLine("not JSON: " + line);
-				else if (reply is Dictionary<string, object> message && !message.ContainsKey("counter"))
+					continue;
+				if (reply is Dictionary<string, object> message && !message.ContainsKey("counter"))
 				{
 					bool handled = match.MessageRouter.Handle(reply, message.TryGetValue("name", out var name) ? name as string : null, humans[0].accountID);
 					output.WriteLine($"client: {name} {(handled ? "handled" : "not handled")}; turn timer {match.Playmat.GetAttributeValue(IronAttributes.IdleTimerOverride, 0)} s, "
 						+ $"pause {match.Playmat.GetAttributeValue(IronAttributes.PauseTimerAmount, 0)} ms");
 				}
 				else if (reply is ISelectionCounter selection && !asked.Contains(selection.GetCounter()))
-					output.WriteLine("client: drops a reply to a request this match didn't make: " + line);
+					output.WriteLine("client: drops a reply to a request this match didn't make: " + JSON.ToJSON(reply));
 				else
 					match.Write(reply);
 			}

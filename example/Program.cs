@@ -103,6 +103,19 @@ namespace IronCanis.Example
 			return initData;
 		}
 
+		/// <summary>Reads a typed line: false at the end of input; a line that isn't JSON is said so and gives null.</summary>
+		public static bool ReadReply(System.IO.TextReader input, System.IO.TextWriter output, out object reply)
+		{
+			reply = null;
+			string line = input.ReadLine();
+			if (line == null)
+				return false;
+			try { reply = JSON.Deserialize(line); } catch (Exception) { }
+			if (reply == null)
+				output.WriteLine("not JSON: " + line);
+			return true;
+		}
+
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
@@ -112,17 +125,10 @@ namespace IronCanis.Example
 			var thread = match.GetThread("match");
 			while (!thread.IsEmpty)
 			{
-				string line = input.ReadLine();
-				if (line == null)
+				if (!ReadReply(input, output, out object reply))
 					return 1;
-				object reply = null;
-				try { reply = JSON.Deserialize(line); } catch (Exception) { }
-				if (reply == null)
-				{
-					output.WriteLine("not JSON: " + line);
-					continue;
-				}
-				match.Write(reply);
+				if (reply != null)
+					match.Write(reply);
 			}
 			var results = match.GetMatchResults();
 			output.WriteLine("Results:");
