@@ -25,7 +25,9 @@ namespace IronCanis.Example
   --tides --affc --adwd   Tides of Battle, A Feast For Crows, A Dance With Dragons
   --scenario ID        a tutorial or campaign (Tutorial01, Tutorial02, Tutorial02Reload, Tutorial03, Campaign01..Campaign10)
                        with seat 0 played from the console; takes --seed only
-  --load FILE          go on with a saved game (savedGames/Skirmish.json or <scenario>.json), given the arguments it was started with";
+  --load FILE          go on with a saved game (savedGames/Skirmish.json or <scenario>.json), given the arguments it was started with
+  --online             play through AsmodeeMatch and the Asmodee server stand-in (one --human seat)
+  --reconnect N        online: leave after turn index N and reconnect from the server's state";
 
 		public static int Main(string[] args)
 		{
@@ -41,6 +43,8 @@ namespace IronCanis.Example
 			IronMatchInitData initData;
 			try { initData = SaveGame.Load(opts, opts.TryGetValue("scenario", out var id) ? Scenario.BuildInitData(id, int.Parse(opts.GetValueOrDefault("seed", "1"))) : BuildInitData(opts)); }
 			catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
+			if (opts.ContainsKey("online"))
+				return Online.Play(opts, initData, Console.In, Console.Out);
 			var match = new IronMatch((int)initData.GameID._ID);
 			return Play(match, initData, Console.In, Console.Out);
 		}
@@ -53,7 +57,7 @@ namespace IronCanis.Example
 				if (!args[i].StartsWith("--"))
 					throw new ArgumentException("unexpected " + args[i]);
 				string key = args[i].Substring(2);
-				bool flag = key == "tides" || key == "affc" || key == "adwd";
+				bool flag = key == "tides" || key == "affc" || key == "adwd" || key == "online";
 				if (!flag && i + 1 >= args.Length)
 					throw new ArgumentException("--" + key + " needs a value");
 				opts[key] = flag ? "True" : args[++i];
@@ -102,6 +106,19 @@ namespace IronCanis.Example
 			return initData;
 		}
 
+		/// <summary>Reads a typed line: false at the end of input; a line that isn't JSON is said so and gives null.</summary>
+		public static bool ReadReply(System.IO.TextReader input, System.IO.TextWriter output, out object reply)
+		{
+			reply = null;
+			string line = input.ReadLine();
+			if (line == null)
+				return false;
+			try { reply = JSON.Deserialize(line); } catch (Exception) { }
+			if (reply == null)
+				output.WriteLine("not JSON: " + line);
+			return true;
+		}
+
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
@@ -113,19 +130,13 @@ namespace IronCanis.Example
 			var thread = match.GetThread("match");
 			while (!thread.IsEmpty)
 			{
-				string line = input.ReadLine();
-				if (line == null)
+				if (!ReadReply(input, output, out object reply))
 					return 1;
-				object reply = null;
-				try { reply = JSON.Deserialize(line); } catch (Exception) { }
 				if (reply == null)
-				{
-					output.WriteLine("not JSON: " + line);
 					continue;
-				}
 				if (drops(reply))
 				{
-					output.WriteLine("the scenario's filter drops: " + line);
+					output.WriteLine("the scenario's filter drops: " + JSON.ToJSON(reply));
 					continue;
 				}
 				match.Write(reply);
