@@ -24,13 +24,13 @@ namespace Canis.entities
 		public virtual Action GetPlayerPreAIDecisionAction(SelectionMessage selection) => new NoopAction(Match);
 
 		/// <summary>Writes a random valid reply (drawn from Match.SelectionRandom) to the framework's request kinds.</summary>
-		public void DefaultRandomChoice(SelectionMessage selection, AIChoiceContext context)
+		public virtual void DefaultRandomChoice(SelectionMessage selection, AIChoiceContext context)
 		{
 			System.Random random = context.match.SelectionRandom;
 			switch (selection)
 			{
 				case SelectionWithTargetsRequired swtr:
-					if (swtr.TargetMap == null || swtr.TargetMap.Count == 0)
+					if (swtr.TargetMap == null || swtr.TargetMap.Count == 0 || !swtr.Forced && random.Next(swtr.TargetMap.Count + 1) == 0)
 					{
 						context.match.Write(new SelectionWithTargets(swtr, null, new List<TargetResponse>()));
 						return;

@@ -4,6 +4,7 @@ using Canis.entities;
 using gamelib.IronCanis.entities;
 using IronCanis.data;
 using IronCanis.data.attributes;
+using IronCanis.match;
 using IronCanis.match.actions;
 using Xunit;
 
@@ -11,6 +12,32 @@ namespace IronCanis.Tests
 {
 	public class CombatTests
 	{
+		/// <summary>Seat 1's march order and that many of its knights in The Fingers, next to The Twins.</summary>
+		internal static (Entity order, Entity from, Entity zone) KnightsInTheFingers(IronMatch match, int knights)
+		{
+			var attacker = match.TurnOrderedPlayers[1];
+			var order = attacker.OrderPool.Children.First(o => o.OrderTypes().Contains(OrderTypes.March));
+			Entity from = match.Entities.Values.Single(e => e.EntityName == "mapNode.TheFingers");
+			order.MoveTo(from);
+			foreach (var knight in attacker.KnightPool.Children.Take(knights).ToList())
+				knight.MoveTo(from);
+			return (order, from, match.Entities.Values.Single(e => e.EntityName == "mapNode.TheTwins"));
+		}
+
+		/// <summary>As MarchResolution starts a combat: the units under the march order move into the zone and the battle is resolved.</summary>
+		internal static void Fight(IronMatch match, Entity order, Entity from, Entity zone)
+		{
+			var marchInfo = new MarchInfo(order, match.IronPlaymat);
+			foreach (var unit in marchInfo.entities)
+				unit.MoveTo(zone);
+			var combat = new CombatInfo(match, zone.EntityID, order.OwningPlayer.AccountID, from.EntityID) { combatPhase = CombatPhases.Initiated };
+			combat.InitialAttackingStrength = combat.GetAttackOrderAndSupportAmt(match);
+			combat.InitialDefendingStrength = combat.GetDefendOrderAndSupportAmt(match);
+			match.Run("match", new AddInitialDefendingSupport(match, combat));
+			match.Run("match", new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, match).Targeting(match.IronPlaymat));
+			match.Run("match", new CombatResolution(marchInfo, match));
+		}
+
 		[Fact]
 		public void TheLoserLosesItsRoutedUnitsAndAsManyMoreAsTheWinnersSwordsLessItsFortifications()
 		{
@@ -18,14 +45,9 @@ namespace IronCanis.Tests
 			var ip = match.IronPlaymat;
 			var attacker = match.TurnOrderedPlayers[1];
 			var defender = match.TurnOrderedPlayers[2];
-			Entity from = match.Entities.Values.Single(e => e.EntityName == "mapNode.TheFingers");
-			Entity zone = match.Entities.Values.Single(e => e.EntityName == "mapNode.TheTwins");
 
 			// Four knights march from The Fingers into The Twins, held by a routed footman and a footman.
-			var order = attacker.OrderPool.Children.First(o => o.OrderTypes().Contains(OrderTypes.March));
-			order.MoveTo(from);
-			foreach (var knight in attacker.KnightPool.Children.Take(4).ToList())
-				knight.MoveTo(from);
+			var (order, from, zone) = KnightsInTheFingers(match, 4);
 			var routed = defender.FootmanPool.Children[0];
 			var footman = defender.FootmanPool.Children[1];
 			routed.MoveTo(zone);
@@ -37,16 +59,7 @@ namespace IronCanis.Tests
 			foreach (var card in defender.Hand.Children.OrderByDescending(c => c.GetAttributeValue(IronAttributes.Strength, 0)).Skip(1).ToList())
 				card.MoveTo(defender.Discard);
 
-			// As MarchResolution starts a combat.
-			var marchInfo = new MarchInfo(order, ip);
-			foreach (var knight in marchInfo.entities)
-				knight.MoveTo(zone);
-			var combat = new CombatInfo(match, zone.EntityID, attacker.AccountID, from.EntityID) { combatPhase = CombatPhases.Initiated };
-			combat.InitialAttackingStrength = combat.GetAttackOrderAndSupportAmt(match);
-			combat.InitialDefendingStrength = combat.GetDefendOrderAndSupportAmt(match);
-			match.Run("match", new AddInitialDefendingSupport(match, combat));
-			match.Run("match", new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, match).Targeting(ip));
-			match.Run("match", new CombatResolution(marchInfo, match));
+			Fight(match, order, from, zone);
 
 			Assert.True(match.GetThread("match").IsEmpty);
 			int casualties = attacker.Discard.Children.Single().GetAttributeValue(IronAttributes.Swords, 0)

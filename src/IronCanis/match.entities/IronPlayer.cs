@@ -29,7 +29,7 @@ using Action = Canis.actions.Action;
 
 namespace IronCanis.match.entities
 {
-    public class IronPlayer : PlayerEntity
+    public partial class IronPlayer : PlayerEntity
     {
         public readonly Entity Hand, Discard, ShipPool, KnightPool, FootmanPool, SiegeEnginePool, PowerPool, OrderPool, TidesOfBattleArea;
         public readonly Entity ObjectivesHand;

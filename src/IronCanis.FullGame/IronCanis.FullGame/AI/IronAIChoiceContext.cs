@@ -93,9 +93,9 @@ namespace IronCanis.match.ai
                     return WorstCardChoice(inner);
                 case "IronCanis.match.actions.CerseiLannisterAbility":
                 case "IronCanis.match.actions.QueenofThornsAbility":
-                    RemoveEnemyOrder remove = new RemoveEnemyOrder();
+                    RemoveEnemyOrder remove = new RemoveEnemyOrder { player = Player, match = ironMatch, playmat = ironPlaymat };
                     
-                    return new SimpleAIChoice(inner.EntityID, remove.GetWeight(inner));
+                    return new SimpleAIChoice(inner.EntityID, remove.GetWeight(ironPlaymat.GetOrder(inner)));
                 default:
                     return new SimpleAIChoice(null, -1);
             }

@@ -67,7 +67,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                 };
 
                 var choiceTargets = new SelectTargetsFrom(targetOptions, Match, false, ignoreFirst: true);
-                var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithContext(player);
+                var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithPrompt("IronCanis.abilities.ADanceWithDragons.ADWD_MelisandreAbility").WithContext(player);
                 Action pickMelisandreAction = new MelisandreAction(Match, Parent.Parent).Targeting(pickContext);
                 yield return new SelectionAction(player, pickMelisandreAction, loc: "IronCanis.abilities.ADanceWithDragons.ADWD_MelisandreAbility.Opponent", Match);
             }

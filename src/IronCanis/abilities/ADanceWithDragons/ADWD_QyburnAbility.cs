@@ -71,7 +71,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                     };
 
                     var choiceTargets = new SelectTargetsFrom(targetOptions, Match, false, ignoreFirst: true);
-                    var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithContext(player);
+                    var pickContext = (TargetPicker<EntityIDTargetResponses>)choiceTargets.WithPrompt("IronCanis.abilities.ADanceWithDragons.ADWD_QyburnAbility").WithContext(player);
                     Action pickQyburnAction = new QyburnAction(Match, Parent.Parent).Targeting(pickContext);
                     yield return new SelectionAction(player, pickQyburnAction, loc: $"IronCanis.abilities.ADanceWithDragons.ADWD_QyburnAbility.Opponent", Match);
                 }

@@ -60,7 +60,7 @@ namespace IronCanis.abilities.ADanceWithDragons
                     } }
                 },Match, false, false, true);
 
-            selfTarget = (TargetPicker<EntityIDTargetResponses>)selfTarget.WithContext(me);
+            selfTarget = (TargetPicker<EntityIDTargetResponses>)selfTarget.WithPrompt("IronCanis.abilities.ADanceWithDragons.ADWD_RodriktheReaderAction").WithContext(me);
             var action = ActionDecorators.Targeting(new RodriktheReaderAction3(Match), selfTarget);
             yield return new SelectionAction(me, action, "IronCanis.abilities.ADanceWithDragons.ADWD_RodriktheReaderAbility.Opponent", Match);
         }

@@ -74,7 +74,7 @@ namespace IronCanis.match.actions.HouseActions
                         } };
 
             TargetPicker<EntityIDTargetResponses> picker = new SelectTargetsFrom(selectionPlayers, Match, false, ignoreFirst:true);
-            picker = (TargetPicker<EntityIDTargetResponses>) picker.WithContext(player);
+            picker = (TargetPicker<EntityIDTargetResponses>) picker.WithPrompt("IronCanis.abilities.ADanceWithDragons.ADWD_RodriktheReaderAction").WithContext(player);
             Action selectedAction = new RodriktheReaderAction2(Match, entity).Targeting(picker);
             // Send the UI to the player to make a selection
             yield return new SelectionAction(player, selectedAction, "IronCanis.abilities.ADanceWithDragons.ADWD_RodriktheReaderAbility.Opponent", Match);
