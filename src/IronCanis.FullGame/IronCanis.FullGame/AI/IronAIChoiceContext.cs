@@ -46,7 +46,7 @@ namespace IronCanis.match.ai
                 case "IronCanis.match.actions.ActionPhase.MarchChoice":
                 case "IronCanis.match.actions.ConfirmOrders":
                 case "IronCanis.match.actions.AssignOrders":
-                case "IronCanis.match.actions.GetReconcileChoices":
+                case "IronCanis.match.actions.SupplyAndReconcile":
                 case "IronCanis.match.actions.CombatResolution.SpotToRetreatTo":
                 case "IronCanis.match.actions.Muster.MusterInSeaChoice":
                 case "IronCanis.match.actions.CombatResolution.UnitsToDestroy":
@@ -74,7 +74,7 @@ namespace IronCanis.match.ai
                     return tempProf.GetOrderWeight(outer, inner);
                 case "IronCanis.match.actions.ActionPhase.RaidChoice":
                     return GetRaidWeight(outer, inner);
-                case "IronCanis.match.actions.GetReconcileChoices":
+                case "IronCanis.match.actions.SupplyAndReconcile":
                     return GetReconcileChoice(inner);
                 case "IronCanis.match.actions.ActionPhase.MarchChoice":
                     return GetMarchOrdersToResolveOrder(inner);
