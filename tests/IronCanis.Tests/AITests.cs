@@ -17,7 +17,8 @@ namespace IronCanis.Tests
 {
 	public class AITests
 	{
-		static IronMatch NewMatch(params string[] args)
+		/// <summary>A match configured from the example's arguments, as its start builds one.</summary>
+		internal static IronMatch NewMatch(params string[] args)
 		{
 			var initData = Program.BuildInitData(Program.Parse(args));
 			var match = new IronMatch((int)initData.GameID._ID);

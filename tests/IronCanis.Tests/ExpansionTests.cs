@@ -20,18 +20,10 @@ namespace IronCanis.Tests
 {
 	public class ExpansionTests
 	{
-		static IronMatch Configured(params string[] args)
-		{
-			var match = new IronMatch(1);
-			match.Configure(Program.BuildInitData(Program.Parse(args)), null);
-			match.InitPVEGame();
-			return match;
-		}
-
 		[Fact]
 		public void AFeastForCrowsHouseObjectiveScoresItsPointsOnceItsAreasAreHeld()
 		{
-			var match = Configured("--players", "4", "--affc", "--house", "Lannister");
+			var match = AITests.NewMatch("--players", "4", "--affc", "--house", "Lannister");
 			var lannister = match.TurnOrderedPlayers.Single(p => p.House() == FamilyHouses.Lannister);
 			var objective = lannister.ObjectivesHand.Children.Single(c => c.GetAttributeValue(IronAttributes.CardFrame, CardFrames.House) == CardFrames.PublicObjective);
 			// House Lannister's objective asks for Lannisport, which it holds, and King's Landing.
@@ -58,7 +50,7 @@ namespace IronCanis.Tests
 		/// <summary>Knights march from The Fingers on a footman in The Twins, neither side holding the sword; returns the attacker's final strength.</summary>
 		static int AttackerStrengthWithTidesCard(ArchetypeID attackerTides)
 		{
-			var match = Configured("--players", "3", "--tides");
+			var match = AITests.NewMatch("--players", "3", "--tides");
 			var ip = match.IronPlaymat;
 			var sides = match.TurnOrderedPlayers.Where(p => p != match.GetValyrianSwordPlayer()).ToList();
 			var attacker = sides[0];
@@ -103,7 +95,7 @@ namespace IronCanis.Tests
 		public void TheCommanderPlacesItsVassalsOrdersAndMakesItsChoices()
 		{
 			// Seat 0, a console seat, plays Baratheon, first on the Iron Throne track; seat 3 is a vassal.
-			var match = Configured("--players", "4", "--human", "0", "--house", "Baratheon", "--vassal", "3");
+			var match = AITests.NewMatch("--players", "4", "--human", "0", "--house", "Baratheon", "--vassal", "3");
 			var human = match.TurnOrderedPlayers.Single(p => !p.IsAI);
 			var vassal = match.TurnOrderedPlayers.Single(p => p.IsVassal());
 			var requests = new List<SelectionWithTargetsRequired>();
