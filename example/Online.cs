@@ -106,7 +106,7 @@ namespace IronCanis.Example
 		}
 
 		// A new match on the game, fresh or (initData.IsReconnect) caught up from the server's state.
-		static IronMatch Join(IronMatchInitData initData, int local, TextWriter output, HashSet<int> asked)
+		public static IronMatch Join(IronMatchInitData initData, int local, TextWriter output, HashSet<int> asked)
 		{
 			var match = new IronMatch((int)initData.GameID._ID);
 			match.OnMessage = (account, message) =>

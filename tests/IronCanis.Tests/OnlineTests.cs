@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using AsmodeeNet.Foundation;
 using Canis.actions;
@@ -24,11 +26,7 @@ namespace IronCanis.Tests
 			var game = server.CreateGame(5, 1, new[] { 1, 2, 3 }, new[] { 2, 3 });
 			IronMatch Join()
 			{
-				var joined = new IronMatch(5);
-				joined.Configure(initData, null);
-				joined.InitAsmodeeMatch(1);
-				if (!initData.IsReconnect)
-					joined.Start();
+				var joined = Online.Join(initData, 1, TextWriter.Null, new HashSet<int>());
 				while (server.Pump() > 0)
 					joined.GetThread("match").Run();
 				return joined;
