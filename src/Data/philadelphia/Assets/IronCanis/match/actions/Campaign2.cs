@@ -425,10 +425,7 @@ namespace IronCanis.match.actions.Campaign
             var winterfell = playmat.GetMapNodeWithIndex(IronNodeIndex.Winterfell);
 
             if (playmat.FriendlyPieceCountGreaterThanExists(human.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None), 0, winterfell)) {
-                yield return new IncrementAndCompleteObjective(1001, 1, Match);
-                yield return new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match).Targeting(playmat);
-                yield return new ChangeAttribute<AccountID>(IronAttributes.OverrideWinner, human.AccountID, Match).Targeting(playmat);
-                yield return new ChangeAttribute<string>(IronAttributes.GameOverReason, "challenge_10_completed_take_winterfell", Match).Targeting(playmat);
+                yield return new IncrementCompleteAndEndGame(1001, 1, Match, "challenge_10_completed_take_winterfell", 1001);
             }
         }
     }
