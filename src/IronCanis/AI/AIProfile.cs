@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Canis.entities.ai;
+using Canis.utils;
 using Canis.entities;
 using gamelib.IronCanis.entities;
 using IronCanis.networking.messages;

@@ -2,6 +2,7 @@ using System.Linq;
 using Canis;
 using Canis.entities;
 using Canis.entities.ai;
+using Canis.utils;
 using gamelib.IronCanis.entities;
 using IronCanis.match.entities;
 using IronCanis.data;

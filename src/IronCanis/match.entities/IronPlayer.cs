@@ -11,6 +11,7 @@ using Canis.attributes;
 using Canis.entities;
 using Canis.entities.ai;
 using Canis.messages;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using canis.archetypes;

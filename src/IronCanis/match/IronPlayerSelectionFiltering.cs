@@ -5,6 +5,7 @@ using Canis;
 using Canis.attributes;
 using Canis.entities;
 using Canis.json.events;
+using Canis.utils;
 using Canis.utils.ids;
 using canis.archetypes;
 using IronCanis.data;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Canis.actions;
 using Canis.context;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using Canis.messages.effect;

@@ -4,6 +4,7 @@ using UnityEngine;
 using Canis.actions;
 using Canis.attributes;
 using Canis.context;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.messages.effect;
 using Canis.json;

@@ -9,6 +9,7 @@ using Canis.entities.ai;
 using Canis.events;
 using Canis.messages;
 using Canis.messages.effect;
+using Canis.utils;
 using Canis.utils.ids;
 using IronCanis.data;
 using IronCanis.data.attributes;

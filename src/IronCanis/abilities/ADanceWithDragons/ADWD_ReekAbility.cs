@@ -7,6 +7,7 @@ using Canis.context;
 using Canis.entities;
 using Canis.entities.ai;
 using Canis.messages;
+using Canis.utils;
 using Canis.utils.ids;
 using IronCanis.archetypes.cardArchs.ADanceWithDragons;
 using IronCanis.data;

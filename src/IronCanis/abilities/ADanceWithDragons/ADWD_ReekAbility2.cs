@@ -6,6 +6,7 @@ using Canis.entities;
 using Canis.entities.ai;
 using Canis.events;
 using Canis.messages;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using Canis.context.targetpickers;

@@ -24,6 +24,7 @@ using Canis.utils.ids;
 using IronCanis.networking.messages.effect;
 using IronCanis.match.targetpickers;
 using Canis.utils.localization;
+using Networking;
 using System;
 using IronCanis.match;
 using Action = Canis.actions.Action;

@@ -10,6 +10,7 @@ using Canis.entities.ai;
 using Canis.events;
 using Canis.messages;
 using Canis.messages.effect;
+using Canis.utils;
 using Canis.utils.localization;
 using IronCanis.data;
 using IronCanis.data.attributes;

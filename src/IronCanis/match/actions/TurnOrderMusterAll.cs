@@ -7,6 +7,7 @@ using IronCanis.match.entities;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.data;
+using Networking;
 using Canis.context;
 using Networking.selection.targetresponse;
 using Networking.selection.messages.outgoing;

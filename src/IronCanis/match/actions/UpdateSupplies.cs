@@ -5,6 +5,7 @@ using Canis.actions;
 using IronCanis.data.attributes;
 using IronCanis.match.entities;
 using Canis.entities;
+using Canis.utils;
 using IronCanis.data;
 using IronCanis.data.constants;
 using IronCanis.achievements;

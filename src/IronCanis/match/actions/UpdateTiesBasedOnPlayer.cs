@@ -7,6 +7,7 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using System.Collections.Generic;
 using System.Linq;
+using Networking;
 using Networking.selection.targetresponse;
 using Networking.selection.messages.outgoing;
 

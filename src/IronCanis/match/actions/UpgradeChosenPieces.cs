@@ -5,6 +5,7 @@ using Canis.actions;
 using IronCanis.data;
 using IronCanis.match.entities;
 using IronCanis.data.attributes;
+using Networking;
 using Networking.selection.targetresponse;
 using Networking.selection.messages.outgoing;
 using Canis.entities;

@@ -8,6 +8,7 @@ using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.entities.ai;
 using Canis.messages;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using IronCanis.data;

@@ -8,6 +8,7 @@ using Canis.entities;
 using Canis.entities.ai;
 using Canis.events;
 using Canis.messages;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using gamelib.IronCanis.entities;

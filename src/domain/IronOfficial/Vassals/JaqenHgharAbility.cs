@@ -8,6 +8,7 @@ using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.entities.ai;
 using Canis.messages;
+using Canis.utils;
 using Canis.utils.ids;
 using gamelib.IronCanis.entities;
 using IronCanis.data;

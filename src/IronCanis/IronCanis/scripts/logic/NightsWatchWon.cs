@@ -8,6 +8,7 @@ using Canis.messages.effect;
 using Canis.utils.ids;
 using Canis.attributes;
 using Canis.utils.localization;
+using Networking;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetresponse;
 using IronCanis.abilities;

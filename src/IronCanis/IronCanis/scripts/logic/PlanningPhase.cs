@@ -7,6 +7,7 @@ using Canis.context;
 using Canis.context.targetpickers;
 using Canis.entities;
 using Canis.utils.ids;
+using Networking;
 using Canis.utils.localization;
 using gamelib.IronCanis.entities;
 using gamelib.IronCanis.match.actions;

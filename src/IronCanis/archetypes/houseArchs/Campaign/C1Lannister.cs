@@ -3,6 +3,7 @@ using IronCanis.archetypes.neutralForceTokens;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using Canis.attributes;
+using Canis.utils;
 using Canis.utils.ids;
 using Canis.utils.localization;
 using Utils;

@@ -7,6 +7,7 @@ using Canis.actions;
 using Canis.events;
 using Canis.attributes;
 using Canis.context;
+using Canis.utils;
 using Canis.utils.ids;
 using IronCanis.abilities;
 using IronCanis.data;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using IronCanis.match.ai;
 using Canis.attributes;
+using Canis.utils;
 using IronCanis.data.attributes;
 using IronCanis.data;
 using Canis.entities;

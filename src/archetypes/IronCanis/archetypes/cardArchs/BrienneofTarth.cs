@@ -1,5 +1,6 @@
 using IronCanis.match.ai;
 using Canis.attributes;
+using Canis.utils;
 using IronCanis.data.attributes;
 using IronCanis.data;
 using Canis.entities;

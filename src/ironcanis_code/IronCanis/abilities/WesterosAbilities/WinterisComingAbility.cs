@@ -12,6 +12,7 @@ namespace IronCanis.abilities.WesterosAbilities
     using Canis.entities;
     using Canis.json.events;
     using Canis.messages.effect;
+    using Canis.utils;
     using IronCanis.match.actions;
     using IronCanis.match.entities;
 

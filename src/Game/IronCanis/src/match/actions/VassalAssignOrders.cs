@@ -13,6 +13,7 @@ using IronCanis.match.entities;
 using IronCanis.match.targetpickers;
 using IronCanis.data.attributes;
 
+using Networking;
 
 namespace gamelib.IronCanis.match.actions
 {

@@ -4,6 +4,7 @@ using Canis.utils.ids;
 using IronCanis.match;
 
 namespace IronCanis.data {
+    using IronCanis.archetypes;
     using neutralForceTokens = IronCanis.archetypes.neutralForceTokens;
 
     public static class NeutralForceTokens

@@ -3,6 +3,7 @@ using Google.Protobuf;
 
 using Canis;
 using Canis.messageRouters;
+using Networking;
 
 namespace IronCanis.messageRouters {
     public class GameLogRouter : MessageRouter {

@@ -21,10 +21,12 @@ namespace IronCanis.abilities.WesterosAbilities
     using Canis.json.events;
     using Canis.messages;
     using Canis.messages.effect;
+    using Canis.utils;
 	using Canis.utils.ids;
     using Canis.utils.localization;
 	
     using Canis.context;				 
+using gamelib.IronCanis;
 using gamelib.IronCanis.entities;
 using IronCanis.abilities;
 using IronCanis.data;

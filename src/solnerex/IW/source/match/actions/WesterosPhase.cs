@@ -8,6 +8,7 @@ using Canis.entities;
 using Canis.events;
 using Canis.utils.ids;
 using gamelib.IronCanis.match.actions;
+using IronCanis;
 using IronCanis.archetypes;
 using cardArchs = IronCanis.archetypes.cardArchs;
 using IronCanis.abilities;
@@ -15,6 +16,7 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
+using Canis.utils;
 using PopupMovie = Canis.actions.PopupMovie;
 using Action = Canis.actions.Action;
 

@@ -1,5 +1,6 @@
 using IronCanis.data.attributes;
 using System.Collections.Generic;
+using Canis.utils;
 using Canis.utils.ids;
 using IronCanis.data;
 using Canis.attributes;

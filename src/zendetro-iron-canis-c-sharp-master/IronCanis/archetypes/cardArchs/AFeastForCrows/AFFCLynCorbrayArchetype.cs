@@ -1,5 +1,6 @@
 using IronCanis.data.attributes;
 using Canis.utils.ids;
+using Canis.utils;
 using IronCanis.match.entities;
 using Canis.entities;
 using IronCanis.match;

@@ -1,6 +1,7 @@
 using IronCanis.data.attributes;
 using System.Collections.Generic;
 using Canis.utils.ids;
+using Canis.utils;
 using IronCanis.match.entities;
 using Canis.entities;
 using IronCanis.match;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using IronCanis.data;
+using Networking;
 using JsonFx.Json;
 using Canis.json;
 using Canis.messages.effect;

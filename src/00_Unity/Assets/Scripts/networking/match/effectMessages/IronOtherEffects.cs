@@ -4,6 +4,7 @@ using IronCanis.match;
 using Canis.utils.ids;
 using Canis.json;
 using JsonFx.Json;
+using Networking;
 
 namespace IronCanis.networking.messages.effect {
     [DwdJsonMessage(isBroadcast: false)]

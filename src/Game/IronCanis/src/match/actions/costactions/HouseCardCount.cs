@@ -3,6 +3,7 @@ using Canis;
 using Canis.context;
 using Canis.attributes;
 using Canis.actions;
+using Canis.utils;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match;

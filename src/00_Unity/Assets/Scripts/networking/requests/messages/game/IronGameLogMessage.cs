@@ -2,6 +2,7 @@ using Canis.json;
 using Canis.messages;
 using IronCanis.match;
 using IronCanis.data;
+using Networking;
 using JsonFx.Json;
 
 namespace IronCanis.networking.messages {
