@@ -9,6 +9,7 @@ using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.Example;
 using IronCanis.match;
+using IronCanis.match.actions;
 using IronCanis.match.entities;
 using Networking.selection.messages;
 using Networking.selection.messages.outgoing;
@@ -38,6 +39,25 @@ namespace IronCanis.Tests
 			Assert.Contains("the scenario's filter drops: " + Place(OrderTypes.Defense), lines.Select(l => l.TrimEnd()));
 			Assert.DoesNotContain(lines, l => l.Contains("drops: " + Place(OrderTypes.March)));
 			Assert.Contains(lines, l => l.Contains("IronCanis.match.actions.ConfirmOrders"));
+		}
+
+		[Fact]
+		public void Campaign05IsWonWhenTheHumanReachesTheTopOfKingsCourtAndNotWhenAnAIDoes()
+		{
+			var initData = Scenario.BuildInitData("Campaign05", 1);
+			var match = new IronMatch(1);
+			match.OnMessage = (account, message) => { };
+			match.Configure(initData, Scenario.BuildAction(match, initData));
+			match.InitPVEGame();
+			match.Start();
+			var playmat = (IronPlaymat)match.Playmat;
+			var tyrell = playmat.GetHumanPlayer();
+			match.Run("test", new ChangePositionOnTrack(match.TurnOrderedPlayers.First(p => p.IsAI), Tracks.KingsCourt, 0, match));
+			Assert.False(playmat.GetAttributeValue(IronAttributes.GameOver, false));
+
+			match.Run("test", new ChangePositionOnTrack(tyrell, Tracks.KingsCourt, 0, match));
+			Assert.True(playmat.GetAttributeValue(IronAttributes.GameOver, false));
+			Assert.Equal(tyrell.AccountID, playmat.GetAttributeValue(IronAttributes.OverrideWinner, AccountID.Empty));
 		}
 
 		[Fact]

@@ -405,7 +405,7 @@ namespace IronCanis.match.actions.Campaign
             var playmat = Match.Playmat as IronPlaymat;
             var human = playmat.GetHumanPlayer();
 
-            if (playmat.GetKingsCourtIndex(human.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None)) == 0) {
+            if (human.GetAttributeValue<int>(IronAttributes.KingsCourtSpot, 0) == 0) {
                 yield return new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match).Targeting(playmat);
                 yield return new ChangeAttribute<AccountID>(IronAttributes.OverrideWinner, human.AccountID, Match).Targeting(playmat);
                 yield return new ChangeAttribute<string>(IronAttributes.GameOverReason, "challenge_5_completed_top_kings_court", Match).Targeting(playmat);
