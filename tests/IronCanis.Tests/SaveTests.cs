@@ -87,13 +87,14 @@ namespace IronCanis.Tests
 		}
 
 		[Fact]
-		public void TheConsoleSeatWinningASkirmishGetsItsHouseAchievementAndTheSaveIsDeleted()
+		public void TheConsoleSeatWinningASkirmishIsTheWinnerWithItsHouseAchievementAndTheSaveIsDeleted()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "ironcanis-save-" + Guid.NewGuid());
 			var (match, open, broadcast) = Play(dir, 1000, new[] { "--house", "Baratheon", "--rounds", "1" },
 				m => m.Playmat.Has(IronAttributes.OverrideWinner, new AccountID(1)));
 
 			Assert.Null(open);
+			Assert.True(match.GetMatchResults().players.Single(p => p.accountID == new AccountID(1)).didWin);
 			var effect = Assert.Single(broadcast.OfType<AchievementsCompletedEffect>());
 			Assert.Equal(new AccountID(1), effect.accountID);
 			Assert.Contains(IronAchievements.OURS_IS_THE_FURY, effect.completedAchievements);

@@ -129,7 +129,7 @@ namespace IronCanis.match.entities
 
             Has(TCAttributes.OnTurn, 1);
             Has(IronAttributes.WildlingIndex, 1);
-            Has(IronAttributes.CompletedScenarioTasks, false);
+            if (localMatch.IsTutorial || localMatch.IsCampaign) Has(IronAttributes.CompletedScenarioTasks, false);
             Has(IronAttributes.WildlingData, IronConstants.WildlingDefaultData);
             Has(IronAttributes.SupplyData, IronConstants.SupplyDefaultData);
 
