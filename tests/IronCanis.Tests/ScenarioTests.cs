@@ -42,6 +42,22 @@ namespace IronCanis.Tests
 		}
 
 		[Fact]
+		public void Tutorial01sHiddenMusterOptionsAreNotOffered()
+		{
+			var initData = Scenario.BuildInitData("Tutorial01", 1);
+			var match = new IronMatch(1);
+			CustomChoiceRequired muster = null;
+			match.OnMessage = (account, message) => { if (message is SequenceMessage { Message: CustomChoiceRequired c }) muster = c; };
+			match.Configure(initData, null);
+			match.InitPVEGame();
+			match.Start();
+			var playmat = (IronPlaymat)match.Playmat;
+			match.Run("test", new Muster(match, playmat.GetHumanPlayer()).Targeting(playmat.GetMapNodeWithIndex(IronNodeIndex.WhiteHarbor)));
+
+			Assert.Equal(new[] { "addFootman.choice", "skipMuster.choice" }, muster.Buttons.Select(b => b.ID));
+		}
+
+		[Fact]
 		public void Campaign05IsWonWhenTheHumanReachesTheTopOfKingsCourtAndNotWhenAnAIDoes()
 		{
 			var initData = Scenario.BuildInitData("Campaign05", 1);

@@ -134,7 +134,7 @@ public class Muster : Canis.actions.Action
         int ourUpgrades = GetOurUpgradeCount(musterLocation, player);
 
         FamilyHouses ourHouse = player.GetAttributeValue(IronAttributes.House, FamilyHouses.None);
-        List<VisualElements> hiddenElements = ironPlaymat.GetAttributeValue(IronAttributes.HiddenElements, new List<VisualElements>());
+        List<VisualElements> hiddenElements = player.GetAttributeValue(IronAttributes.HiddenElements, new List<VisualElements>());
 
         // Hidden Elements
         // ---------------
