@@ -6,8 +6,6 @@ using Canis.attributes;
 using Canis.context;
 using Canis.entities;
 using Canis.utils.ids;
-using gamelib.IronCanis.entities;
-using IronCanis.data;
 using IronCanis.match.actions;
 using IronCanis.match.entities;
 using IronCanis.match.targetpickers;
@@ -46,12 +44,11 @@ namespace gamelib.IronCanis.match.actions
             {
                 var ordersChoices = vassal.GetVassalOrdersAssignments();
                 //Assign if there are orders in the pool
-                var moreToAssign = ordersChoices.Keys.Any(key => Match.Entities[key].IronType() != IronTypes.Order) && vassal.GetValidPlayOrders(true).Any();
-                var prompt = !moreToAssign
+                var prompt = ordersChoices.Keys.All(key => Match.Entities[key].Parent != vassal.OrderPool)
                     ? "IronCanis.match.actions.ConfirmOrders"
                     : "IronCanis.match.actions.AssignOrders";
 
-                var assignOrders = new SelectTargetsFrom(ordersChoices, Match, false, moreToAssign)
+                var assignOrders = new SelectTargetsFrom(ordersChoices, Match, false, prompt == "IronCanis.match.actions.AssignOrders")
                     .WithKind("VassalAssignOrders")
                     .WithPrompt(prompt)
                     .WithSelectionCounter(selectionCounter)
