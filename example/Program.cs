@@ -128,7 +128,7 @@ namespace IronCanis.Example
 			if (!initData.IsReconnect)
 				match.Start();
 			var thread = match.GetThread("match");
-			while (!thread.IsEmpty)
+			for (thread.Run(); !thread.IsEmpty; thread.Run()) // each pass is the client's frame: the thread takes the reply written last
 			{
 				if (!ReadReply(input, output, out object reply))
 					return 1;

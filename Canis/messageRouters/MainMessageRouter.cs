@@ -1,10 +1,13 @@
 using System.Collections.Generic;
+using Canis.actions;
 using Canis.utils.ids;
 using Networking.selection.messages.outgoing;
 
 namespace Canis.messageRouters
 {
-	/// <summary>Treats a message no subrouter takes as the reply to the request with its counter, and resumes the thread that waits on it.</summary>
+	/// <summary>Treats a message no subrouter takes as the reply to the request with its counter. A replay or a remote match
+	/// (any message-action factory but the default one) routes reply after reply, so each resumes the thread that waits on
+	/// it at once; in a local match the host steps that thread after the Write, as the client did in its next frame.</summary>
 	public class MainMessageRouter : MessageRouter
 	{
 		public MainMessageRouter(Match match) : base(match) { }
@@ -19,7 +22,8 @@ namespace Canis.messageRouters
 			};
 			if (counter == null || !match.ReceiveResponse(counter.Value, response, out MatchThread thread))
 				return false;
-			thread?.Run();
+			if (!(ActionDecorators.MessageActionFactory is DefaultMessageActionFactory))
+				thread?.Run();
 			return true;
 		}
 	}

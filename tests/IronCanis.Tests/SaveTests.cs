@@ -63,11 +63,13 @@ namespace IronCanis.Tests
 			match.InitPVEGame();
 			if (!initData.IsReconnect)
 				match.Start();
+			match.GetThread("match").Run();
 			for (int i = 0; i < replies && pending != null; i++)
 			{
 				var request = pending;
 				pending = null;
 				match.Write(JSON.Deserialize(JSON.ToJSON(FirstAnswer(request))));
+				match.GetThread("match").Run();
 			}
 			return (match, pending, broadcast);
 		}

@@ -107,7 +107,10 @@ namespace IronCanis.Tests
 
 			// The round is played out (the human's requests answered by its own AI profile) and the match ends with GameWin.
 			while (!match.GetThread("match").IsEmpty && requests.Count > 0)
+			{
 				for (var reply = greyjoy.SelectFrom(requests.Dequeue(), match); reply.MoveNext();) { }
+				match.GetThread("match").Run();
+			}
 			Assert.True(match.GetThread("match").IsEmpty);
 			Assert.Contains("GameWin", events);
 		}

@@ -232,6 +232,7 @@ namespace IronCanis.match
                     Run("match", actChain);
                 }
 
+                applyDeserializedGameActions(gameActions.Skip(replaySplitPoint).ToList());
                 //These messages are populated out of the game snapshot proto
                 var allianceMessages = new List<GameLogMessage>();
                 foreach (var msg in pveGameState.AllianceActions)
@@ -255,8 +256,6 @@ namespace IronCanis.match
                     var gameLogschain = new ChainedAction(this, gameActionsLog);
                     Run("match", gameLogschain);
                 }
-
-                applyDeserializedGameActions(gameActions.Skip(replaySplitPoint).ToList());
 
                 if (matchInitData.scenarioID == "Tutorial02" && matchInitData.IsReconnect){
                     var resumeAction = new Canis.events.Event("GameResumed").Fire(this);
