@@ -75,6 +75,7 @@ namespace IronCanis.Example
 
 		public static IronMatchInitData BuildInitData(Dictionary<string, string> opts)
 		{
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "savedGames")); // the client's install had the folder its saves go to
 			int Int(string key, int dflt) => opts.TryGetValue(key, out var v) ? int.Parse(v) : dflt;
 			int players = Int("players", 3);
 			if (players < 3 || players > 6)

@@ -440,8 +440,7 @@ namespace IronCanis.match
             string gamesPath = Path.Combine(Application.persistentDataPath, "savedGames");
             string jsonGame = ((IronMatchInitData)matchInitData).scenarioID + ".json";
             if (IsSkirmish) jsonGame = "Skirmish.json";
-            if (File.Exists(Path.Combine(gamesPath, jsonGame)))
-                File.Delete(Path.Combine(gamesPath, jsonGame));
+            File.Delete(Path.Combine(gamesPath, jsonGame));
         }
 
         public void applyGameAction(string gameAction)
