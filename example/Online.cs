@@ -113,6 +113,8 @@ namespace IronCanis.Example
 			{
 				if (message is SequenceMessage { Message: SelectionMessage request })
 					asked.Add(request.Counter);
+				if (message is Canis.messages.effect.EffectPlayed { EffectMessage: IronCanis.networking.messages.effect.GameLogEffectMessage log })
+					match.AsmodeeMatch.UpdateAllianceActions(log.message); // as the client's game log did with each message it showed
 				output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
 			};
 			match.Configure(initData, null);

@@ -70,7 +70,6 @@ namespace IronCanis.match
             {
                 ironmatch.addToAllianceMsgs(glm);
             }
-            ironmatch.AsmodeeMatch?.UpdateAllianceActions(glm);
         }
 
         public Action HandleGameLogMessage(GameLogMessage glm)
