@@ -388,7 +388,7 @@ namespace IronCanis.match.ai {
 
                     // At this point, combatInfo.attacker and combatInfo.defender will never equal player's account id, see above checks
                     int attackerScore = match.GetPlayerEntity(combatInfo.Attacker).Attribute(IronAttributes.Score, 0);
-                    int defenderScore = combatInfo.Defender == null ? attackerScore : match.GetPlayerEntity(combatInfo.Defender).Attribute(IronAttributes.Score, 0); // a neutral force: support neither
+                    int defenderScore = match.GetPlayerEntity(combatInfo.Defender).Attribute(IronAttributes.Score, 0);
                     int outcome = 0;
                     if (attackerScore > defenderScore) {
                         AILog("Choosing to support defender because they are lower!");

@@ -50,7 +50,7 @@ namespace lib.IronCanis.match.actions
                 {
                     support = ActionDecorators.Targeting(new CustomChoiceActions(Match, support, new NoopAction(Match)),
                         new SelectedCustomChoice(Match, new LocalizableText("supportAttacker"), new LocalizableText("declineSupport"))
-                            .WithSource(order.EntityID).WithPrompt("IronCanis.match.actions.CombatResolution.SupportSelf")
+                            .WithSource(order.EntityID).WithPrompt("IronCanis.match.actions.NeutralForceCombat.Support")
                             .WithKind("CustomChoicePick")).WithContext(player);
                     support = new SelectionAction(player, support, "IronCanis.match.actions.CombatResolution.OpponentSupport", Match);
                 }
