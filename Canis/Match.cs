@@ -4,6 +4,7 @@ using System.Linq;
 using Canis.entities;
 using Canis.messages;
 using Canis.utils.ids;
+using Utils;
 
 namespace Canis
 {
@@ -32,14 +33,14 @@ namespace Canis
 			matchInitData = mid;
 			GameID = mid.GameID;
 			seed = (int)(mid.GameID._ID ^ (mid.GameID._ID >> 32));
-			Random = new Random(seed);
+			ListUtil.random = Random = new Random(seed);
 			SelectionRandom = new Random(seed + 1);
 		}
 
 		int seed;
 
 		/// <summary>Restarts Random from the GameID and the replies so far before an AI player decides: a reload replays the saved replies without asking the AI, and its AI then draws as the saved game's did.</summary>
-		internal void ReseedRandom() => Random = new Random(seed + responsesReceived);
+		internal void ReseedRandom() => ListUtil.random = Random = new Random(seed + responsesReceived);
 
 		public virtual void AddPlayer(PlayerEntity player) { }
 

@@ -82,6 +82,16 @@ namespace IronCanis.Tests
 		}
 
 		[Fact]
+		public void AnAIAsksMoreThanOnePlayerForAnAlliance()
+		{
+			var match = new IronMatch(1);
+			Program.Play(match, Program.BuildInitData(Program.Parse(new[] { "--players", "3", "--rounds", "4" })), new StringReader(""), TextWriter.Null);
+
+			var requests = match.gameLogManager.getLogs().Where(l => l.GetFlavor() == "RequestAlliance");
+			Assert.Contains(requests.GroupBy(l => l.GetRequester()), g => g.Select(l => l.GetReceiver()).Distinct().Count() > 1);
+		}
+
+		[Fact]
 		public void AnAllAIGameAtLevelThreeFinishesWithNoAIException()
 		{
 			var errors = new StringWriter();

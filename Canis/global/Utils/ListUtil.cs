@@ -19,6 +19,12 @@ namespace Utils
 		// Shuffles the whole list in place, with random when given, else with a new Random(seed).
 		public static void Shuffle<T>(this IList<T> list, int seed, Random random = null) => shuffle(list, 0, random ?? new Random(seed));
 
+		// Shuffles the whole list in place with the Random of the match running on this thread (Match sets it), so a
+		// reloaded game shuffles as the saved one did and matches on other threads draw apart.
+		public static void Shuffle<T>(this IList<T> list) => shuffle(list, 0, random);
+
+		[ThreadStatic] internal static Random random;
+
 		static void shuffle<T>(IList<T> list, int startIndex, Random random)
 		{
 			for (int i = list.Count - 1; i > startIndex; i--)
