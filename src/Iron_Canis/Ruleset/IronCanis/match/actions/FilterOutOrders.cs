@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using Canis;
 using Canis.actions;
+using Canis.messages.effect;
 using Canis.utils.ids;
 using IronCanis.archetypes;
+using IronCanis.data.attributes;
+using IronCanis.networking.messages.effect;
 
 namespace IronCanis.match.actions
 {
@@ -40,7 +43,12 @@ namespace IronCanis.match.actions
 
         public override IEnumerable<Action> execute()
         {
-            yield break;
+            yield return new ChangeAttribute<List<ArchetypeID>>(IronAttributes.FilteredOrders, filteredOrders, Match).Targeting(Match.Playmat);
+            foreach (var effect in effects)
+            {
+                if (ShouldPlayEffect(effect.Key, effect.Value))
+                    yield return new EffectPlayed {EffectMessage = new IronPlayFXEffect {Anchor = effect.Key}}.Send(Match);
+            }
         }
 
         private bool ShouldPlayEffect(string effect, List<ArchetypeID> archetypeIds)
