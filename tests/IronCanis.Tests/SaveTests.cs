@@ -8,6 +8,7 @@ using Canis.messages.sequence;
 using Canis.utils.ids;
 using dwd.core.match.messages.outgoing;
 using IronCanis.achievements;
+using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.Example;
 using IronCanis.match;
@@ -44,6 +45,11 @@ namespace IronCanis.Tests
 			}
 		}
 
+		// The history entries of the game log that reached the players: one by one, or all at once on a reload (RestoreGameLogs).
+		static IEnumerable<string> History(IEnumerable<object> sent) => sent
+			.SelectMany<object, GameLogMessage>(m => m is SequenceStart s && s.Attributes.TryGetValue(IronAttributes.GameLogs, out var logs) ? logs : new[] { (m as GameLogEffectMessage)?.message })
+			.Where(log => log?.GetLogType() == LogTypes.History).Select(JSON.ToJSON);
+
 		// Plays seat 0 from the console's side for a number of replies; returns the match, the request left open and what was sent to all.
 		static (IronMatch, SelectionMessage, List<object>) Play(string dir, int replies, string[] args, Action<IronMatch> setup = null)
 		{
@@ -57,6 +63,7 @@ namespace IronCanis.Tests
 			{
 				if (account != null && message is SequenceMessage { Message: SelectionMessage s }) pending = s;
 				if (account == null && message is EffectPlayed e) broadcast.Add(e.EffectMessage);
+				if (account == null && message is SequenceMessage { Message: SequenceStart start }) broadcast.Add(start);
 			};
 			match.Configure(initData, null);
 			setup?.Invoke(match);
@@ -76,14 +83,18 @@ namespace IronCanis.Tests
 		public void AGameReloadedFromItsSaveIsAtTheSameBoardLogAndRequest()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "ironcanis-save-" + Guid.NewGuid()), file = Path.Combine(dir, "saved.bin");
-			var (saved, savedRequest, _) = Play(dir, 36, new string[0]);
+			var (saved, savedRequest, sent) = Play(dir, 36, new string[0]);
 			File.Copy(Path.Combine(dir, "savedGames", "Skirmish.json"), file);
-			var (reloaded, reloadedRequest, _) = Play(dir, 0, new[] { "--load", file });
+			var (reloaded, reloadedRequest, resent) = Play(dir, 0, new[] { "--load", file });
 
 			Assert.Equal(5, saved.Playmat.GetAttributeValue(Canis.attributes.TCAttributes.OnTurn, 0));
 			Assert.Equal(JSON.ToJSON(saved.Playmat.Serialize()), JSON.ToJSON(reloaded.Playmat.Serialize()));
 			Assert.Equal(JSON.ToJSON(savedRequest), JSON.ToJSON(reloadedRequest));
 			Assert.Equal(saved.gameLogManager.getLogs().Count, reloaded.gameLogManager.getLogs().Count);
+			// The reload hands the player the game log of the replayed replies: the entries the saved game had sent.
+			var restored = History(resent.Where(m => m is SequenceStart { Sequence: "RestoreGameLogs" })).ToList();
+			Assert.NotEmpty(restored);
+			Assert.Equal(History(sent).Take(restored.Count), restored);
 		}
 
 		[Fact]

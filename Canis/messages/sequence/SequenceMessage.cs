@@ -1,3 +1,4 @@
+using Canis.attributes;
 using Networking.shared.messages;
 
 namespace Canis.messages.sequence
@@ -13,5 +14,18 @@ namespace Canis.messages.sequence
 			Sequence = sequence;
 			Message = message;
 		}
+	}
+
+	/// <summary>Sent by SequenceHelper.Start(): the messages up to the SequenceEnd of the same name belong to this sequence.</summary>
+	public class SequenceStart : GameMessage
+	{
+		public string Sequence;
+		public SerializableAttributes Attributes;
+	}
+
+	/// <summary>Sent by SequenceHelper.Stop().</summary>
+	public class SequenceEnd : GameMessage
+	{
+		public string Sequence;
 	}
 }

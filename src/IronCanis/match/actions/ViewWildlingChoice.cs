@@ -30,13 +30,13 @@ namespace IronCanis.match.actions
                 var actions1 = new List<Canis.actions.Action>{
                     ActionDecorators.Targeting(new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, topCard.EntityID, Match), raven)
                 };
-                actions1.AddRange(im.gameLogManager.RavenChoiceTop());
+                actions1.Add(new Canis.actions.ChainedAction(Match, im.gameLogManager.RavenChoiceTop()));
 
                 var actions2 = new List<Canis.actions.Action>{
                     new ClearWildlingCardFromPlayers(Match),
                     ActionDecorators.Targeting(new Canis.actions.Move(ip.WildlingDeck, Match, ip.WildlingDeck.Children.Count - 1), topCard)
                 };
-                actions2.AddRange(im.gameLogManager.RavenChoice());
+                actions2.Add(new Canis.actions.ChainedAction(Match, im.gameLogManager.RavenChoice()));
 
                 var topCardPicker = new Canis.context.targetpickers.SelectedCustomChoice(Match, new [] { 
                     new Canis.utils.localization.LocalizableText("IronCanis.match.actions.RavenChoice.LeaveOnTop"),
