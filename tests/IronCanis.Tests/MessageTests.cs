@@ -3,14 +3,17 @@ using System.IO;
 using System.Linq;
 using Canis.attributes;
 using Canis.json;
+using Canis.messages.sequence;
 using Canis.utils.ids;
 using dwd.core.match.messages.outgoing;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match;
+using IronCanis.match.actions;
 using IronCanis.networking.messages;
 using IronCanis.networking.messages.outgoing;
 using IronCanis.networking.protobuf;
+using Networking.selection.messages;
 using Networking.selection.messages.outgoing;
 using Networking.selection.targetresponse;
 using Xunit;
@@ -44,6 +47,20 @@ namespace IronCanis.Tests
 			Assert.True(JSON.TryDeserialize(JSON.ToJSON(log), ref attributes));
 			var fromAttributes = new GameLogMessage(attributes);
 			Assert.Equal(("RequestSupport", 3, new AccountID(2)), (fromAttributes.GetFlavor(), fromAttributes.GetRound(), fromAttributes.GetRequester()));
+		}
+
+		[Fact]
+		public void TheRavenHoldersTopOrBottomRequestNamesTheTopWildlingCard()
+		{
+			var match = AITests.NewMatch("--players", "3", "--human", "0", "--house", "Lannister");
+			CustomChoiceRequired request = null;
+			match.OnMessage = (account, message) => request = (message as SequenceMessage)?.Message as CustomChoiceRequired ?? request;
+
+			match.Run("match", new ViewWildlingChoice(match));
+
+			Assert.Equal("RavenChoiceTopBottom", request.Kind);
+			Assert.True(request.Attributes.TryGetValue(IronAttributes.WildlingCard, out EntityID card));
+			Assert.Equal(match.IronPlaymat.WildlingDeck.ChildAt(0).EntityID, card);
 		}
 
 		[Fact]

@@ -23,6 +23,7 @@ namespace Canis.context.targetpickers
 			{
 				Buttons = buttons,
 				Source = Source ?? context.Source?.EntityID,
+				Attributes = SerializeAttributes(),
 				Prompt = Prompt,
 				Kind = Kind,
 				Counter = selectionCounter.Value,

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Canis.attributes;
 using Canis.messages;
 using Canis.utils.ids;
 using Canis.utils.localization;
@@ -31,6 +32,8 @@ namespace Networking.selection.messages
 	{
 		public IEnumerable<LocalizableText> Buttons { get; set; }
 		public EntityID Source { get; set; }
+		/// <summary>The attributes set with Has on the picker that asks (the wildling card the raven holder looks at).</summary>
+		public SerializableAttributes Attributes { get; set; }
 	}
 
 	/// <summary>Asks for a number up to amount; the reply is a GameCustomChoice.</summary>
