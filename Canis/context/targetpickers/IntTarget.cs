@@ -30,7 +30,7 @@ namespace Canis.context.targetpickers
 		public override IEnumerable<int> ParseResponse(object response)
 		{
 			if (response is GameCustomChoice reply)
-				yield return reply.choice;
+				yield return System.Math.Min(reply.choice, max);
 		}
 	}
 }
