@@ -122,7 +122,8 @@ namespace IronCanis.match.ai
                         isAttacker = objs.First().current == 1;
                     }
                     
-                    if (playmat.HasCastleOrStronghold(combatInfo.GetCombatZoneEntity(match)) && isAttacker)
+                    if (playmat.HasCastleOrStronghold(combatInfo.GetCombatZoneEntity(match)) && isAttacker
+                        && player.Hand.Children.Exists(child => child.GetAttribute(IronAttributes.ArchID).Value == archetypes.cardArchs.Tutorial.TutorialEuronCrowsEye.archID))
                     {
                         IgnoreFirstChooseArchetype(theSelection,
                             context, archetypes.cardArchs.Tutorial.TutorialEuronCrowsEye.archID);
