@@ -69,13 +69,13 @@ namespace IronCanis.Tests
 			var attacker = match.TurnOrderedPlayers[1];
 			var defender = match.TurnOrderedPlayers[2];
 			// Five knights march on one footman; the attacker holds its whole hand, the defender one card.
-			var (order, from, zone) = CombatTests.KnightsInTheFingers(match, 5);
+			var (from, zone) = CombatTests.KnightsInTheFingers(match, attacker, 5);
 			defender.FootmanPool.Children[0].MoveTo(zone);
 			foreach (var card in defender.Hand.Children.Skip(1).ToList())
 				card.MoveTo(defender.Discard);
 			int weakest = attacker.Hand.Children.Min(c => c.Strength());
 
-			CombatTests.Fight(match, order, from, zone);
+			CombatTests.March(match, attacker, from, zone);
 
 			Assert.True(match.GetThread("match").IsEmpty);
 			Assert.Equal(weakest, attacker.Discard.Children.Single().Strength());

@@ -1,41 +1,44 @@
+using System.Collections.Generic;
 using System.Linq;
-using Canis.actions;
+using Canis.attributes;
 using Canis.entities;
+using Canis.messages.sequence;
 using gamelib.IronCanis.entities;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match;
 using IronCanis.match.actions;
+using IronCanis.match.entities;
+using IronCanis.networking.messages;
+using IronCanis.networking.messages.outgoing;
 using Xunit;
 
 namespace IronCanis.Tests
 {
 	public class CombatTests
 	{
-		/// <summary>Seat 1's march order and that many of its knights in The Fingers, next to The Twins.</summary>
-		internal static (Entity order, Entity from, Entity zone) KnightsInTheFingers(IronMatch match, int knights)
+		/// <summary>The attacker's march order and that many of its knights in The Fingers, next to The Twins.</summary>
+		internal static (Entity from, Entity zone) KnightsInTheFingers(IronMatch match, IronPlayer attacker, int knights)
 		{
-			var attacker = match.TurnOrderedPlayers[1];
-			var order = attacker.OrderPool.Children.First(o => o.OrderTypes().Contains(OrderTypes.March));
-			Entity from = match.Entities.Values.Single(e => e.EntityName == "mapNode.TheFingers");
-			order.MoveTo(from);
+			Entity from = match.IronPlaymat.GetMapNodeWithIndex(IronNodeIndex.TheFingers);
+			attacker.OrderPool.Children.First(o => o.OrderTypes().Contains(OrderTypes.March)).MoveTo(from);
 			foreach (var knight in attacker.KnightPool.Children.Take(knights).ToList())
 				knight.MoveTo(from);
-			return (order, from, match.Entities.Values.Single(e => e.EntityName == "mapNode.TheTwins"));
+			return (from, match.IronPlaymat.GetMapNodeWithIndex(IronNodeIndex.TheTwins));
 		}
 
-		/// <summary>As MarchResolution starts a combat: the units under the march order move into the zone and the battle is resolved.</summary>
-		internal static void Fight(IronMatch match, Entity order, Entity from, Entity zone)
+		/// <summary>MarchResolution on the attacker's order in the area: the attacker, played from the console for its move,
+		/// writes a MoveSelection sending all its units there into the zone and confirms; its AI answers the rest of the march and the battle.</summary>
+		internal static void March(IronMatch match, IronPlayer attacker, Entity from, Entity zone)
 		{
-			var marchInfo = new MarchInfo(order, match.IronPlaymat);
-			foreach (var unit in marchInfo.entities)
-				unit.MoveTo(zone);
-			var combat = new CombatInfo(match, zone.EntityID, order.OwningPlayer.AccountID, from.EntityID) { combatPhase = CombatPhases.Initiated };
-			combat.InitialAttackingStrength = combat.GetAttackOrderAndSupportAmt(match);
-			combat.InitialDefendingStrength = combat.GetDefendOrderAndSupportAmt(match);
-			match.Run("match", new AddInitialDefendingSupport(match, combat));
-			match.Run("match", new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, match).Targeting(match.IronPlaymat));
-			match.Run("match", new CombatResolution(marchInfo, match));
+			var moves = new List<MoveSelectionRequired>();
+			match.OnMessage += (account, message) => { if ((message as SequenceMessage)?.Message is MoveSelectionRequired request) moves.Add(request); };
+			attacker.SetAttribute<bool?>(TCAttributes.IsAIPlayer, false);
+			match.Run("match", new MarchResolution(match, attacker).Targeting(from));
+			var units = match.IronPlaymat.MarchInfo.Value.entities.Select(u => u.EntityID).ToList();
+			match.Write(new MoveSelection(match.GameID, new MoveChoice { destination = zone.EntityID, unitsToMove = units }, moves.Last().Counter));
+			attacker.SetAttribute<bool?>(TCAttributes.IsAIPlayer, true);
+			match.Write(new MoveSelection(match.GameID, null, moves.Last().Counter));
 		}
 
 		[Fact]
@@ -47,7 +50,7 @@ namespace IronCanis.Tests
 			var defender = match.TurnOrderedPlayers[2];
 
 			// Four knights march from The Fingers into The Twins, held by a routed footman and a footman.
-			var (order, from, zone) = KnightsInTheFingers(match, 4);
+			var (from, zone) = KnightsInTheFingers(match, attacker, 4);
 			var routed = defender.FootmanPool.Children[0];
 			var footman = defender.FootmanPool.Children[1];
 			routed.MoveTo(zone);
@@ -59,7 +62,7 @@ namespace IronCanis.Tests
 			foreach (var card in defender.Hand.Children.OrderByDescending(c => c.GetAttributeValue(IronAttributes.Strength, 0)).Skip(1).ToList())
 				card.MoveTo(defender.Discard);
 
-			Fight(match, order, from, zone);
+			March(match, attacker, from, zone);
 
 			Assert.True(match.GetThread("match").IsEmpty);
 			int casualties = attacker.Discard.Children.Single().GetAttributeValue(IronAttributes.Swords, 0)

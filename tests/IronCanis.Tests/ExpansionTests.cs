@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Canis.entities;
 using Canis.messages.effect;
 using Canis.utils.ids;
 using gamelib.IronCanis.entities;
@@ -55,11 +54,7 @@ namespace IronCanis.Tests
 			var sides = match.TurnOrderedPlayers.Where(p => p != match.GetValyrianSwordPlayer()).ToList();
 			var attacker = sides[0];
 			var defender = sides[1];
-			Entity from = ip.GetMapNodeWithIndex(IronNodeIndex.TheFingers);
-			Entity zone = ip.GetMapNodeWithIndex(IronNodeIndex.TheTwins);
-			attacker.OrderPool.Children.First(o => o.OrderTypes().Contains(OrderTypes.March)).MoveTo(from);
-			foreach (var knight in attacker.KnightPool.Children.Take(2).ToList())
-				knight.MoveTo(from);
+			var (from, zone) = CombatTests.KnightsInTheFingers(match, attacker, 2);
 			defender.FootmanPool.Children[0].MoveTo(zone);
 			foreach (var side in sides)
 				foreach (var card in side.Hand.Children.Skip(1).ToList())
@@ -73,14 +68,7 @@ namespace IronCanis.Tests
 				if (message is EffectPlayed { EffectMessage: CombatResolutionEffect effect })
 					score = effect.attackerScore;
 			};
-			var marchInfo = new MarchInfo(from.Children.First(o => o.OrderTypes().Contains(OrderTypes.March)), ip);
-			foreach (var knight in marchInfo.entities)
-				knight.MoveTo(zone);
-			var combat = new CombatInfo(match, zone.EntityID, attacker.AccountID, from.EntityID) { combatPhase = CombatPhases.Initiated };
-			combat.InitialAttackingStrength = combat.GetAttackOrderAndSupportAmt(match);
-			combat.InitialDefendingStrength = combat.GetDefendOrderAndSupportAmt(match);
-			match.Run("match", new Canis.actions.ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, match).Targeting(ip));
-			match.Run("match", new CombatResolution(marchInfo, match));
+			CombatTests.March(match, attacker, from, zone);
 			Assert.True(match.GetThread("match").IsEmpty);
 			return score;
 		}
