@@ -82,18 +82,21 @@ namespace IronCanis.Tests
 		}
 
 		[Fact]
-		public void AnAllAIGameAtLevelThreeFinishesWithNoAIException()
+		public void AnAllAIGameAtLevelThreePlaysToGameOverNamesAWinnerAndThrowsNoAIException()
 		{
 			var errors = new StringWriter();
 			var stderr = Console.Error;
 			Console.SetError(errors);
+			var match = new IronMatch(31);
 			try
 			{
 				var initData = Program.BuildInitData(Program.Parse(new[] { "--players", "5", "--seed", "31", "--level", "3", "--personality", "Aggressive" }));
-				Assert.Equal(0, Program.Play(new IronMatch(31), initData, new StringReader(""), TextWriter.Null));
+				Assert.Equal(0, Program.Play(match, initData, new StringReader(""), TextWriter.Null));
 			}
 			finally { Console.SetError(stderr); }
 			Assert.DoesNotContain("AI threw", errors.ToString());
+			Assert.True(match.Playmat.GetAttributeValue(IronAttributes.GameOver, false));
+			Assert.Single(match.GetMatchResults().players, p => p.didWin);
 		}
 	}
 }
