@@ -90,7 +90,7 @@ namespace Canis.json
 				case SerializableAttributes a: writeAttributes(w, a, null); return;
 				case ObjectAttributes o: writeAttributes(w, o.SerializeAttributes(), name); return;
 				case IDictionary dict:
-					Type valueType = genericArguments(value.GetType(), typeof(IDictionary<,>))?[1] ?? typeof(object);
+					Type valueType = (genericArguments(declared ?? typeof(object), typeof(IDictionary<,>)) ?? genericArguments(value.GetType(), typeof(IDictionary<,>)))?[1] ?? typeof(object);
 					w.WriteStartObject();
 					foreach (DictionaryEntry entry in dict)
 					{
@@ -100,7 +100,7 @@ namespace Canis.json
 					w.WriteEndObject();
 					return;
 				case IEnumerable list:
-					Type itemType = genericArguments(value.GetType(), typeof(IEnumerable<>))?[0] ?? typeof(object);
+					Type itemType = (genericArguments(declared ?? typeof(object), typeof(IEnumerable<>)) ?? genericArguments(value.GetType(), typeof(IEnumerable<>)))?[0] ?? typeof(object);
 					w.WriteStartArray();
 					foreach (object item in list)
 						write(w, item, itemType);

@@ -15,6 +15,7 @@ using IronCanis.networking.messages.outgoing;
 using IronCanis.networking.protobuf;
 using Networking.selection.messages;
 using Networking.selection.messages.outgoing;
+using Networking.selection.targetinformation;
 using Networking.selection.targetresponse;
 using Xunit;
 
@@ -47,6 +48,15 @@ namespace IronCanis.Tests
 			Assert.True(JSON.TryDeserialize(JSON.ToJSON(log), ref attributes));
 			var fromAttributes = new GameLogMessage(attributes);
 			Assert.Equal(("RequestSupport", 3, new AccountID(2)), (fromAttributes.GetFlavor(), fromAttributes.GetRound(), fromAttributes.GetRequester()));
+		}
+
+		[Fact]
+		public void ARequestsTargetsReadBackAsTheKindTheGameBuilt()
+		{
+			// DestroyUnits builds its targets as an EntityListTargetInformation[] under the map's TargetInformation[].
+			var request = RoundTrip(new SelectionWithTargetsRequired { TargetMap = new Dictionary<EntityID, TargetInformation[]>
+				{ [new EntityID(5)] = new[] { new EntityListTargetInformation { ValidTargets = new[] { new EntityID(7) } } } } });
+			Assert.Equal(new[] { new EntityID(7) }, Assert.IsType<EntityListTargetInformation>(Assert.Single(request.TargetMap[new EntityID(5)])).ValidTargets);
 		}
 
 		[Fact]
