@@ -5,7 +5,14 @@ using Canis.json;
 using Canis.utils.ids;
 using IronCanis.data;
 using IronCanis.match;
+using IronCanis.networking.messages;
+using IronCanis.networking.messages.outgoing;
 using IronCanis.networking.protobuf;
+using Networking.selection.messages;
+using Networking.selection.messages.outgoing;
+using Networking.selection.targetinformation;
+using Networking.selection.targetresponse;
+using dwd.core.match.messages.outgoing;
 
 namespace IronCanis.Example
 {
@@ -119,10 +126,52 @@ namespace IronCanis.Example
 			return true;
 		}
 
+		/// <summary>The client offered only what the request lists: why a reply isn't one of those (another kind of reply; an entity, target, button, amount,
+		/// destination or unit not offered; no entity or fewer targets than a forced request needs), or null.</summary>
+		public static string Refuses(object reply, SelectionMessage request)
+		{
+			string Ids(IEnumerable<EntityID> ids) => "[" + string.Join(", ", ids) + "]";
+			switch (request, reply)
+			{
+				case (ReorderTargetsRequired r, SelectionWithTargets s):
+					var tied = r.targetList.SelectMany(t => t).OrderBy(id => id._ID);
+					return s.selection?.entityID != null && s.selection.targetResponses?.Count == 1 && s.selection.targetResponses[0] is EntityListTargetResponse { EntityList: not null } order
+						&& order.EntityList.OrderBy(id => id._ID).SequenceEqual(tied) ? null : "the reply names an entity and lists " + Ids(tied) + ", each once";
+				case (SelectionWithTargetsRequired r, SelectionWithTargets s):
+					var entity = s.selection?.entityID;
+					if (entity == null)
+						return r.Forced ? "the request is forced: choose one of " + Ids(r.TargetMap.Keys) : null;
+					if (!r.TargetMap.TryGetValue(entity, out var infos))
+						return $"{entity} is not offered: choose one of {Ids(r.TargetMap.Keys)}";
+					if (s.selection.targetResponses?.Count != infos.Length)
+						return $"{entity} takes {infos.Length} target list(s)";
+					for (int i = 0; i < infos.Length; i++)
+					{
+						var info = (EntityListTargetInformation)infos[i];
+						var picked = (s.selection.targetResponses[i] as EntityListTargetResponse)?.EntityList ?? new List<EntityID>();
+						string wrong = picked.Where(id => !info.ValidTargets.Contains(id)).Select(id => id?.ToString() ?? "null").FirstOrDefault();
+						if (wrong != null || picked.Count > info.NumberToSelect || info.Forced && picked.Count < info.MinimumToSelect)
+							return $"{(wrong != null ? wrong + " is not offered: " : "")}{entity} takes {(info.Forced ? info.MinimumToSelect : 0)} to {info.NumberToSelect} of {Ids(info.ValidTargets)}";
+					}
+					return null;
+				case (MoveSelectionRequired r, MoveSelection m):
+					var units = m.Selection?.unitsToMove?.OrderBy(id => id._ID).ToList();
+					var key = r.TargetMap.FirstOrDefault(k => units != null && k.entityIds.OrderBy(id => id._ID).SequenceEqual(units));
+					if (m.Selection == null || (key?.targetInfo as EntityListTargetInformation)?.ValidTargets.Contains(m.Selection.destination) == true)
+						return null;
+					return key == null ? "those units are not offered together" : $"{m.Selection.destination} is not offered: choose one of {Ids(((EntityListTargetInformation)key.targetInfo).ValidTargets)}";
+				case (CustomChoiceRequired r, GameCustomChoice c):
+					return c.choice >= 0 && c.choice < r.Buttons.Count() ? null : $"button {c.choice} is not offered: choose 0 to {r.Buttons.Count() - 1}";
+				case (IntChoiceRequired r, GameCustomChoice c):
+					return c.choice >= 0 && c.choice <= r.amount ? null : $"{c.choice} is not offered: choose 0 to {r.amount}";
+			}
+			return $"a {reply.GetType().Name} doesn't answer a {request.GetType().Name}";
+		}
+
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
-			var drops = Scenario.Attach(match, output);
+			var refuses = Scenario.Attach(match, output);
 			match.Configure(initData, Scenario.BuildAction(match, initData));
 			match.InitPVEGame();
 			if (!initData.IsReconnect)
@@ -134,9 +183,9 @@ namespace IronCanis.Example
 					return 1;
 				if (reply == null)
 					continue;
-				if (drops(reply))
+				if (refuses(reply) is string why)
 				{
-					output.WriteLine("the scenario's filter drops: " + JSON.ToJSON(reply));
+					output.WriteLine(why);
 					continue;
 				}
 				match.Write(reply);

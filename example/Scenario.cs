@@ -69,23 +69,23 @@ namespace IronCanis.Example
 			return new ChainedAction(match, actions);
 		}
 
-		/// <summary>Does what the client did with a tutorial's selection filter (IronMatch.PreProcessPlayerChoiceWithPlayer hands it to the seat):
-		/// prints the filter before each request it applies to, and gives back a check that refuses a reply the filter drops.
-		/// At the end of a scenario, prints its objectives, CompletedScenarioTasks and the reason the game ended.</summary>
-		public static Func<object, bool> Attach(IronMatch match, TextWriter output)
+		/// <summary>Keeps the requests open to the console seats, as the client did, with a tutorial's selection filter (IronMatch.PreProcessPlayerChoiceWithPlayer
+		/// hands it to the seat): prints the filter before each request it applies to, and gives back a check that says why a reply is refused
+		/// (no open request has its counter, Program.Refuses, or the filter drops it), or null. At the end of a scenario, prints its objectives,
+		/// CompletedScenarioTasks and the reason the game ended.</summary>
+		public static Func<object, string> Attach(IronMatch match, TextWriter output)
 		{
 			var names = typeof(IronAttributes).GetFields().Where(f => f.Name.StartsWith("Force") || f.Name.StartsWith("Filter"))
 				.ToDictionary(f => ((IAttributeDefinition)f.GetValue(null)).Key, f => f.Name);
-			var filter = new Dictionary<string, object>();
-			SelectionMessage current = null;
+			var open = new Dictionary<int, (SelectionMessage request, Dictionary<string, object> filter)>();
 			var show = match.OnMessage;
 			match.OnMessage = (account, message) =>
 			{
-				if (match.IsTutorial && account != null && message is SequenceMessage { Message: SelectionMessage request })
+				if (account != null && message is SequenceMessage { Message: SelectionMessage request })
 				{
-					var filters = ((IronPlayer)match.GetPlayerEntity(account)).playerSelectionFilter.GetValidSelectionfilter(request);
-					filter = filters.FirstOrDefault()?.GetAttributes(request).ToDictionary(a => names[a.Name], a => a.Value) ?? new Dictionary<string, object>();
-					current = request;
+					var filters = match.IsTutorial ? ((IronPlayer)match.GetPlayerEntity(account)).playerSelectionFilter.GetValidSelectionfilter(request) : null;
+					var filter = filters?.FirstOrDefault()?.GetAttributes(request).ToDictionary(a => names[a.Name], a => a.Value) ?? new Dictionary<string, object>();
+					open[request.Counter] = (request, filter);
 					if (filter.Count > 0)
 						output.WriteLine($"player {account} filter: {JSON.ToJSON(filter)}");
 				}
@@ -97,7 +97,10 @@ namespace IronCanis.Example
 						["CompletedScenarioTasks"] = match.Playmat.GetAttributeValue(IronAttributes.CompletedScenarioTasks, false),
 						["GameOverReason"] = match.Playmat.GetAttributeValue(IronAttributes.GameOverReason, (string)null) }));
 			};
-			return reply => current != null && Drops(reply, current, filter);
+			return reply => reply is not ISelectionCounter r ? null
+				: !match.HasPendingResponse(r.GetCounter()) || !open.TryGetValue(r.GetCounter(), out var o) ? $"refused: no open request has counter {r.GetCounter()}"
+				: Program.Refuses(reply, o.request) is string why ? "refused: " + why
+				: Drops(reply, o.request, o.filter) ? "the scenario's filter drops: " + JSON.ToJSON(reply) : null;
 		}
 
 		static bool Drops(object reply, SelectionMessage request, Dictionary<string, object> filter)
