@@ -91,6 +91,14 @@ namespace IronCanis.Example
 			var levels = List(opts, "level", players, "2");
 			var personalities = List(opts, "personality", players, "Balanced");
 			var houses = List(opts, "house", players, "None");
+			void Refuse(bool bad, string message) { if (bad) throw new ArgumentException(message); }
+			Refuse(humans.Concat(vassals).Any(seat => seat < 0 || seat >= players), $"--human and --vassal take seats 0 to {players - 1}");
+			Refuse(humans.Overlaps(vassals), "a seat can't be both --human and --vassal");
+			Refuse(vassals.Count >= players, "--vassal leaves no seat to command the vassals");
+			Refuse(levels.Any(l => int.Parse(l) < 1 || int.Parse(l) > 3), "--level takes 1 to 3");
+			Refuse(opts.ContainsKey("affc") && players > 4, "--affc has four houses: --players takes 3 or 4");
+			Refuse(opts.ContainsKey("affc") && (opts.ContainsKey("adwd") || vassals.Count > 0), "--affc can't be played with --adwd or --vassal");
+			Refuse(opts.ContainsKey("adwd") && vassals.Count > 0, "--adwd can't be played with --vassal");
 
 			var initData = new IronMatchInitData(new GameID(Int("seed", 1)));
 			initData.options["Skirmish"] = "True";

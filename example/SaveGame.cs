@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using IronCanis.match;
+using IronCanis.networking.protobuf;
 
 namespace IronCanis.Example
 {
@@ -11,7 +13,12 @@ namespace IronCanis.Example
 		{
 			if (opts.TryGetValue("load", out var file))
 			{
-				initData.ironGameState = File.ReadAllBytes(file);
+				try
+				{
+					if (IronGameState.Parser.ParseFrom(initData.ironGameState = File.ReadAllBytes(file)).Configuration == null)
+						throw new IOException("it holds no game");
+				}
+				catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { throw new ArgumentException($"--load {file} is not a saved game: {e.Message}"); }
 				initData.IsReconnect = true;
 			}
 			return initData;
