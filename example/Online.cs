@@ -34,6 +34,7 @@ namespace IronCanis.Example
 			}
 			initData.options.Remove("Skirmish");
 			initData.IsLiveGame = true;
+			initData.options["Live"] = "True";
 			int local = (int)humans[0].accountID._ID;
 			int reconnectAt = opts.TryGetValue("reconnect", out var r) ? int.Parse(r) : -1;
 
