@@ -1,6 +1,4 @@
 using System.IO;
-using System.Linq;
-using IronCanis.data.attributes;
 using IronCanis.Example;
 using IronCanis.match;
 using Xunit;
