@@ -69,31 +69,36 @@ namespace IronCanis.Tests
 			var attacker = match.TurnOrderedPlayers[1];
 			var defender = match.TurnOrderedPlayers[2];
 			// Five knights march on one footman; the attacker holds its whole hand, the defender one card.
-			var (order, from, zone) = CombatTests.KnightsInTheFingers(match, 5);
+			var (from, zone) = CombatTests.KnightsInTheFingers(match, attacker, 5);
 			defender.FootmanPool.Children[0].MoveTo(zone);
 			foreach (var card in defender.Hand.Children.Skip(1).ToList())
 				card.MoveTo(defender.Discard);
 			int weakest = attacker.Hand.Children.Min(c => c.Strength());
 
-			CombatTests.Fight(match, order, from, zone);
+			CombatTests.March(match, attacker, from, zone);
 
 			Assert.True(match.GetThread("match").IsEmpty);
 			Assert.Equal(weakest, attacker.Discard.Children.Single().Strength());
 		}
 
 		[Fact]
-		public void AnAllAIGameAtLevelThreeFinishesWithNoAIException()
+		public void AnAllAIGameAtLevelThreePlaysToGameOverNamesAWinnerThrowsNoAIExceptionAndAsksAlliancesOfSeveralPlayers()
 		{
 			var errors = new StringWriter();
 			var stderr = Console.Error;
 			Console.SetError(errors);
+			var match = new IronMatch(31);
 			try
 			{
 				var initData = Program.BuildInitData(Program.Parse(new[] { "--players", "5", "--seed", "31", "--level", "3", "--personality", "Aggressive" }));
-				Assert.Equal(0, Program.Play(new IronMatch(31), initData, new StringReader(""), TextWriter.Null));
+				Assert.Equal(0, Program.Play(match, initData, new StringReader(""), TextWriter.Null));
 			}
 			finally { Console.SetError(stderr); }
 			Assert.DoesNotContain("AI threw", errors.ToString());
+			Assert.True(match.Playmat.GetAttributeValue(IronAttributes.GameOver, false));
+			Assert.Single(match.GetMatchResults().players, p => p.didWin);
+			var requests = match.gameLogManager.getLogs().Where(l => l.GetFlavor() == "RequestAlliance");
+			Assert.Contains(requests.GroupBy(l => l.GetRequester()), g => g.Select(l => l.GetReceiver()).Distinct().Count() > 1);
 		}
 	}
 }
