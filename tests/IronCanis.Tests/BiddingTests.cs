@@ -42,8 +42,10 @@ namespace IronCanis.Tests
 			match.Run("match", new BidOnTracks(match));
 			foreach (var (account, request) in requests.ToList())
 				match.Write(new GameCustomChoice(request.GameID, bids[account], request.Counter));
+			match.GetThread("match").Run();
 			var tie = Assert.IsType<ReorderTargetsRequired>(requests.Last().request);
 			match.Write(new SelectionWithTargets(tie, ip.EntityID, new[] { new EntityListTargetResponse(new[] { third.EntityID, second.EntityID, holder.EntityID }) }));
+			match.GetThread("match").Run();
 
 			Assert.True(match.GetThread("match").IsEmpty);
 			Assert.Equal(holder.AccountID, requests.Last().account);

@@ -37,8 +37,10 @@ namespace IronCanis.Tests
 			match.Run("match", new MarchResolution(match, attacker).Targeting(from));
 			var units = match.IronPlaymat.MarchInfo.Value.entities.Select(u => u.EntityID).ToList();
 			match.Write(new MoveSelection(match.GameID, new MoveChoice { destination = zone.EntityID, unitsToMove = units }, moves.Last().Counter));
+			match.GetThread("match").Run();
 			attacker.SetAttribute<bool?>(TCAttributes.IsAIPlayer, true);
 			match.Write(new MoveSelection(match.GameID, null, moves.Last().Counter));
+			match.GetThread("match").Run();
 		}
 
 		[Fact]
