@@ -18,7 +18,7 @@ namespace IronCanis.Example
 	/// <summary>--online: what the Unity client did in an online game, against the in-process Asmodee server stand-in
 	/// (stubs/AsmodeeNet). The match runs through AsmodeeMatch; the console seat is the local player, and this client
 	/// also plays the AI seats. Each pass steps the match thread (the client's frame) and delivers what the server sent;
-	/// with nothing to deliver, a typed line is read: a reply (it has a "counter") goes to IronMatch.Write, any other
+	/// with nothing to deliver, a typed line is read: a reply (it has a "counter") that the open request offers (Program.Refuses) goes to IronMatch.Write, any other
 	/// message (ResignPBMGame, SetTimer, ClearTimer) to the match's message router. --reconnect N leaves the game after
 	/// turn index N and joins it again, a new match caught up from the state the server keeps; a reply to a request of
 	/// the match left behind is dropped.</summary>
@@ -42,7 +42,7 @@ namespace IronCanis.Example
 			var server = CoreApplication.Instance.ScalableServerManager;
 			var game = server.CreateGame(initData.GameID._ID, local, initData.ironPlayers.Select(p => (int)p.accountID._ID),
 				initData.ironPlayers.Where(p => !p.isHuman).Select(p => (int)p.accountID._ID));
-			var asked = new HashSet<int>();
+			var asked = new Dictionary<int, SelectionMessage>();
 			var match = Join(initData, local, output, asked);
 			int turn = game.TurnIndex, timedOutAt = 0;
 			while (true)
@@ -67,7 +67,7 @@ namespace IronCanis.Example
 				}
 				if (game.Status != GameStatus.Running)
 					break;
-				if (!asked.Any(match.HasPendingResponse))
+				if (!asked.Keys.Any(match.HasPendingResponse))
 				{
 					// Nothing is asked of the console seat, yet the server waits on it: its idle timer runs out.
 					if (timedOutAt == turn)
@@ -90,8 +90,11 @@ namespace IronCanis.Example
 					output.WriteLine($"client: {name} {(handled ? "handled" : "not handled")}; turn timer {match.Playmat.GetAttributeValue(IronAttributes.IdleTimerOverride, 0)} s, "
 						+ $"pause {match.Playmat.GetAttributeValue(IronAttributes.PauseTimerAmount, 0)} ms");
 				}
-				else if (reply is ISelectionCounter selection && !asked.Contains(selection.GetCounter()))
+				else if (reply is ISelectionCounter selection && !asked.ContainsKey(selection.GetCounter()))
 					output.WriteLine("client: drops a reply to a request this match didn't make: " + JSON.ToJSON(reply));
+				else if (reply is ISelectionCounter offered && (match.HasPendingResponse(offered.GetCounter()) ? Program.Refuses(reply, asked[offered.GetCounter()])
+					: "no open request has counter " + offered.GetCounter()) is string why)
+					output.WriteLine("refused: " + why);
 				else
 					match.Write(reply);
 			}
@@ -107,13 +110,13 @@ namespace IronCanis.Example
 		}
 
 		// A new match on the game, fresh or (initData.IsReconnect) caught up from the server's state.
-		public static IronMatch Join(IronMatchInitData initData, int local, TextWriter output, HashSet<int> asked)
+		public static IronMatch Join(IronMatchInitData initData, int local, TextWriter output, Dictionary<int, SelectionMessage> asked)
 		{
 			var match = new IronMatch((int)initData.GameID._ID);
 			match.OnMessage = (account, message) =>
 			{
 				if (message is SequenceMessage { Message: SelectionMessage request })
-					asked.Add(request.Counter);
+					asked[request.Counter] = request;
 				if (message is Canis.messages.effect.EffectPlayed { EffectMessage: IronCanis.networking.messages.effect.GameLogEffectMessage log })
 					match.AsmodeeMatch.UpdateAllianceActions(log.message); // as the client's game log did with each message it showed
 				output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");

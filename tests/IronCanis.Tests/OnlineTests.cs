@@ -26,7 +26,7 @@ namespace IronCanis.Tests
 			var game = server.CreateGame(5, 1, new[] { 1, 2, 3 }, new[] { 2, 3 });
 			IronMatch Join()
 			{
-				var joined = Online.Join(initData, 1, TextWriter.Null, new HashSet<int>());
+				var joined = Online.Join(initData, 1, TextWriter.Null, new Dictionary<int, Networking.selection.messages.SelectionMessage>());
 				while (server.Pump() > 0)
 					joined.GetThread("match").Run();
 				return joined;
