@@ -52,7 +52,7 @@ namespace IronCanis.match.actions {
   /// A helper class for toggling the selection UI before and after player selections.
   /// </summary>
   public static class SelectionUpdater {
-    public static TurnOnSelections MakesSelection(IronPlayer player, string str, Match match) {
+    public static TurnOnSelections MakesSelection(this IronPlayer player, string str, Match match) {
       TextVariables textVars = new TextVariables().WithObject("[player]",
         player.GetAttribute(TCAttributes.Name).Value);
       LocalizableTextVariables loc = new LocalizableTextVariables(str, textVars);
@@ -63,7 +63,7 @@ namespace IronCanis.match.actions {
       return new TurnOnSelections(str, match, Utils.ListUtil.Only(player), localizations);
     }
 
-    public static TurnOnSelections MakesSelection(IronPlayer player, string str, Entity area, Match match) {
+    public static TurnOnSelections MakesSelection(this IronPlayer player, string str, Entity area, Match match) {
       TextVariables textVars = new TextVariables().WithObject("[player]",
         player.GetAttribute(TCAttributes.Name).Value);
       if (area != null) {
@@ -78,7 +78,7 @@ namespace IronCanis.match.actions {
       return new TurnOnSelections(str, match, ListUtil.Only(player), localizations);
     }
 
-    public static TurnOffSelections SelectionFinished(IronPlayer player, Match match) {
+    public static TurnOffSelections SelectionFinished(this IronPlayer player, Match match) {
       return new TurnOffSelections(ListUtil.Only(player), match);
     }
   }

@@ -116,7 +116,7 @@ namespace IronCanis.match.actions
                         var p = (TargetPicker<EntityIDTargetResponses>)new ReorderPicker(new List<List<EntityID>> {peopleTied}, Match).WithKind("NightsWatchWonTieBreaker")
                             .WithPrompt("IronCanis.match.actions.BreakTiesHigh")
                             .WithContext(player);
-                        yield return SelectionUpdater.MakesSelection(player, "IronCanis.match.actions.OpponentBreakTies", Match);
+                        yield return player.MakesSelection("IronCanis.match.actions.OpponentBreakTies", Match);
                         //we need to wait for the Database to come back with the message to continue the server simulation.                        
                         yield return new NightsWatchWon(ability, null, wi, Match).Targeting(p);                        
                     }
@@ -176,7 +176,7 @@ namespace IronCanis.match.actions
                         var p = (TargetPicker<EntityIDTargetResponses>)new ReorderPicker(new List<List<EntityID>> {peopleTied}, Match).WithKind("WildlingsWonTieBreaker")
                             .WithPrompt("IronCanis.match.actions.BreakTiesLow")
                             .WithContext(player);
-                        yield return SelectionUpdater.MakesSelection(player, "IronCanis.match.actions.OpponentBreakTies", Match);
+                        yield return player.MakesSelection("IronCanis.match.actions.OpponentBreakTies", Match);
                         //we need to wait for the Database to come back with the message to continue the server simulation.
                         yield return new WildlingsWon(null, abilities, orderedPlayers, wi, Match).Targeting(p);
                     }

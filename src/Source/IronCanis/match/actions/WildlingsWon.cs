@@ -55,7 +55,7 @@ namespace IronCanis.match.actions
                     {
                         biggestLoser = (IronPlayer)p;
                         player = mat.GetIronThronePlayer();
-                        yield return SelectionUpdater.SelectionFinished(player, Match);
+                        yield return player.SelectionFinished(Match);
                         if (player != biggestLoser)
                         {
                             var d = new TextVariables().WithObject("[tieBreaker]",

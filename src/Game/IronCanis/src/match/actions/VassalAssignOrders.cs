@@ -38,7 +38,7 @@ namespace gamelib.IronCanis.match.actions
             var player = vassal.GetVassalCommander();
 
             yield return new ChangeAttribute<AccountID>(IronAttributes.SelectingForVassal, vassal.AccountID, Match).Targeting(player);
-            yield return SelectionUpdater.MakesSelection(player, "IronCanis.match.actions.OpponentAssignOrders", Match);
+            yield return player.MakesSelection("IronCanis.match.actions.OpponentAssignOrders", Match);
 
             while(notDone)
             {
@@ -65,7 +65,7 @@ namespace gamelib.IronCanis.match.actions
                 notDone = moveOrders.SelectionMade;
             }
 
-            yield return SelectionUpdater.SelectionFinished(player, Match);
+            yield return player.SelectionFinished(Match);
             yield return new ChangeAttribute<AccountID>(IronAttributes.SelectingForVassal, AccountID.Empty, Match).Targeting(player);
         }
         
