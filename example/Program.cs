@@ -82,7 +82,6 @@ namespace IronCanis.Example
 
 		public static IronMatchInitData BuildInitData(Dictionary<string, string> opts)
 		{
-			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "savedGames")); // the client's install had the folder its saves go to
 			int Int(string key, int dflt) => opts.TryGetValue(key, out var v) ? int.Parse(v) : dflt;
 			int players = Int("players", 3);
 			if (players < 3 || players > 6)
@@ -179,6 +178,7 @@ namespace IronCanis.Example
 
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "savedGames")); // the client's install had the folder its saves go to
 			match.OnMessage = (account, message) => output.WriteLine($"{(account == null ? "all" : "player " + account)}: {JSON.ToJSON(message)}");
 			var refuses = Scenario.Attach(match, output);
 			match.Configure(initData, Scenario.BuildAction(match, initData));

@@ -37,7 +37,6 @@ namespace IronCanis.Example
 
 		public static IronMatchInitData BuildInitData(string id, int seed)
 		{
-			Directory.CreateDirectory(Path.Combine(UnityEngine.Application.persistentDataPath, "savedGames")); // the client's install had the folder its saves go to
 			var start = Start(id);
 			var data = JsonNode.Parse(JSON.ToJSON(new IronMatchInitData(new GameID(seed)))).AsObject();
 			foreach (var field in start)
