@@ -90,10 +90,10 @@ namespace IronCanis.Example
 					output.WriteLine($"client: {name} {(handled ? "handled" : "not handled")}; turn timer {match.Playmat.GetAttributeValue(IronAttributes.IdleTimerOverride, 0)} s, "
 						+ $"pause {match.Playmat.GetAttributeValue(IronAttributes.PauseTimerAmount, 0)} ms");
 				}
-				else if (reply is ISelectionCounter selection && !asked.ContainsKey(selection.GetCounter()))
+				else if (Program.Counter(reply) is int counter && !asked.ContainsKey(counter))
 					output.WriteLine("client: drops a reply to a request this match didn't make: " + JSON.ToJSON(reply));
-				else if (reply is ISelectionCounter offered && (match.HasPendingResponse(offered.GetCounter()) ? Program.Refuses(reply, asked[offered.GetCounter()])
-					: "no open request has counter " + offered.GetCounter()) is string why)
+				else if (Program.Counter(reply) is int offered && (match.HasPendingResponse(offered) ? Program.Refuses(reply, asked[offered])
+					: "no open request has counter " + offered) is string why)
 					output.WriteLine("refused: " + why);
 				else
 					match.Write(reply);

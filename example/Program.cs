@@ -143,8 +143,10 @@ namespace IronCanis.Example
 			{
 				case (ReorderTargetsRequired r, SelectionWithTargets s):
 					var tied = r.targetList.SelectMany(t => t).OrderBy(id => id._ID);
-					return s.selection?.entityID != null && s.selection.targetResponses?.Count == 1 && s.selection.targetResponses[0] is EntityListTargetResponse { EntityList: not null } order
-						&& order.EntityList.OrderBy(id => id._ID).SequenceEqual(tied) ? null : "the reply names an entity and lists " + Ids(tied) + ", each once";
+					var order = (s.selection?.targetResponses?.Count == 1 ? s.selection.targetResponses[0] as EntityListTargetResponse : null)?.EntityList;
+					var groups = order?.Select(id => r.targetList.FindIndex(g => g.Contains(id))).ToList();
+					return s.selection?.entityID != null && order != null && order.OrderBy(id => id._ID).SequenceEqual(tied) && groups.SequenceEqual(groups.OrderBy(g => g)) ? null
+						: $"the reply names an entity and lists {Ids(tied)}, each once, the groups of {JSON.ToJSON(r.targetList)} in that order (any order within a group)";
 				case (SelectionWithTargetsRequired r, SelectionWithTargets s):
 					var entity = s.selection?.entityID;
 					if (entity == null)
@@ -173,8 +175,12 @@ namespace IronCanis.Example
 				case (IntChoiceRequired r, GameCustomChoice c):
 					return c.choice >= 0 && c.choice <= r.amount ? null : $"{c.choice} is not offered: choose 0 to {r.amount}";
 			}
-			return $"a {reply.GetType().Name} doesn't answer a {request.GetType().Name}";
+			return reply is Dictionary<string, object> d ? $"no reply is named {d.GetValueOrDefault("name") ?? "(no name)"}" : $"a {reply.GetType().Name} doesn't answer a {request.GetType().Name}";
 		}
+
+		/// <summary>The counter a reply answers: a typed reply's, or a "counter" in a reply whose name the JSON reader doesn't know (IronMatch.Write takes both).</summary>
+		public static int? Counter(object reply) => reply is ISelectionCounter s ? s.GetCounter()
+			: reply is Dictionary<string, object> d && d.TryGetValue("counter", out var c) ? Convert.ToInt32(c) : null;
 
 		public static int Play(IronMatch match, IronMatchInitData initData, System.IO.TextReader input, System.IO.TextWriter output)
 		{

@@ -72,7 +72,7 @@ namespace IronCanis.Example
 		/// <summary>Keeps the requests open to the console seats, as the client did, with a tutorial's selection filter (IronMatch.PreProcessPlayerChoiceWithPlayer
 		/// hands it to the seat): prints the filter before each request it applies to, and gives back a check that says why a reply is refused
 		/// (no open request has its counter, Program.Refuses, or the filter drops it), or null. At the end of a scenario, prints its objectives,
-		/// CompletedScenarioTasks and the reason the game ended.</summary>
+		/// CompletedScenarioTasks, the reason the game ended and the account a campaign's challenge made the winner (OverrideWinner).</summary>
 		public static Func<object, string> Attach(IronMatch match, TextWriter output)
 		{
 			var names = typeof(IronAttributes).GetFields().Where(f => f.Name.StartsWith("Force") || f.Name.StartsWith("Filter"))
@@ -95,10 +95,11 @@ namespace IronCanis.Example
 						["Objectives"] = match.Playmat.GetAttributeValue(IronAttributes.Objectives, new Objective[0]),
 						["CompletedObjectives"] = match.Playmat.GetAttributeValue(IronAttributes.CompletedObjectives, new int[0]),
 						["CompletedScenarioTasks"] = match.Playmat.GetAttributeValue(IronAttributes.CompletedScenarioTasks, false),
-						["GameOverReason"] = match.Playmat.GetAttributeValue(IronAttributes.GameOverReason, (string)null) }));
+						["GameOverReason"] = match.Playmat.GetAttributeValue(IronAttributes.GameOverReason, (string)null),
+						["OverrideWinner"] = match.Playmat.GetAttributeValue(IronAttributes.OverrideWinner, AccountID.Empty) }));
 			};
-			return reply => reply is not ISelectionCounter r ? null
-				: !match.HasPendingResponse(r.GetCounter()) || !open.TryGetValue(r.GetCounter(), out var o) ? $"refused: no open request has counter {r.GetCounter()}"
+			return reply => Program.Counter(reply) is not int counter ? null
+				: !match.HasPendingResponse(counter) || !open.TryGetValue(counter, out var o) ? $"refused: no open request has counter {counter}"
 				: Program.Refuses(reply, o.request) is string why ? "refused: " + why
 				: Drops(reply, o.request, o.filter) ? "the scenario's filter drops: " + JSON.ToJSON(reply) : null;
 		}

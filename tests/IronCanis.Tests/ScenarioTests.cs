@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Canis.actions;
 using Canis.events;
 using Canis.json;
 using Canis.messages.sequence;
 using Canis.utils.ids;
+using gamelib.IronCanis.entities;
+using gamelib.IronCanis.match.actions;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.Example;
@@ -58,22 +61,38 @@ namespace IronCanis.Tests
 		}
 
 		[Fact]
-		public void Campaign05IsWonWhenTheHumanReachesTheTopOfKingsCourtAndNotWhenAnAIDoes()
+		public void Campaign05IsWonWhenTheHumanReachesTheTopOfKingsCourtOrWinsACombatThereAndNotWhenAnAIGetsThere()
 		{
-			var initData = Scenario.BuildInitData("Campaign05", 1);
-			var match = new IronMatch(1);
-			match.OnMessage = (account, message) => { };
-			match.Configure(initData, Scenario.BuildAction(match, initData));
-			match.InitPVEGame();
-			match.Start();
-			var playmat = (IronPlaymat)match.Playmat;
-			var tyrell = playmat.GetHumanPlayer();
-			match.Run("test", new ChangePositionOnTrack(match.TurnOrderedPlayers.First(p => p.IsAI), Tracks.KingsCourt, 0, match));
-			Assert.False(playmat.GetAttributeValue(IronAttributes.GameOver, false));
-
-			match.Run("test", new ChangePositionOnTrack(tyrell, Tracks.KingsCourt, 0, match));
-			Assert.True(playmat.GetAttributeValue(IronAttributes.GameOver, false));
-			Assert.Equal(tyrell.AccountID, playmat.GetAttributeValue(IronAttributes.OverrideWinner, AccountID.Empty));
+			foreach (bool byBid in new[] { false, true })
+			{
+				var initData = Scenario.BuildInitData("Campaign05", 1);
+				var match = new IronMatch(1);
+				match.OnMessage = (account, message) => { };
+				match.Configure(initData, Scenario.BuildAction(match, initData));
+				match.InitPVEGame();
+				match.Start();
+				var playmat = (IronPlaymat)match.Playmat;
+				var tyrell = playmat.GetHumanPlayer();
+				if (byBid)
+				{
+					// A bid sets the spots and reorders the tracks (TrackReorganize), then a combat won at the top ends the game.
+					var top = match.TurnOrderedPlayers.First(p => playmat.GetKingsCourtIndex(p.House()) == 0);
+					match.Run("test", new ChangeAttribute<int?>(IronAttributes.KingsCourtSpot, playmat.GetKingsCourtIndex(tyrell.House()), match).Targeting(top));
+					match.Run("test", new ChangeAttribute<int?>(IronAttributes.KingsCourtSpot, 0, match).Targeting(tyrell));
+					match.Run("test", new ReorderTracksAction(match));
+					Assert.False(playmat.GetAttributeValue(IronAttributes.GameOver, false));
+					match.Run("test", ActionDecorators.Fire(new Event("CombatWin"), match));
+					Assert.Equal("challenge_5_completed_top_kings_court", playmat.GetAttributeValue(IronAttributes.GameOverReason, (string)null));
+				}
+				else
+				{
+					match.Run("test", new ChangePositionOnTrack(match.TurnOrderedPlayers.First(p => p.IsAI), Tracks.KingsCourt, 0, match));
+					Assert.False(playmat.GetAttributeValue(IronAttributes.GameOver, false));
+					match.Run("test", new ChangePositionOnTrack(tyrell, Tracks.KingsCourt, 0, match));
+				}
+				Assert.True(playmat.GetAttributeValue(IronAttributes.GameOver, false));
+				Assert.Equal(tyrell.AccountID, playmat.GetAttributeValue(IronAttributes.OverrideWinner, AccountID.Empty));
+			}
 		}
 
 		[Fact]

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using IronCanis.Example;
+using IronCanis.data;
+using IronCanis.data.attributes;
 using IronCanis.match;
 using Xunit;
 
@@ -8,21 +11,29 @@ namespace IronCanis.Tests
 	public class SkirmishTests
 	{
 		[Fact]
-		public void ATypedReplyTheOpenRequestDoesNotOfferIsRefusedAndTheGameGoesOn()
+		public void AReplyTheOpenRequestDoesNotTakeIsRefusedAndTheGameGoesOn()
 		{
 			string Pick(int counter, int entity, int target) => $"{{\"name\":\"SelectionWithTargets\",\"counter\":{counter},\"selection\":{{\"entityID\":{entity},"
 				+ $"\"targetResponses\":[{{\"name\":\"EntityListTargetResponse\",\"entityList\":[{target}]}}]}}}}";
-			string Button(int choice) => $"{{\"name\":\"GameCustomChoice\",\"choice\":{choice},\"counter\":19}}";
-			// Seed 1, one round: seat 0 orders areas 190, 192 and 202 (order 384 isn't offered), confirms, consolidates at Dragonstone (buttons 0 and 1).
-			var input = string.Join("\n", Pick(1, 190, 384), Pick(1, 190, 354), Pick(1, 192, 358), Pick(1, 202, 356), "{\"name\":\"SelectionWithTargets\",\"counter\":1,\"selection\":{\"entityID\":null,\"targetResponses\":[]}}",
-				Pick(18, 258, 358), Button(2), Button(1));
+			string Button(int choice, int counter = 19) => $"{{\"name\":\"GameCustomChoice\",\"choice\":{choice},\"counter\":{counter}}}";
+			string Order(params int[] houses) => "{\"name\":\"SelectionWithTargets\",\"counter\":28,\"selection\":{\"entityID\":1,\"targetResponses\":[{\"name\":\"EntityListTargetResponse\",\"entityList\":["
+				+ string.Join(",", houses) + "]}]}}";
+			// Seed 1: seat 0 orders areas 190, 192 and 202 (order 384 isn't offered; a misspelt reply name), confirms, consolidates at Dragonstone (buttons 0 and 1).
+			// In round 2 it bids 0 on the Iron Throne against Lannister's (405) and Stark's (551) 1 each and, as holder, breaks their tie: the groups [[405,551],[258]] keep their order.
+			var input = string.Join("\n", Pick(1, 190, 384), Pick(1, 190, 354).Replace("Targets", "Target"), Pick(1, 190, 354), Pick(1, 192, 358), Pick(1, 202, 356),
+				"{\"name\":\"SelectionWithTargets\",\"counter\":1,\"selection\":{\"entityID\":null,\"targetResponses\":[]}}", Pick(18, 258, 358), Button(2), Button(1), Button(0, 25),
+				Order(258, 405, 551), Order(551, 405, 258));
 			var output = new StringWriter();
-			var initData = Program.BuildInitData(Program.Parse(new[] { "--players", "3", "--seed", "1", "--human", "0", "--rounds", "1" }));
+			var initData = Program.BuildInitData(Program.Parse(new[] { "--players", "3", "--seed", "1", "--human", "0", "--rounds", "2" }));
+			var match = new IronMatch(1);
 
-			Assert.Equal(0, Program.Play(new IronMatch(1), initData, new StringReader(input), output));
+			Assert.Equal(1, Program.Play(match, initData, new StringReader(input), output)); // the input ends at the seat's orders of round 2
 			var lines = output.ToString().Split('\n');
 			Assert.Contains(lines, l => l.StartsWith("refused: 384 is not offered: 190 takes 1 to 1 of [354, 356, "));
+			Assert.Contains("refused: no reply is named SelectionWithTarget", lines);
 			Assert.Contains(lines, l => l.StartsWith("refused: button 2 is not offered: choose 0 to 1"));
+			Assert.Contains(lines, l => l.StartsWith("refused: the reply names an entity and lists [258, 405, 551], each once, the groups of [[405,551],[258]] in that order"));
+			Assert.Equal(new[] { FamilyHouses.Stark, FamilyHouses.Lannister, FamilyHouses.Baratheon }, match.IronPlaymat.GetAttributeValue(IronAttributes.IronThroneTrack, new List<FamilyHouses>()));
 		}
 	}
 }

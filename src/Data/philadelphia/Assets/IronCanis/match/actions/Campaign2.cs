@@ -306,7 +306,7 @@ namespace IronCanis.match.actions.Campaign
             var curr = im.GetKingsCourtIndex(houseType); 
             
             
-            if (curr == 1) {
+            if (curr <= 1) {
                 yield return new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match).Targeting(im);
                 yield return new ChangeAttribute<AccountID>(IronAttributes.OverrideWinner, human.AccountID, Match).Targeting(Match.Playmat);   
                 yield return new ChangeAttribute<string>(IronAttributes.GameOverReason, "challenge_5_completed_top_kings_court", Match).Targeting(Match.Playmat);
