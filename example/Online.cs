@@ -84,15 +84,16 @@ namespace IronCanis.Example
 					return 1;
 				if (reply == null)
 					continue;
-				if (reply is Dictionary<string, object> message && !message.ContainsKey("counter"))
+				int? counter = Program.Counter(reply);
+				if (counter == null && reply is Dictionary<string, object> message)
 				{
 					bool handled = match.MessageRouter.Handle(reply, message.TryGetValue("name", out var name) ? name as string : null, humans[0].accountID);
 					output.WriteLine($"client: {name} {(handled ? "handled" : "not handled")}; turn timer {match.Playmat.GetAttributeValue(IronAttributes.IdleTimerOverride, 0)} s, "
 						+ $"pause {match.Playmat.GetAttributeValue(IronAttributes.PauseTimerAmount, 0)} ms");
 				}
-				else if (Program.Counter(reply) is int counter && !asked.ContainsKey(counter))
+				else if (counter is int made && !asked.ContainsKey(made))
 					output.WriteLine("client: drops a reply to a request this match didn't make: " + JSON.ToJSON(reply));
-				else if (Program.Counter(reply) is int offered && (match.HasPendingResponse(offered) ? Program.Refuses(reply, asked[offered])
+				else if (counter is int offered && (match.HasPendingResponse(offered) ? Program.Refuses(reply, asked[offered])
 					: "no open request has counter " + offered) is string why)
 					output.WriteLine("refused: " + why);
 				else
