@@ -26,7 +26,7 @@ namespace Canis.entities
 		public virtual IEnumerable<Action> Action(Match match, Context context) => Enumerable.Empty<Action>();
 
 		/// <summary>What a player may choose when using the ability.</summary>
-		public IEnumerable<TargetInformation> Targets(Match match, Context context) => Enumerable.Empty<TargetInformation>();
+		public virtual IEnumerable<TargetInformation> Targets(Match match, Context context) => Enumerable.Empty<TargetInformation>();
 
 		public string GetAbilityKind() => GetType().Name;
 
