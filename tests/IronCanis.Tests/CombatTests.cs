@@ -4,6 +4,7 @@ using Canis.attributes;
 using Canis.entities;
 using Canis.messages.sequence;
 using gamelib.IronCanis.entities;
+using gamelib.IronCanis.match.actions;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match;
@@ -11,6 +12,8 @@ using IronCanis.match.actions;
 using IronCanis.match.entities;
 using IronCanis.networking.messages;
 using IronCanis.networking.messages.outgoing;
+using Networking.selection.messages;
+using Networking.selection.targetinformation;
 using Xunit;
 
 namespace IronCanis.Tests
@@ -71,6 +74,29 @@ namespace IronCanis.Tests
 				- defender.Discard.Children.Single().GetAttributeValue(IronAttributes.Fortifications, 0);
 			Assert.True(casualties >= 1);
 			Assert.Empty(ip.GetWarPiecesInPlay(defender.House()).Intersect(new[] { routed, footman }));
+		}
+
+		[Fact]
+		public void ARulerWithNoSupplyForAnotherArmyIsStillOfferedOneAbandonedShip()
+		{
+			// Two Lannister ships in Dragonstone's port; Baratheon holds Dragonstone, with armies of 2 there and in Shipbreaker Bay and supply 0.
+			var match = AITests.NewMatch("--players", "3");
+			var players = match.TurnOrderedPlayers.ToDictionary(p => p.House());
+			var baratheon = players[FamilyHouses.Baratheon];
+			var dragonstone = (IronMapNode)match.IronPlaymat.GetMapNodeWithIndex(IronNodeIndex.Dragonstone);
+			var ships = players[FamilyHouses.Lannister].ShipPool.Children.Take(2).ToList();
+			ships.ForEach(ship => ship.MoveTo(dragonstone.Port));
+			baratheon.SetAttribute<int?>(IronAttributes.Supply, 0);
+			var offers = new List<SelectionWithTargetsRequired>();
+			match.OnMessage += (account, message) => { if ((message as SequenceMessage)?.Message is SelectionWithTargetsRequired request && request.TargetMap.ContainsKey(baratheon.EntityID)) offers.Add(request); };
+			baratheon.SetAttribute<bool?>(TCAttributes.IsAIPlayer, false);
+
+			match.Run("match", new StealOrDestroyAbandonedShips(match, dragonstone));
+
+			var take = (EntityListTargetInformation)Assert.Single(Assert.Single(offers).TargetMap[baratheon.EntityID]);
+			Assert.Equal(1, take.NumberToSelect);
+			Assert.Equal(ships.Select(ship => ship.EntityID), take.ValidTargets);
+			Assert.Equal(ships, dragonstone.Port.Children);
 		}
 	}
 }

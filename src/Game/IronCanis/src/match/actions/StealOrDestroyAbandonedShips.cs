@@ -69,7 +69,7 @@ namespace gamelib.IronCanis.match.actions
 
                 var numOpposingPortShips = playerShipsInPort.Count;
                 var numSelfShips = playerToSteal.ShipPool.Children.Count;
-                var maxCanSupport = 0;
+                var maxCanSupport = 1;
 
                 var otherArmies = playerToSteal.GetOtherArmySizes(imn.Port).ToList();
                 for (var i = 2; i < 4; i++)
