@@ -118,6 +118,9 @@ namespace IronCanis.match
             DanceWithDragons = other.DanceWithDragons;
             FeastForCrows = other.FeastForCrows;
             TidesOfBattle = other.TidesOfBattle;
+            CreatedBy = other.CreatedBy;
+            IsRanked = other.IsRanked;
+            IsLiveGame = other.IsLiveGame;
         }
 
         public IronMatchInitData Clone()
