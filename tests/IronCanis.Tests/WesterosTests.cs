@@ -65,5 +65,22 @@ namespace IronCanis.Tests
 			Assert.NotEmpty(offered);
 			Assert.DoesNotContain(offered.Select(id => match.Entities[id]).Concat(match.IronPlaymat.GetAllOrdersInPlay()), order => order.OrderTypes().Contains(OrderTypes.Defense));
 		}
+
+		[Fact]
+		public void WhenRattleshirtsRaidersWinEveryoneElseLosesOneSupplyHoweverFewHouseCardsTheyHold()
+		{
+			// The first player bid lowest; the second holds one house card.
+			var match = AITests.NewMatch("--players", "3");
+			var players = match.TurnOrderedPlayers.ToArray();
+			var card = match.IronPlaymat.WildlingDeck.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)RattleshirtsRaiders.archID);
+			foreach (var houseCard in players[1].Hand.Children.Skip(1).ToList())
+				houseCard.MoveTo(players[1].Discard);
+			foreach (var player in players)
+				player.SetAttribute<int?>(IronAttributes.Supply, 3);
+
+			match.Run("match", new WildlingsWon(players[0], card.Children.First(), players, new WildlingInfo { wildlingCard = card.EntityID }, match));
+
+			Assert.Equal(new[] { 1, 2, 2 }, players.Select(p => p.GetAttributeValue(IronAttributes.Supply, 0)));
+		}
 	}
 }

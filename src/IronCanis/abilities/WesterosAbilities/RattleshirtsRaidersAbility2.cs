@@ -42,7 +42,7 @@ namespace IronCanis.abilities.WesterosAbilities
         public override IEnumerable<Action> GetInternalActions(Match match, Context context)
         {
 			var WildlingWinners = (Match.Playmat).GetAttributeValue(IronAttributes.SimultaneousWildlingLosers, new List<AccountID>()).Select(
-				a => Match.GetPlayerEntity(a) as IronPlayer).Where(a => a.Hand.Children.Count > 1);
+				a => Match.GetPlayerEntity(a) as IronPlayer);
 
 			foreach (var player in WildlingWinners)
 			{
@@ -50,7 +50,7 @@ namespace IronCanis.abilities.WesterosAbilities
 				yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.Supply, newSupply, Match), player);
 			}
 
-			yield return new SimultaneousSupplyAndReconcile(Match);
+			yield return new SimultaneousSupplyAndReconcile(Match, false);
         }
 
         public override CostAction Cost(Match match, Context context)
