@@ -326,7 +326,7 @@ namespace IronCanis.match.ai
                             AILog("Last Unit or opting out check!");
                             context.match.Write(new MoveSelection(moveSelection.GameID, null,
                                 moveSelection.Counter));
-                            break;
+                            return;
                         }
 
 
