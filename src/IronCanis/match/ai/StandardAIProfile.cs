@@ -716,10 +716,10 @@ namespace IronCanis.match.ai {
             if (swtr.Prompt.ID == "IronCanis.match.actions.AssignOrders") {
                 if (player.aiProfile.DontPlayOrders) {
                     ironContext.match.Write(new Networking.selection.messages.outgoing.SelectionWithTargets(swtr, null, Array.Empty<Networking.selection.targetresponse.EntityListTargetResponse>()));
+                    return;
                 }
             }
 
-            int minimumToSelect = 1;
             foreach (KeyValuePair<EntityID, TargetInformation[]> promptAIChooser in swtr.TargetMap) {
                 EntityID sourceID = promptAIChooser.Key;
                 TargetInformation[] abilitySelection = promptAIChooser.Value;
@@ -728,7 +728,6 @@ namespace IronCanis.match.ai {
                 if (match.Entities.TryGetValue(sourceID, out Entity currentSourceEntity) && abilitySelection.Any()) {
 
                     EntityListTargetInformation targetInformation = (EntityListTargetInformation)abilitySelection[0];
-                    minimumToSelect = targetInformation.MinimumToSelect;
 
                     List<SimpleAIChoice> generationOfChoices = new List<SimpleAIChoice>();
                     foreach (EntityID target in targetInformation.ValidTargets) {
@@ -777,7 +776,7 @@ namespace IronCanis.match.ai {
 
                 var info = new[] {
                     new Networking.selection.targetresponse.EntityListTargetResponse(
-                        finalChoice.Value.Select(a => a.target).Take(minimumToSelect).ToArray()
+                        finalChoice.Value.Select(a => a.target).Take(((EntityListTargetInformation)swtr.TargetMap[finalChoice.Key][0]).MinimumToSelect).ToArray()
                     )
                 };
 
