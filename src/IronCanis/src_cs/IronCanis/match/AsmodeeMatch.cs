@@ -561,7 +561,7 @@ namespace IronCanis.match
         public Boolean HasUncommittedPlayerActions(AccountID accountID)
         {
             var player = this.ironMatch.TurnOrderedPlayers.FirstOrDefault(p => p.AccountID == accountID);
-            return player != null && this.uncommittedPlayerActions[player].Count > 0;
+            return player != null && this.uncommittedPlayerActions.TryGetValue(player, out var actions) && actions.Count > 0;
         }
 
         public void StagePendingSelections(PlayerEntity playerEntity)
@@ -965,6 +965,8 @@ namespace IronCanis.match
 	            if (currentGameState == null || newState.GameActions.Count > currentGameState.GameActions.Count)
 	            {
 		            applyGameActions(newState.GameActions, currentGameState?.GameActions.Count ?? 0, newState.GameActions.Count);
+		            syncAllianceActionsWithRemoteState(newState);
+		            currentGameState = newState;
 	            }
 	            else
 	            {
