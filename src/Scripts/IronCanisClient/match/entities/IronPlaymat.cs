@@ -609,7 +609,8 @@ namespace IronCanis.match.entities
                 new List<EntityID>());
             foreach (var supportingUnit in GetOrdersInPlay(house, OrderTypes.Support))
             {
-                if (!neighborEntities.Contains(supportingUnit.Parent.EntityID))
+                if (!neighborEntities.Contains(supportingUnit.Parent.EntityID) ||
+                    !AbleToSupport(node, supportingUnit.Parent))
                 {
                     continue;
                 }
@@ -626,7 +627,10 @@ namespace IronCanis.match.entities
                             attackPower += child.GetAttributeValue(IronAttributes.Strength, 2);
                             break;
                         case IronTypes.SiegeEngine:
-                            attackPower += child.GetAttributeValue(IronAttributes.Strength, 4);
+                            if (siegeEngineValid)
+                            {
+                                attackPower += child.GetAttributeValue(IronAttributes.Strength, 4);
+                            }
                             break;
                     }
                 }
