@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using gamelib.IronCanis.entities;
 using IronCanis.data;
+using IronCanis.data.attributes;
 using Xunit;
 
 namespace IronCanis.Tests
@@ -29,6 +30,17 @@ namespace IronCanis.Tests
 
 			Assert.True(match.GetThread("match").IsEmpty);
 			Assert.DoesNotContain("AI threw", errors.ToString());
+		}
+
+		[Fact]
+		public void AThreePlayerGameLocksOldtownAndStormsEndWithOneTokenEach()
+		{
+			var match = AITests.NewMatch("--players", "3");
+			foreach (var area in new[] { IronNodeIndex.Oldtown, IronNodeIndex.StormsEnd }.Select(match.IronPlaymat.GetMapNodeWithIndex))
+			{
+				Assert.Equal(0, Assert.Single(area.Children, c => c.IronType() == IronTypes.NeutralForceToken).Strength());
+				Assert.True(area.GetAttributeValue(IronAttributes.LockedArea, false));
+			}
 		}
 	}
 }

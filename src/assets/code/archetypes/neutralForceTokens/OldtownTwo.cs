@@ -15,6 +15,7 @@ namespace IronCanis.archetypes.neutralForceTokens {
 			Has(IronAttributes.ArchID, archetypeID);
 			Has(TCAttributes.Name, new LocalizableText("mapNode.Oldtown"));
 			Has(IronAttributes.Strength, 3);
+			Has(IronAttributes.MinPlayers, 4);
 			Has(IronAttributes.MaxPlayers, 4);
 			Has(IronAttributes.Index, IronNodeIndex.Oldtown);
 			Has(IronAttributes.IronType, IronTypes.NeutralForceToken);
