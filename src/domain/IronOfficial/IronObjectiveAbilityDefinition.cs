@@ -86,7 +86,7 @@ namespace IronCanis.abilities
 			
 			// Score points
 			if(houseValue > 0)
-				yield return Targeting(new ModifyAttribute(IronAttributes.Score, houseValue, Match), GetPlayer());
+				yield return Targeting(new ModifyAttribute(IronAttributes.Score, houseValue, Match), GetPlayer() ?? context.Target);
 		} // Action()
 		
 		public virtual bool CloseToComplete() 
