@@ -958,7 +958,7 @@ namespace IronCanis.match
 	            IronGameState newState = IronGameState.Parser.ParseFrom(state);
 	            
 	            /*
-	              BUG-2455 - If local user goes to background they will not be able to receive game updates until they are UI active again
+	              If local user goes to background they will not be able to receive game updates until they are UI active again
 	              This should protect against a scenario where foregrounding your client would apply older game state data due to delays
 	              in when the client receives game state updates from the server.
 	            */
