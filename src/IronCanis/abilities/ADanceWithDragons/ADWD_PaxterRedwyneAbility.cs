@@ -67,8 +67,8 @@ namespace IronCanis.abilities.ADanceWithDragons
 
                 foreach (EntityID location in locationsToSearch)
                 {
-                    List<Entity> horses = m.Entities[location].Children.Where(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Ship && child.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Tyrell).ToList();
-                    ships.AddRange(horses);
+                    List<Entity> supportingShips = m.Entities[location].Children.Where(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Ship && child.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Tyrell).ToList();
+                    ships.AddRange(supportingShips);
                 }
 
                 return ships;

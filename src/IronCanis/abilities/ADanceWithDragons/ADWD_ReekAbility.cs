@@ -37,10 +37,10 @@ namespace IronCanis.abilities.ADanceWithDragons
         public override IEnumerable<Action> GetInternalActions(Match match, Context context)
         {
             IronPlayer player = (IronPlayer)Parent.Parent.OwningPlayer;
-            Entity reekEntity = player.Discard.Children.FirstOrDefault(child => child.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value == ADWDRamsayBolton.archID);
-            if(reekEntity != null)
+            Entity ramsayEntity = player.Discard.Children.FirstOrDefault(child => child.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value == ADWDRamsayBolton.archID);
+            if(ramsayEntity != null)
             {
-                yield return new Move(player.Hand, Match, -1).Targeting(reekEntity);
+                yield return new Move(player.Hand, Match, -1).Targeting(ramsayEntity);
             }
         }
 

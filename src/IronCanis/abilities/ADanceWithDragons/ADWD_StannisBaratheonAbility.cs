@@ -42,8 +42,8 @@ namespace IronCanis.abilities.ADanceWithDragons
             yield return sn.Start();
             if ((Parent.Parent == combatInfo.GetAttackingCardEntity(match) && combatInfo.AttackingSupport.Count == 0) || (Parent.Parent == combatInfo.GetDefendingCardEntity(match) && combatInfo.DefendingSupport.Count == 0))
             {
-                var tsources = combatInfo.GetCombatZoneEntity(match).NeighborEntities().SelectMany(neighbor => neighbor.Children.Where(child => child.OrderTypes().Contains(OrderTypes.Support))).ToArray();
-                foreach (var source in tsources)
+                var supportOrders = combatInfo.GetCombatZoneEntity(match).NeighborEntities().SelectMany(neighbor => neighbor.Children.Where(child => child.OrderTypes().Contains(OrderTypes.Support))).ToArray();
+                foreach (var source in supportOrders)
                 {
                     yield return new RemoveSupportOrder(Match).Targeting(source);
                 }

@@ -53,17 +53,17 @@ namespace IronCanis.abilities.AFeastForCrows
 				them = (IronPlayer)Match.GetPlayerEntity(combatInfo.Defender);
 			}
 
-			var controlsArbor = us.GetControlledNodes().Any(node => node.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value == TheEyrieMapNode.archID);
-			if (ourPowers >= 2 && controlsArbor)
+			var controlsEyrie = us.GetControlledNodes().Any(node => node.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value == TheEyrieMapNode.archID);
+			if (ourPowers >= 2 && controlsEyrie)
 			{
 				//Ok now we need the choice, whihc is player to make it
-				var missing = new ChainedAction(Match,
+				var payAction = new ChainedAction(Match,
 					new RemovePowerToken(Match, 100).Targeting(them),
 					new RemovePowerToken(Match, 2).Targeting(us));
 				var decline = new NoopAction(Match);
 				
 				//THey lose power
-				var option = new CustomChoiceActions(Match, missing, decline)
+				var option = new CustomChoiceActions(Match, payAction, decline)
 					.Targeting(new SelectedCustomChoice(Match, new LocalizableText("AlayneStone.Pay"), new LocalizableText("AlayneStone.Decline"))
 						.WithPrompt("IronCanis.match.actions.AFFC_AlayneStoneAbility.Prompt").WithKind("CustomChoicePick"))
 					.WithContext(us);

@@ -54,10 +54,10 @@ namespace IronCanis.abilities.AFeastForCrows
 				yield break;
 			}
 			//Get the TypedID. Kinda jank, but cool
-			var theirApos = theirCard.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value;
-			if (theirApos != null)
+			var theirArchetypeId = theirCard.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value;
+			if (theirArchetypeId != null)
 			{
-				var theirStrength = ((IronMatch)Match).Archetypes.Get(theirApos).GetAttributeValue(IronAttributes.Strength, 0);
+				var theirStrength = ((IronMatch)Match).Archetypes.Get(theirArchetypeId).GetAttributeValue(IronAttributes.Strength, 0);
 				yield return new GainPowerToken(Match, theirStrength * 2).Targeting(us);
 			}
 		}

@@ -65,17 +65,17 @@ namespace IronCanis.abilities.Vassals
 			var card = Parent.Parent;
 			var playmat = (IronPlaymat)Match.Playmat;
 			var combat = playmat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
-			var controlledNodes = (IronCanis.match.entities.IronPlayer)card.Parent.OwningPlayer;
+			var cardOwner = (IronCanis.match.entities.IronPlayer)card.Parent.OwningPlayer;
 			
 			var node = combat.GetCombatZoneEntity(Match);
-			IEnumerable<Entity> validUnits = playmat.FriendlyWarPieces(controlledNodes.ourHouse, node);
+			IEnumerable<Entity> validUnits = playmat.FriendlyWarPieces(cardOwner.ourHouse, node);
 			
 			if (card.Parent.OwningPlayer.AccountID == combat.Winner && validUnits.Any())
 			{
-				var unempoweredPriests = new Dictionary<EntityID, TargetInformation[]>()
+				var targetOptions = new Dictionary<EntityID, TargetInformation[]>()
 				{
 					{
-						controlledNodes.EntityID, new[]
+						cardOwner.EntityID, new[]
 						{
 							new EntityListTargetInformation()
 							{
@@ -89,10 +89,10 @@ namespace IronCanis.abilities.Vassals
 					}
 				};
 				
-				var targetPicker = new SelectTargetsFrom(unempoweredPriests, Match, false, true, true).WithPrompt("").WithContext(controlledNodes);
+				var targetPicker = new SelectTargetsFrom(targetOptions, Match, false, true, true).WithPrompt("").WithContext(cardOwner);
 				var action = Targeting<Networking.selection.messages.outgoing.EntityIDTargetResponses>(new DiscardChosenPiece(Match, false, null), targetPicker);
 				
-				yield return new SelectionAction(controlledNodes, action, "IronCanis.match.actions.DestroyUnits.OpponentChooseUnits", Match);
+				yield return new SelectionAction(cardOwner, action, "IronCanis.match.actions.DestroyUnits.OpponentChooseUnits", Match);
 			}
 		} // GetInternalActions()
 		

@@ -63,22 +63,22 @@ namespace IronCanis.abilities.Vassals
 			var card = Parent.Parent;
 			var playmat = (IronPlaymat)Match.Playmat;
 			var combat = playmat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
-			var losingPlayer = (IronPlayer)Match.GetPlayerEntity(combat.Attacker);
+			var opponent = (IronPlayer)Match.GetPlayerEntity(combat.Attacker);
 			
 			if(card == combat.GetAttackingCardEntity(match))
-				losingPlayer = (IronPlayer)Match.GetPlayerEntity(combat.Defender);
+				opponent = (IronPlayer)Match.GetPlayerEntity(combat.Defender);
 			
-			if(!losingPlayer.GetAttributeValue(IronAttributes.IsVassal, false) && losingPlayer.PowerPool.Children.Count >= 2)
+			if(!opponent.GetAttributeValue(IronAttributes.IsVassal, false) && opponent.PowerPool.Children.Count >= 2)
 			{
-				var action = Targeting<int>(new IronCustomChoiceActions(Match, new ChainedAction(Match, Targeting(new RemovePowerToken(Match, 2), losingPlayer),
+				var action = Targeting<int>(new IronCustomChoiceActions(Match, new ChainedAction(Match, Targeting(new RemovePowerToken(Match, 2), opponent),
 																						 Until(Targeting(new SetIntAttr(IronAttributes.Strength, 0, Match), card), new Event("CombatDone"))),
 																						 new NoopAction(Match)), 
 													new SelectedCustomChoice(Match, new LocalizableText("BronnAbility.LowerStrength"), new LocalizableText("BronnAbility.Pass"))
 														.WithPrompt("IronCanis.match.actions.BronnAbility").WithKind("CustomChoicePick")
-							).WithContext(losingPlayer);
+							).WithContext(opponent);
 				
 				
-				yield return new SelectionAction(losingPlayer, action, "IronCanis.match.actions.OpponentBronnAbility", Match);
+				yield return new SelectionAction(opponent, action, "IronCanis.match.actions.OpponentBronnAbility", Match);
 			}
 		} // GetInternalActions()
 		

@@ -64,18 +64,18 @@ namespace IronCanis.abilities.Vassals
 			var card = Parent.Parent;
 			var playmat = (IronPlaymat)Match.Playmat;
 			var combat = playmat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
-			var losingPlayer = (IronPlayer)Match.GetPlayerEntity(combat.Attacker);
+			var opponent = (IronPlayer)Match.GetPlayerEntity(combat.Attacker);
 		
 			if(card == combat.GetAttackingCardEntity(match)) 
 			{
-				losingPlayer = (IronPlayer)Match.GetPlayerEntity(combat.Defender);
-				int Index = Match.SelectionRandom.Next(losingPlayer.Hand.Children.Count);
-		    	combat.DefendingCard = losingPlayer.Hand.Children[Index].EntityID;
+				opponent = (IronPlayer)Match.GetPlayerEntity(combat.Defender);
+				int Index = Match.SelectionRandom.Next(opponent.Hand.Children.Count);
+		    	combat.DefendingCard = opponent.Hand.Children[Index].EntityID;
 			}
 			else 
 			{
-				int Index = Match.SelectionRandom.Next(losingPlayer.Hand.Children.Count);
-				combat.AttackingCard = losingPlayer.Hand.Children[Index].EntityID;
+				int Index = Match.SelectionRandom.Next(opponent.Hand.Children.Count);
+				combat.AttackingCard = opponent.Hand.Children[Index].EntityID;
 			}
 			
 			yield return Targeting(new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, Match), playmat);

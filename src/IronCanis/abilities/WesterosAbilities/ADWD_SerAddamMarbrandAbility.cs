@@ -67,16 +67,16 @@ namespace IronCanis.abilities.WesterosAbilities
                 return new List<Entity>();
             }
 
-            var losingSupportList = new List<EntityID>();
-            var lannister = ((IronPlayer)m.GetPlayerEntity(combat.Attacker)).GetAttributeValue<FamilyHouses>(IronAttributes.House);
-            if (lannister == FamilyHouses.Lannister)
+            var attackingSupportLocations = new List<EntityID>();
+            var attackerHouse = ((IronPlayer)m.GetPlayerEntity(combat.Attacker)).GetAttributeValue<FamilyHouses>(IronAttributes.House);
+            if (attackerHouse == FamilyHouses.Lannister)
             {
               
-                losingSupportList.AddRange(combat.AttackingSupport.Select(a => a.location));
+                attackingSupportLocations.AddRange(combat.AttackingSupport.Select(a => a.location));
                 var knightsInCombatZone = combat.GetCombatZoneEntity(m).Children.Where(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType) == IronTypes.Knight &
                     child.GetAttributeValue<FamilyHouses>(IronAttributes.House) == FamilyHouses.Lannister).ToList();
        
-                foreach (var support in losingSupportList)
+                foreach (var support in attackingSupportLocations)
                 {
                     var loyalknights = m.Entities[support].Children.Where(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType) == IronTypes.Knight &
                     child.GetAttributeValue<FamilyHouses>(IronAttributes.House) == FamilyHouses.Lannister).ToList();

@@ -38,15 +38,15 @@ namespace IronCanis.abilities.WesterosAbilities
         public override IEnumerable<Action> GetInternalActions(Canis.Match match, Context context)
         {
             
-            var thisround = (IronMatch)Match;
+            var ironMatch = (IronMatch)Match;
             ///Reduce or remove supply totals
-            foreach(var p in thisround.TurnOrderedPlayers)
+            foreach(var p in ironMatch.TurnOrderedPlayers)
             {
                 var supply = Math.Max(p.GetAttributeValue<int>(IronAttributes.Supply) - 1, 0);
                 yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.Supply, supply, Match), p);
             }           
 
-            foreach (var p2 in thisround.IronThroneOrder())//IronThroneOrder
+            foreach (var p2 in ironMatch.IronThroneOrder())//IronThroneOrder
             {
                 if(p2.GetSupplyViolations().Any())
                     yield return new SelectionAction(p2, new SupplyAndReconcile(Match, p2), "IronCanis.match.actions.OpponentSupplyAndReconcile", Match);               

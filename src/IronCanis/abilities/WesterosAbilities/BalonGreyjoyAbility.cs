@@ -45,13 +45,13 @@ namespace IronCanis.abilities.WesterosAbilities
             CombatInfo combatInfo = pm.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
 
             Entity combatAttacker = combatInfo.GetAttackingCardEntity(match);
-            Entity combatDefender = (this.Parent.Parent == combatAttacker) ? combatInfo.GetDefendingCardEntity(match) : combatAttacker;
+            Entity opponentCard = (this.Parent.Parent == combatAttacker) ? combatInfo.GetDefendingCardEntity(match) : combatAttacker;
 
-            ArchetypeID archID = combatDefender.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value;
+            ArchetypeID archID = opponentCard.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value;
 
-            int defenderStr = im.Archetypes.Get(archID).GetAttributeValue<int>(IronAttributes.Strength, 0);
+            int opponentPrintedStrength = im.Archetypes.Get(archID).GetAttributeValue<int>(IronAttributes.Strength, 0);
 
-            var chainAction = new IncreaseIntAttr(IronAttributes.Strength, -defenderStr, this.Match).Targeting(combatDefender);
+            var chainAction = new IncreaseIntAttr(IronAttributes.Strength, -opponentPrintedStrength, this.Match).Targeting(opponentCard);
             yield return ActionDecorators.Until(chainAction, new Event("CombatDone"));
         }
 

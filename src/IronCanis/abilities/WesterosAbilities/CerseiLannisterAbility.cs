@@ -59,12 +59,12 @@ namespace IronCanis.abilities.WesterosAbilities
 
       var opponentHouse = ((ObjectAttributes)opponent).GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None);
 
-      var hand = playmat.GetOrdersInPlay(opponentHouse, OrderTypes.None);
-      if (hand.Any())
+      var opponentOrders = playmat.GetOrdersInPlay(opponentHouse, OrderTypes.None);
+      if (opponentOrders.Any())
       {
         var player = (IronPlayer)Parent.Parent.OwningPlayer;
 
-        Action discardAction = new DiscardOrderAtChosenPiece(Match).Targeting((TargetPicker<Entity>)new SelectedFrom(hand, Match, false, 1, -1, false, null).WithPrompt("IronCanis.match.actions.CerseiLannisterAbility").WithContext(player));
+        Action discardAction = new DiscardOrderAtChosenPiece(Match).Targeting((TargetPicker<Entity>)new SelectedFrom(opponentOrders, Match, false, 1, -1, false, null).WithPrompt("IronCanis.match.actions.CerseiLannisterAbility").WithContext(player));
 
         yield return new SelectionAction(player, discardAction, "IronCanis.match.actions.OpponentCerseiLannisterAbility", match);
       }

@@ -50,9 +50,9 @@ namespace IronCanis.abilities.WesterosAbilities
         {
             IronMatch MyMatch = Match as IronMatch;
 
-            List<IronPlayer> botWinners = (Match.Playmat).GetAttributeValue(IronAttributes.SimultaneousWildlingLosers, new List<AccountID>()).Select(a => Match.GetPlayerEntity(a) as IronPlayer).OrderBy(a => a.GetAttributeValue(IronAttributes.IronThroneSpot, 0)).ToList();
+            List<IronPlayer> simultaneousLosers = (Match.Playmat).GetAttributeValue(IronAttributes.SimultaneousWildlingLosers, new List<AccountID>()).Select(a => Match.GetPlayerEntity(a) as IronPlayer).OrderBy(a => a.GetAttributeValue(IronAttributes.IronThroneSpot, 0)).ToList();
 
-			foreach (IronPlayer player in botWinners)
+			foreach (IronPlayer player in simultaneousLosers)
 			{
 				if (player.Hand.Children.Count > 1)
 				{

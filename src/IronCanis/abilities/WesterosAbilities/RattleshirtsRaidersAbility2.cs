@@ -41,10 +41,10 @@ namespace IronCanis.abilities.WesterosAbilities
 
         public override IEnumerable<Action> GetInternalActions(Match match, Context context)
         {
-			var WildlingWinners = (Match.Playmat).GetAttributeValue(IronAttributes.SimultaneousWildlingLosers, new List<AccountID>()).Select(
+			var simultaneousLosers = (Match.Playmat).GetAttributeValue(IronAttributes.SimultaneousWildlingLosers, new List<AccountID>()).Select(
 				a => Match.GetPlayerEntity(a) as IronPlayer);
 
-			foreach (var player in WildlingWinners)
+			foreach (var player in simultaneousLosers)
 			{
 				int newSupply = Math.Max(player.GetAttributeValue(IronAttributes.Supply, 0) - 1, 0);
 				yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.Supply, newSupply, Match), player);

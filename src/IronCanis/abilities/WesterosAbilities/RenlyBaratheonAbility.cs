@@ -45,19 +45,19 @@ namespace IronCanis.abilities.WesterosAbilities
       var playmat = (IronPlaymat)Match.Playmat;
       var combatInfo = playmat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
 
-      var subject = new List<EntityID>();
+      var supportLocations = new List<EntityID>();
       if (Parent.Parent == combatInfo.GetAttackingCardEntity(match))
       {
-        subject.AddRange(combatInfo.AttackingSupport.Select(a => a.location));
+        supportLocations.AddRange(combatInfo.AttackingSupport.Select(a => a.location));
       }
       else
       {
-        subject.AddRange(combatInfo.DefendingSupport.Select(a => a.location));
+        supportLocations.AddRange(combatInfo.DefendingSupport.Select(a => a.location));
       }
 
       var canTarget = combatInfo.GetCombatZoneEntity(match).Children.Where(child => (((ObjectAttributes)child).GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Footman && ((ObjectAttributes)child).GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Baratheon)).ToList();
 
-      foreach (var id in subject)
+      foreach (var id in supportLocations)
       {
         var validTargets = Match.Entities[id].Children.Where(child => (((ObjectAttributes)child).GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Footman && ((ObjectAttributes)child).GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Baratheon)).ToList();
 

@@ -94,20 +94,20 @@ using IronCanis.networking.messages.effect;
             {
                 supporters.AddRange(combatInfo.AttackingSupport.Select(a => a.location));
 
-                var shipsToBoost = combatInfo.GetCombatZoneEntity(m).Children
+                var footmenToBoost = combatInfo.GetCombatZoneEntity(m).Children
                     .Where(child => child.GetAttributeValue(IronAttributes.IronType, IronTypes.None) == IronTypes.Footman &&
                                     child.GetAttributeValue(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Lannister).ToList();
 
                 foreach (var supporterId in supporters)
                 {
-                    var supporterShips = m.Entities[supporterId].Children.Where(child =>
+                    var supporterFootmen = m.Entities[supporterId].Children.Where(child =>
                         child.GetAttributeValue(IronAttributes.IronType, IronTypes.None) == IronTypes.Footman &&
                         child.GetAttributeValue(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Lannister).ToList();
 
-                    shipsToBoost.AddRange(supporterShips);
+                    footmenToBoost.AddRange(supporterFootmen);
                 }
 
-                return shipsToBoost;
+                return footmenToBoost;
             }
 
             return new List<Entity>();
