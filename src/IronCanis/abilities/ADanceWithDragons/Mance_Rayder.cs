@@ -35,7 +35,7 @@ namespace IronCanis.abilities.ADanceWithDragons {
       int index = Match.Playmat.GetAttributeValue(IronAttributes.WildlingIndex, 0);
       int defaultStrength = IronConstants.WildlingDefaultData[index];
 
-      CombatInfo info = ((Entity)Match.Playmat).GetAttribute(IronAttributes.CombatInfo).Value;
+      CombatInfo info = Match.Playmat.GetAttribute(IronAttributes.CombatInfo).Value;
       if (Parent.Parent == info.GetAttackingCardEntity(match)) {
         info.FinalAttackingOverride = defaultStrength;
       }

@@ -32,7 +32,7 @@ namespace IronCanis.abilities.ADanceWithDragons {
     }
 
     public override IEnumerable<Action> GetInternalActions(Match match, Context context) {
-      CombatInfo combatInfo = ((Entity)Match.Playmat).GetAttribute(IronAttributes.CombatInfo).Value;
+      CombatInfo combatInfo = Match.Playmat.GetAttribute(IronAttributes.CombatInfo).Value;
       bool hasTyrinPower = combatInfo.GetCombatZoneEntity(match).Children.Exists(child => {
         bool isTyrel = child.GetAttributeValue(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Tyrell;
         bool isPowerType = child.GetAttributeValue(IronAttributes.IronType, IronTypes.None) == IronTypes.Power;

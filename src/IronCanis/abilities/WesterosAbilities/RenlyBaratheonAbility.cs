@@ -68,7 +68,7 @@ namespace IronCanis.abilities.WesterosAbilities
       {
         var player = (IronPlayer)Parent.Parent.OwningPlayer;
 
-        var replaceUnitAction = new IronCanis.match.actions.ReplaceSelectedUnit(IronTypes.Footman, IronTypes.Knight, (IronPlayer)Parent.Parent.OwningPlayer, Match).Targeting((TargetPicker<Entity>)new SelectedFrom(canTarget, Match, false, 1, -1, false, null).WithPrompt("IronCanis.abilities.WesterosAbilities.RenlyBaratheonAbility").WithContext(Parent.Parent.OwningPlayer));
+        var replaceUnitAction = new IronCanis.match.actions.ReplaceSelectedUnit(IronTypes.Footman, IronTypes.Knight, player, Match).Targeting((TargetPicker<Entity>)new SelectedFrom(canTarget, Match, false, 1, -1, false, null).WithPrompt("IronCanis.abilities.WesterosAbilities.RenlyBaratheonAbility").WithContext(Parent.Parent.OwningPlayer));
 
         yield return new SelectionAction(player, replaceUnitAction, "IronCanis.abilities.OpposingRenlyBaratheonAbility", Match);
       }
