@@ -30,8 +30,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new ControlOpposingHomeArea(GetOurHouse(context), match);
-            return cost;
+            return new ControlOpposingHomeArea(GetOurHouse(context), match);
         }
 
     }

@@ -30,8 +30,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
         public override CostAction Cost(Canis.Match match, Context context)
         {
             
-            var theEyrie = new LocationCostAction(FamilyHouses.Arryn, IronNodeIndex.TheEyrie, Match).Then(new MostPowerTokens(FamilyHouses.Arryn, Match));
-            return theEyrie;
+            return new LocationCostAction(FamilyHouses.Arryn, IronNodeIndex.TheEyrie, Match).Then(new MostPowerTokens(FamilyHouses.Arryn, Match));
         }
 
     }

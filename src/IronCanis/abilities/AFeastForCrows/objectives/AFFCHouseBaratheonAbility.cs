@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new LocationCostAction(FamilyHouses.Baratheon, IronNodeIndex.Dragonstone, Match).Then(new LocationCostAction(FamilyHouses.Baratheon, IronNodeIndex.KingsLanding, Match));
-            return cost;
+            return new LocationCostAction(FamilyHouses.Baratheon, IronNodeIndex.Dragonstone, Match).Then(new LocationCostAction(FamilyHouses.Baratheon, IronNodeIndex.KingsLanding, Match));
         }
 
     }

@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new LocationCostAction(FamilyHouses.Lannister, IronNodeIndex.Lannisport, Match).Then(new LocationCostAction(FamilyHouses.Lannister, IronNodeIndex.KingsLanding, Match));
-            return cost;
+            return new LocationCostAction(FamilyHouses.Lannister, IronNodeIndex.Lannisport, Match).Then(new LocationCostAction(FamilyHouses.Lannister, IronNodeIndex.KingsLanding, Match));
         }
 
     }

@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new LocationCostAction(FamilyHouses.Stark, IronNodeIndex.Winterfell, Match).Then(new ControlledCastlesOrStrongholds(FamilyHouses.Stark, 5, Match));
-            return cost;
+            return new LocationCostAction(FamilyHouses.Stark, IronNodeIndex.Winterfell, Match).Then(new ControlledCastlesOrStrongholds(FamilyHouses.Stark, 5, Match));
         }
 
     }

@@ -28,8 +28,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new MostPortsCheck(GetOurHouse(context), match);
-            return cost;
+            return new MostPortsCheck(GetOurHouse(context), match);
         }
 
     }

@@ -28,8 +28,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new MostShipsOut(GetOurHouse(context), match);
-            return cost;
+            return new MostShipsOut(GetOurHouse(context), match);
         }
 
     }

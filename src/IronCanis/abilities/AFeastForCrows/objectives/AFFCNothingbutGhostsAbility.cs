@@ -30,12 +30,11 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
         public override CostAction Cost(Canis.Match match, Context context)
         {
             var house = GetOurHouse(context);
-            var cost = new UnitsAtLocation(house, 1, IronNodeIndex.Harrenhal, match).Then(
+            return new UnitsAtLocation(house, 1, IronNodeIndex.Harrenhal, match).Then(
                        new UnitsAtLocation(house, 0, IronNodeIndex.Riverrun, match)).Then(
                        new UnitsAtLocation(house, 0, IronNodeIndex.StoneySept, match)).Then(
                        new UnitsAtLocation(house, 0, IronNodeIndex.Blackwater, match)).Then(
                        new UnitsAtLocation(house, 0, IronNodeIndex.CrackclawPoint, match));
-            return cost;
         }
 
     }

@@ -30,10 +30,9 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
         public override CostAction Cost(Canis.Match match, Context context)
         {
             var house = GetOurHouse(context);
-            var cost = new LocationCostAction(house, IronNodeIndex.Seagard, Match).Then(
+            return new LocationCostAction(house, IronNodeIndex.Seagard, Match).Then(
                        new LocationCostAction(house, IronNodeIndex.GreywaterWatch, Match)).Then(
                        new LocationCostAction(house, IronNodeIndex.FlintsFinger, Match));
-            return cost;
         }
 
     }

@@ -30,10 +30,9 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
         public override CostAction Cost(Canis.Match match, Context context)
         {
             var house = GetOurHouse(context);
-            var cost = new LocationCostAction(house, IronNodeIndex.SearoadMarches, Match).Then(
+            return new LocationCostAction(house, IronNodeIndex.SearoadMarches, Match).Then(
                        new LocationCostAction(house, IronNodeIndex.Blackwater, Match)).Then(
                        new LocationCostAction(house, IronNodeIndex.TheReach, Match));
-            return cost;
         }
 
     }

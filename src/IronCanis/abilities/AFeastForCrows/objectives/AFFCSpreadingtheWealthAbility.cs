@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new MostPowerTokensOut(GetOurHouse(context), match);
-            return cost;
+            return new MostPowerTokensOut(GetOurHouse(context), match);
         }
 
     }

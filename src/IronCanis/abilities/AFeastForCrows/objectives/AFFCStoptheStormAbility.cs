@@ -30,8 +30,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new LocationCostAction(GetOurHouse(context), IronNodeIndex.StormsEnd, Match);
-            return cost;
+            return new LocationCostAction(GetOurHouse(context), IronNodeIndex.StormsEnd, Match);
         }
 
     }

@@ -30,8 +30,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
         public override CostAction Cost(Canis.Match match, Context context)
         {
             var house = GetOurHouse(context);
-            var cost = new UnitsAtLocation(house, 3, IronNodeIndex.CrackclawPoint, match).Then(new UnitsAtLocation(house, 0, IronNodeIndex.KingsLanding, match));
-            return cost;
+            return new UnitsAtLocation(house, 3, IronNodeIndex.CrackclawPoint, match).Then(new UnitsAtLocation(house, 0, IronNodeIndex.KingsLanding, match));
         }
 
     }

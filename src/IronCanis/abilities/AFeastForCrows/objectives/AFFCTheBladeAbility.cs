@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var costAction = new ControlToken(GetOurHouse(context), Tracks.Fiefdom, match);
-            return costAction;
+            return new ControlToken(GetOurHouse(context), Tracks.Fiefdom, match);
         }
 
         public override bool CloseToComplete()

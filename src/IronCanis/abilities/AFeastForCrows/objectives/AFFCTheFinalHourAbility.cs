@@ -30,8 +30,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new HouseCardCount(GetOurHouse(context), 1, match);
-            return cost;
+            return new HouseCardCount(GetOurHouse(context), 1, match);
         }
 
     }

@@ -30,8 +30,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new AreasControlledWithPower(GetOurHouse(context), 4, match);
-            return cost;
+            return new AreasControlledWithPower(GetOurHouse(context), 4, match);
         }
 
     }

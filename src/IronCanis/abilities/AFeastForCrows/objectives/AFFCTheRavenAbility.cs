@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var costAction = new ControlToken(GetOurHouse(context), Tracks.KingsCourt, match);
-            return costAction;
+            return new ControlToken(GetOurHouse(context), Tracks.KingsCourt, match);
         }
 
         public override bool CloseToComplete()

@@ -29,8 +29,7 @@ namespace IronCanis.abilities.AFeastForCrows.objectives
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var cost = new ControlToken(GetOurHouse(context), Tracks.IronThrone, match);
-            return cost;
+            return new ControlToken(GetOurHouse(context), Tracks.IronThrone, match);
         }
 
         public override bool CloseToComplete()
