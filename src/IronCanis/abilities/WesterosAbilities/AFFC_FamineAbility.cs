@@ -55,8 +55,7 @@ namespace IronCanis.abilities.WesterosAbilities
 
         public override CostAction Cost(Canis.Match match, Context context)
         {
-            var ca = new NoCostAction(match);
-            return ca;
+            return new NoCostAction(match);
         }
     }
 }

@@ -51,8 +51,7 @@ namespace IronCanis.abilities.WesterosAbilities
 
             int opponentPrintedStrength = im.Archetypes.Get(archID).GetAttributeValue<int>(IronAttributes.Strength, 0);
 
-            var chainAction = new IncreaseIntAttr(IronAttributes.Strength, -opponentPrintedStrength, this.Match).Targeting(opponentCard);
-            yield return ActionDecorators.Until(chainAction, new Event("CombatDone"));
+            yield return ActionDecorators.Until(new IncreaseIntAttr(IronAttributes.Strength, -opponentPrintedStrength, this.Match).Targeting(opponentCard), new Event("CombatDone"));
         }
 
         public override AIChoice Evaluate(AIChoiceContext context)

@@ -44,8 +44,7 @@ namespace IronCanis.abilities.WesterosAbilities
 			int powerToGain = p.GetAttributeValue(IronAttributes.BidAmount, 0);
 			if (powerToGain > 0)
 			{
-				Action powergain = new GainPowerToken(Match, powerToGain);
-				yield return ActionDecorators.Targeting(powergain, p);
+				yield return ActionDecorators.Targeting(new GainPowerToken(Match, powerToGain), p);
 			}
 		}
 
