@@ -18,8 +18,10 @@ using Google.Protobuf.Collections;
 using IronCanis.actions;
 using IronCanis.data;
 using IronCanis.data.attributes;
+using IronCanis.data.constants;
 using IronCanis.match.entities;
 using IronCanis.networking.protobuf;
+using iron.match;
 using Networking.selection.messages;
 using Networking.selection.messages.outgoing;
 using UnityEngine;
@@ -1030,7 +1032,7 @@ namespace IronCanis.match
 	        if (this.IsLiveGame)
 	        {
 		        var overrideTime = ironMatch.Playmat.GetAttributeValue(IronAttributes.IdleTimerOverride, 0);
-		        idleTime = overrideTime == 90 ? 0 : overrideTime;
+		        idleTime = overrideTime == MatchTimers.Default ? 0 : overrideTime;
 	        }
 
 	        return idleTime;
@@ -1039,11 +1041,11 @@ namespace IronCanis.match
         private Int32 getPauseTime()
         {
 	        var pauseTime = this.ironMatch.IronPlaymat.GetAttributeValue(IronAttributes.PauseTimerAmount, 0);
-	        var appliedPauseTime = pauseTime == 0 ? 10 : Convert.ToInt32(Math.Ceiling(pauseTime / 1000.0));
-	        var roundedPauseTime = Math.Max(0, Math.Min(40, appliedPauseTime)); // Max amount - 10 * 4 people
+	        var appliedPauseTime = pauseTime == 0 ? IronSelectionInfo.DefaultPauseTimer : Convert.ToInt32(Math.Ceiling(pauseTime / 1000.0));
+	        var roundedPauseTime = Math.Max(0, Math.Min(IronSelectionInfo.MaxPauseTimer, appliedPauseTime)); // Max amount - 10 * 4 people
 	        if (appliedPauseTime != roundedPauseTime)
 			{
-				Debug.LogWarning($"Tried to add more pause_time ({appliedPauseTime}) than the current maximum {40} allows!");
+				Debug.LogWarning($"Tried to add more pause_time ({appliedPauseTime}) than the current maximum {IronSelectionInfo.MaxPauseTimer} allows!");
 	        }
 	        
 	        return roundedPauseTime;

@@ -83,11 +83,11 @@ namespace IronCanis.match
         {
             switch (aiLevel)
             {
-                case 3:
+                case (int)IronAIPlayer.Types.Difficulty.Hard:
                     return "hard";
-                case 2:
+                case (int)IronAIPlayer.Types.Difficulty.Medium:
                     return "medium";
-                case 1:
+                case (int)IronAIPlayer.Types.Difficulty.Easy:
                     return "easy";
                 default:
                     return "vassal";

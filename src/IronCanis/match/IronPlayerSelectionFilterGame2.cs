@@ -51,7 +51,7 @@ namespace IronCanis.match
 
                 MusterAll(3, IronNodeIndex.Winterfell, And(UnitOfTypeAt(IronNodeIndex.Winterfell, IronTypes.Knight), UnitOfTypeAt(IronNodeIndex.FlintsFinger, IronTypes.Knight))),
 
-                Muster(3, "addShipToPort.choice", And(And(UnitOfTypeAt(IronNodeIndex.Winterfell, IronTypes.Knight), UnitOfTypeAt(IronNodeIndex.FlintsFinger, IronTypes.Knight)),PhaseIs(0))),
+                Muster(3, "addShipToPort.choice", And(And(UnitOfTypeAt(IronNodeIndex.Winterfell, IronTypes.Knight), UnitOfTypeAt(IronNodeIndex.FlintsFinger, IronTypes.Knight)),PhaseIs((int)IronPhases.Westeros))),
                 MusterInSea(3, IronNodeIndex.BayOfIce),
 
                 // 8
@@ -69,7 +69,7 @@ namespace IronCanis.match
                 ChooseCombatCard(3, CatelynStark.archID),
 
                 MusterOrConsolidate(3, 0),
-                Muster(3, "addSiegeEngine.choice", PhaseIs(2)),
+                Muster(3, "addSiegeEngine.choice", PhaseIs((int)IronPhases.Action)),
 
                 // 9
                 AssignOrders(4, IronNodeIndex.Winterfell, VanillaMarchArchetype.archID, OrderPlacedAt(IronNodeIndex.Winterfell, true), true, true),

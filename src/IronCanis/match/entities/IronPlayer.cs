@@ -139,7 +139,7 @@ namespace IronCanis.match.entities
                         aiProfile = new StandardAIProfile(this, Match);
                     }
                     var aiLevel = GetAttributeValue<int>(IronAttributes.AILevel, 0);
-                    if (aiLevel == 3 && !m.DanceWithDragons)
+                    if (aiLevel == (int)IronAIPlayer.Types.Difficulty.Hard && !m.DanceWithDragons)
                     {
                         playerSelectionFilter = new IronPlayerHardSelectionFilters(Match, this, AttributeID);
                     }
@@ -154,18 +154,18 @@ namespace IronCanis.match.entities
 
             this.achievements = new AchievementCollector(this);
 
-            CreateInitialPieces(ShipArchetype.archID, 6, ShipPool, m, house);
-            CreateInitialPieces(FootmanArchetype.archID, 10, FootmanPool, m, house);
-            CreateInitialPieces(KnightArchetype.archID, 5, KnightPool, m, house);
-            CreateInitialPieces(SiegeEngineArchetype.archID, 2, SiegeEnginePool, m, house);
+            CreateInitialPieces(ShipArchetype.archID, IronConstants.MaxShips, ShipPool, m, house);
+            CreateInitialPieces(FootmanArchetype.archID, IronConstants.MaxFootman, FootmanPool, m, house);
+            CreateInitialPieces(KnightArchetype.archID, IronConstants.MaxKnights, KnightPool, m, house);
+            CreateInitialPieces(SiegeEngineArchetype.archID, IronConstants.MaxSiegeEngines, SiegeEnginePool, m, house);
             if (GetAttributeValue<bool>(IronAttributes.IsVassal, false))
             {
-                CreateInitialPieces(HousePowerArchetype.archID, 20, PowerPool, m, house);
+                CreateInitialPieces(HousePowerArchetype.archID, IronConstants.MaxVassalPower, PowerPool, m, house);
             }
             else
             {
-                CreateInitialPieces(HousePowerArchetype.archID, 15, ip.PowerTokenPool, m, house);
-                CreateInitialPieces(HousePowerArchetype.archID, 5, PowerPool, m, house);
+                CreateInitialPieces(HousePowerArchetype.archID, IronConstants.MaxHousePower, ip.PowerTokenPool, m, house);
+                CreateInitialPieces(HousePowerArchetype.archID, IronConstants.StartingPower, PowerPool, m, house);
             }
 
             CreateOrders(m, house);
@@ -251,9 +251,9 @@ namespace IronCanis.match.entities
             int aiLevel = GetAttributeValue<int>(IronAttributes.AILevel, 0);
             switch (aiLevel)
             {
-                case 2:
+                case (int)IronAIPlayer.Types.Difficulty.Medium:
                     return "medium";
-                case 3:
+                case (int)IronAIPlayer.Types.Difficulty.Hard:
                     return "hard";
                 default:
                     return "easy";
