@@ -434,21 +434,21 @@ namespace IronCanis.match
                 //Always add all selecting non-AI players to selecting list to prompt them to reselect
 
 
-                var turnOrderedPlayers = ironMatch.TurnOrderedPlayers.Where(p => !p.IsAI && !statusReport.Forfeiters.Contains(Convert.ToInt32(p.AccountID._ID))).Select(p => Convert.ToInt32(p.AccountID._ID)).ToArray();
+                var activeHumanPlayerIds = ironMatch.TurnOrderedPlayers.Where(p => !p.IsAI && !statusReport.Forfeiters.Contains(Convert.ToInt32(p.AccountID._ID))).Select(p => Convert.ToInt32(p.AccountID._ID)).ToArray();
 
                 // get list of ids that need to re-select
                 var needSelect = statusReport.PlayerUserDataRequired.Except(statusReport.PlayerUserDataUpdated).ToList();
-                var reselect = resumed ? needSelect : needSelect.Except(turnOrderedPlayers).ToList();
+                var reselect = resumed ? needSelect : needSelect.Except(activeHumanPlayerIds).ToList();
 
                 if (reselect.Any() && statusReport.Status == GameStatus.Running && statusReport.ActivePlayer == localPlayerId)
                 {
                     String needed = reselect.JoinString();
                     Debug.Log($"Reconnecting into simultaneous selection (after timeout? {resumed}), need to select for" +
-                              $" [{needed}] ({turnOrderedPlayers.JoinString()})");
+                              $" [{needed}] ({activeHumanPlayerIds.JoinString()})");
 
                     foreach (Int32 id in reselect)
                     {
-	                    var src = turnOrderedPlayers.Contains(id) ? SelectionSource.Timeout : SelectionSource.Request;
+	                    var src = activeHumanPlayerIds.Contains(id) ? SelectionSource.Timeout : SelectionSource.Request;
 
 	                    TrackingSelectingForPlayersUtils.AddSelectingForPlayer(this, id, src);
                     }

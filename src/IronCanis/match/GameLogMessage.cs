@@ -199,14 +199,14 @@ namespace IronCanis.match
             }
 
             bool validID = GetID() > 0;
-            bool ID = true;
+            bool idsMatch = true;
 
             if (validID)
             {
-                ID =  GetID() == other.GetID();
+                idsMatch =  GetID() == other.GetID();
             }
             
-            return ID && GetFlavor() == other.GetFlavor() && GetText() == other.GetText();
+            return idsMatch && GetFlavor() == other.GetFlavor() && GetText() == other.GetText();
         }
 
         public override bool Equals(Object obj)

@@ -159,8 +159,8 @@ namespace IronCanis.match
 
                 if (player.IsVassal)
                 {
-                    var housee = Archetypes.Get(house).GetAttributeValue(IronAttributes.House, FamilyHouses.None);
-                    vassalHouseToArchID.TryGetValue(housee, out house);
+                    var familyHouse = Archetypes.Get(house).GetAttributeValue(IronAttributes.House, FamilyHouses.None);
+                    vassalHouseToArchID.TryGetValue(familyHouse, out house);
                 }
                 
                 
@@ -278,39 +278,39 @@ namespace IronCanis.match
                 {
                     if (player.IsAI)
                     {
-                        House housse = House.Stark;
+                        House protoHouse = House.Stark;
                         switch (player.GetAttributeValue(IronAttributes.House, FamilyHouses.None))
                         {
                             case FamilyHouses.Tyrell:
-                                housse = House.Tyrell;
+                                protoHouse = House.Tyrell;
                                 break;
                             case FamilyHouses.Baratheon:
-                                housse = House.Baratheon;
+                                protoHouse = House.Baratheon;
                                 break;
                             case FamilyHouses.Martell:
-                                housse = House.Martell;
+                                protoHouse = House.Martell;
                                 break;
                             case FamilyHouses.Greyjoy:
-                                housse = House.Greyjoy;
+                                protoHouse = House.Greyjoy;
                                 break;
                             case FamilyHouses.Lannister:
-                                housse = House.Lannister;
+                                protoHouse = House.Lannister;
                                 break;
                             case FamilyHouses.Arryn:
-                                housse = House.Arryn;
+                                protoHouse = House.Arryn;
                                 break;
                         }
-                        IronAIPlayer plor = new IronAIPlayer
+                        IronAIPlayer aiPlayerConfig = new IronAIPlayer
                         {
                             Difficulty = player.GetAttributeValue(IronAttributes.AILevel, 0),
                             Personality = player.aiProfile.Personality,
-                            House = housse,
+                            House = protoHouse,
                             Vassal = player.GetAttributeValue(IronAttributes.IsVassal, false),
                             Trustworthiness = player.aiProfile.trustworthiness,
                             Agreeableness = player.aiProfile.agreeableness,
                             AccountId = (long)(TypedID)player.OwningPlayer.AccountID
                         };
-                        aiPlayers.Add(plor);
+                        aiPlayers.Add(aiPlayerConfig);
                     }
                 }
                 IronGameConfiguration.Types.Expansions expansions = IronGameConfiguration.Types.Expansions.None;

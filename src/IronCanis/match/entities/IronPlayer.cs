@@ -463,14 +463,14 @@ namespace IronCanis.match.entities
 
                 foreach (Entity region in validRegionEntities)
                 {
-                    foreach (Entity entAncestor in region.Descendents)
+                    foreach (Entity descendant in region.Descendents)
                     {
-                        var FamilyFriend = entAncestor.House() != house;
-                        var IsOrder = entAncestor.IronType() == IronTypes.Order;
+                        var isOtherHouse = descendant.House() != house;
+                        var IsOrder = descendant.IronType() == IronTypes.Order;
 
-                        if (FamilyFriend && IsOrder && ip.sourceCanRaidTarget(order.Parent, entAncestor.Parent))
+                        if (isOtherHouse && IsOrder && ip.sourceCanRaidTarget(order.Parent, descendant.Parent))
                         {
-                            manualTargetList.Add(entAncestor);
+                            manualTargetList.Add(descendant);
                         }
                     }
                 }
@@ -555,17 +555,17 @@ namespace IronCanis.match.entities
 
                 Entity[] neighborEntities = neighborIDs.Select(id => Match.Entities[id]).ToArray();
 
-                foreach (HashSet<EntityID> neighborsToMoveTo in ListUtil.Combinations(new HashSet<EntityID>(nodesInChunk.Select(ent => ent.EntityID))).Where(grp => grp.Any())) //get all the ways to break the parent list down
+                foreach (HashSet<EntityID> unitIdsToMove in ListUtil.Combinations(new HashSet<EntityID>(nodesInChunk.Select(ent => ent.EntityID))).Where(grp => grp.Any())) //get all the ways to break the parent list down
                 {
                     Entity parentEntity = setPos.parent;
 
-                    List<Entity> locationsToMoveTo = (from id in neighborsToMoveTo
+                    List<Entity> unitsToMove = (from id in unitIdsToMove
                                                       let ent = Match.Entities[id]
                                                       select ent).ToList();
 
-                    Entity firstAllied = locationsToMoveTo.FirstOrDefault();
+                    Entity firstAllied = unitsToMove.FirstOrDefault();
 
-                    int numMoving = locationsToMoveTo.Count;
+                    int numMoving = unitsToMove.Count;
                     List<Entity> validMoveLocations = new List<Entity>();
                     List<EntityID> invalidSupplyAreas = new List<EntityID>();
                     if (parentEntity != marchInfo.orderToken.Parent) { validMoveLocations.Add(marchInfo.orderToken.Parent); } //move back to where you were from
@@ -670,15 +670,15 @@ namespace IronCanis.match.entities
                     //pack up components for send
                     var hintInfo = VisualValidMoveLocations.ToDictionary(a => a.EntityID, location => 
                     {
-                        int attackStr = ip.GetDefenseValueForNode(house, location);
+                        int defenseStr = ip.GetDefenseValueForNode(house, location);
                         var enemies = ip.EnemyWarPieces(house, location);
                         string hintType = "Blue";
-                        if(attackStr > 0 || enemies.Any())
+                        if(defenseStr > 0 || enemies.Any())
                         {
                             hintType = "Red";
                         }
                    
-                        return new VisualCombatInfo { hintType = hintType, strength = attackStr };
+                        return new VisualCombatInfo { hintType = hintType, strength = defenseStr };
                     });
                     IronCombatTargetInformation orderTargets = new IronCombatTargetInformation
                     {
@@ -692,7 +692,7 @@ namespace IronCanis.match.entities
 
                     var moveKey = new MoveKey
                     {
-                        entityIds = locationsToMoveTo.Select(a => a.EntityID).ToArray(),
+                        entityIds = unitsToMove.Select(a => a.EntityID).ToArray(),
                         targetInfo = orderTargets
                     };
 
@@ -753,18 +753,18 @@ namespace IronCanis.match.entities
                 Entity neutralForce = ip.GetNeutralForce(node);
                 if (neutralForce != null)
                 {
-                    int enemyStr = ip.GetAttackPowerForNode(house, node, attackDefense: 0, siegeEngineValid: true);
+                    int ownStr = ip.GetAttackPowerForNode(house, node, attackDefense: 0, siegeEngineValid: true);
                     int supportStr = GetPotentialSupportForLocation(node);
 
                     int moveToLocationStrength = neutralForce.GetAttributeValue<int>(IronAttributes.Strength, -1);
-                    int moveFromTotalCombatStrength = enemyStr
+                    int moveFromTotalCombatStrength = ownStr
                                            + supportStr
                                            + strengthLeft;
 
                     if(moveToLocationStrength > moveFromTotalCombatStrength)
                     {
-                        var test = new TextVariables().WithObject("[area]", node.GetAttribute<LocalizableText>(TCAttributes.Name).Value);
-                        return new LocalizableTextVariables("IronCanis.match.actions.MarchResolution.InsufficientStrength", test);
+                        var areaParams = new TextVariables().WithObject("[area]", node.GetAttribute<LocalizableText>(TCAttributes.Name).Value);
+                        return new LocalizableTextVariables("IronCanis.match.actions.MarchResolution.InsufficientStrength", areaParams);
                     }
                 }
             }
@@ -782,8 +782,8 @@ namespace IronCanis.match.entities
 
             if (supplyViolations.Any())
             {
-                var test = new TextVariables().WithObject("[area]", supplyViolations.First().GetAttribute<LocalizableText>(TCAttributes.Name).Value);
-                return new LocalizableTextVariables("IronCanis.match.actions.MarchResolution.InvalidSupplyAt", test);
+                var areaParams = new TextVariables().WithObject("[area]", supplyViolations.First().GetAttribute<LocalizableText>(TCAttributes.Name).Value);
+                return new LocalizableTextVariables("IronCanis.match.actions.MarchResolution.InvalidSupplyAt", areaParams);
             }
 
             return null;
@@ -848,12 +848,12 @@ namespace IronCanis.match.entities
             var validMoveLocations = (combatTerrain == IronTypes.Land) ? neighbors.Where(node => node.IronType() == IronTypes.Land).ToList() : neighbors.ToList();
             if(combatTerrain == IronTypes.Land)
             {
-                var adjacentEnemyShips = neighbors.Where(node => node.IronType() == IronTypes.Sea &&
+                var adjacentFriendlySeas = neighbors.Where(node => node.IronType() == IronTypes.Sea &&
                                                                  ip.FriendlyWarPieceExists(house, node));
 
-                foreach (var enemyShip in adjacentEnemyShips)
+                foreach (var friendlySea in adjacentFriendlySeas)
                 {
-                    var adjacentLand = ip.GetLandRegionsOffOfOwnedWater(ourHouse, new List<Entity>(), enemyShip);
+                    var adjacentLand = ip.GetLandRegionsOffOfOwnedWater(ourHouse, new List<Entity>(), friendlySea);
                     validMoveLocations = validMoveLocations.Concat(adjacentLand).ToList();
                 }
             }
@@ -927,7 +927,7 @@ namespace IronCanis.match.entities
                     {
                         IronMapNode neighborPortNode = (IronMapNode)node;
                         bool isCorrectDirection = node.PortSeaDirection() == combatZone.GetAttribute<ArchetypeID>(IronAttributes.ArchID).Value;
-                        bool hasNeutralRegion = ip.EnemyOwned(house, node);
+                        bool isEnemyOwned = ip.EnemyOwned(house, node);
                         int combatZoneArmySize = ip.FriendlyWarPieces(house, combatZone).Count();
                         var myArmySize = ip.FriendlyWarPieces(house, neighborPortNode.Port).Count();
                         bool validSupply = true;
@@ -949,7 +949,7 @@ namespace IronCanis.match.entities
                             validSupply = validSupplyCheck(armySizes.Append(combatZoneArmySize + myArmySize).ToList(), supplyOfPlayer);
                             validSupply = validSupply && !(ip.FriendlyWarPieces(ourHouse, neighborPortNode.Port).Count() + combatZoneArmySize > 3);
                         }
-                        return isCorrectDirection && !hasNeutralRegion && validSupply;
+                        return isCorrectDirection && !isEnemyOwned && validSupply;
                     }
                     else
                     {
@@ -1250,12 +1250,12 @@ namespace IronCanis.match.entities
                     var friendlyPieceCount = ip.FriendlyWarPieces(house, seaRegion).Count(); //supply check addition
 
                     //check if the size appended to the argument fits within the supply
-                    IEnumerable<int> enumerable = GetOtherArmySizes(seaRegion);
+                    IEnumerable<int> seaArmySizes = GetOtherArmySizes(seaRegion);
                     if (friendlyPieceCount > 0)
                     {
-                        enumerable = enumerable.Append(friendlyPieceCount + 1);
+                        seaArmySizes = seaArmySizes.Append(friendlyPieceCount + 1);
                     }
-                    bool seaSupplyValid = validSupplyCheck(enumerable.ToList(), ourSupplyLevel);
+                    bool seaSupplyValid = validSupplyCheck(seaArmySizes.ToList(), ourSupplyLevel);
 
                     bool requiredPortRestrictionCheck = true;
                     if (seaRegion.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Port)
