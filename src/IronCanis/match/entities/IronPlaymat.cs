@@ -212,7 +212,7 @@ namespace IronCanis.match.entities
             {
                 Archetype tokenObj = localMatch.Archetypes.Get(tokenArch);
 
-                int playerCount = ((IronMatchInitData)localMatch.matchInitData).ironPlayers.Count;
+                int playerCount = mySetup.ironPlayers.Count;
                 if (mySetup.FeastForCrows)
                 {
                     playerCount = 3;
