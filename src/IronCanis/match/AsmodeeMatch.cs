@@ -499,8 +499,7 @@ namespace IronCanis.match
 
         public Boolean ShouldProcessSelectionForAccount(AccountID accountID)
         {
-	        var selecting = TrackingSelectingForPlayersUtils.IsSelectingForPlayer(this, (Int32)accountID._ID);
-            return selecting;
+	        return TrackingSelectingForPlayersUtils.IsSelectingForPlayer(this, (Int32)accountID._ID);
         }
 
         public Boolean IsLocalPlayer(AccountID accountID)

@@ -126,8 +126,7 @@ namespace IronCanis.match
                         }
                         responseMessage.Truncate();
 
-                        var chainedAction = new ChainedAction(ironmatch, SendGameLogMessage(responseMessage)).WithContext(supportedPlayer);
-                        return chainedAction;
+                        return new ChainedAction(ironmatch, SendGameLogMessage(responseMessage)).WithContext(supportedPlayer);
                     }
                     else if (glm.IsAllianceRequest())
                     {
@@ -167,22 +166,19 @@ namespace IronCanis.match
                         }
                         responseMessage.Truncate();
 
-                        var chainedAction = new ChainedAction(ironmatch, SendGameLogMessage(responseMessage)).WithContext(allianceRequestedIPlayer);
-                        return chainedAction;
+                        return new ChainedAction(ironmatch, SendGameLogMessage(responseMessage)).WithContext(allianceRequestedIPlayer);
                     }
                     else if (glm.IsSupportResponse() || glm.IsAllianceResponse() || glm.IsLocalSupportNotification() || glm.IsLocalAllianceNotification())
                     {
                         var glmReceiver = glm.GetReceiver();
                         var glmReceiverPlayer = ironmatch.GetPlayerEntity(glmReceiver);
-                        var gameLogAction = new ChainedAction(ironmatch, SendGameLogMessage(glm)).WithContext(glmReceiverPlayer);
-                        return gameLogAction;
+                        return new ChainedAction(ironmatch, SendGameLogMessage(glm)).WithContext(glmReceiverPlayer);
                     }
                     break;
                 case LogTypes.Public:
                     AccountID publicRequester = glm.GetRequester();
                     PlayerEntity publicGlmRequester = ironmatch.GetPlayerEntity(publicRequester);
-                    var publicGameLogAction = new ChainedAction(ironmatch, SendGameLogMessage(glm)).WithContext(publicGlmRequester);
-                    return publicGameLogAction;
+                    return new ChainedAction(ironmatch, SendGameLogMessage(glm)).WithContext(publicGlmRequester);
                 default:
                     break;
             }
@@ -428,8 +424,7 @@ namespace IronCanis.match
                     .WithRound(round)
                     .WithRandomID();
                 glm.Truncate();
-                var chainedAction = new ChainedAction(ironmatch, SendGameLogMessage(glm, true)).WithContext(aiPlayer);
-                return chainedAction;
+                return new ChainedAction(ironmatch, SendGameLogMessage(glm, true)).WithContext(aiPlayer);
             }
 
             // Request support if they are in a region with 2+ house opponents
@@ -456,8 +451,7 @@ namespace IronCanis.match
                          .WithRound(round)
                          .WithRandomID();
                     glm.Truncate();
-                    var chainedAction = new ChainedAction(ironmatch, SendGameLogMessage(glm, true)).WithContext(aiPlayer);
-                    return chainedAction;
+                    return new ChainedAction(ironmatch, SendGameLogMessage(glm, true)).WithContext(aiPlayer);
                 }
             }
 
@@ -474,8 +468,7 @@ namespace IronCanis.match
                     .WithRequester(aiPlayer.AccountID)
                     .WithReceiver(firstPlace.AccountID)
                     .WithRandomID();
-                var chainedAction = new ChainedAction(ironmatch, SendGameLogMessage(glm)).WithContext(aiPlayer);
-                return chainedAction;
+                return new ChainedAction(ironmatch, SendGameLogMessage(glm)).WithContext(aiPlayer);
             }
 
             return new NoopAction(ironmatch);
@@ -498,8 +491,7 @@ namespace IronCanis.match
                     .WithRequester(aiPlayer.AccountID)
                     .WithRound(ironmatch.Playmat.GetAttributeValue(TCAttributes.OnTurn, 0))
                     .WithRandomID();
-                var chainedAction = new ChainedAction(ironmatch, SendGameLogMessage(glm, true)).WithContext(aiPlayer);
-                return chainedAction;
+                return new ChainedAction(ironmatch, SendGameLogMessage(glm, true)).WithContext(aiPlayer);
             }
 
             return new NoopAction(ironmatch);

@@ -569,8 +569,7 @@ namespace IronCanis.match
         {
             var nonVassPlayers = FeastForCrows ? GetAFFCOrderedPlayerResults() : GetOrderedPlayerResults();
             var firstPlace = nonVassPlayers.First();
-            var playmat = Playmat;
-            var won = GetPlayerEntity(firstPlace.accountID).IsAI ? true : playmat.GetAttributeValue(IronAttributes.CompletedScenarioTasks, true);
+            var won = GetPlayerEntity(firstPlace.accountID).IsAI ? true : Playmat.GetAttributeValue(IronAttributes.CompletedScenarioTasks, true);
 
             var matchResults = new MatchResults { players = nonVassPlayers };
             if(won)
@@ -663,8 +662,7 @@ namespace IronCanis.match
         /// </summary>
         public IronPlayer GetRavenPlayer()
         {
-            var playMat = Playmat;
-            var ravenTrackList = playMat.GetAttributeValue(IronAttributes.KingsCourtTrack, new List<FamilyHouses> { FamilyHouses.None });
+            var ravenTrackList = Playmat.GetAttributeValue(IronAttributes.KingsCourtTrack, new List<FamilyHouses> { FamilyHouses.None });
             foreach (var house in ravenTrackList)
             {
                 var player = GetPlayerFromHouse(house);
@@ -682,8 +680,7 @@ namespace IronCanis.match
         /// </summary>
         public IronPlayer GetIronThronePlayer()
         {
-            var playMat = Playmat;
-            var ironThroneList = playMat.GetAttributeValue(IronAttributes.IronThroneTrack, new List<FamilyHouses> { FamilyHouses.None });
+            var ironThroneList = Playmat.GetAttributeValue(IronAttributes.IronThroneTrack, new List<FamilyHouses> { FamilyHouses.None });
             foreach (var house in ironThroneList)
             {
                 var player = GetPlayerFromHouse(house);
@@ -698,8 +695,7 @@ namespace IronCanis.match
 
         public IronPlayer GetValyrianSwordPlayer()
         {
-            var playMat = Playmat;
-            var fiefTrackList = playMat.GetAttributeValue(IronAttributes.FiefdomTrack, new List<FamilyHouses> { FamilyHouses.None });
+            var fiefTrackList = Playmat.GetAttributeValue(IronAttributes.FiefdomTrack, new List<FamilyHouses> { FamilyHouses.None });
             foreach (var house in fiefTrackList)
             {
                 var player = GetPlayerFromHouse(house);
@@ -719,8 +715,7 @@ namespace IronCanis.match
 
         public List<IronPlayer> IronThroneOrder()
         {
-            var playMat = Playmat;
-            var ironThroneHouses = playMat.GetAttributeValue(IronAttributes.IronThroneTrack, new List<FamilyHouses> { FamilyHouses.None });
+            var ironThroneHouses = Playmat.GetAttributeValue(IronAttributes.IronThroneTrack, new List<FamilyHouses> { FamilyHouses.None });
             return ironThroneHouses.Select(GetPlayerFromHouse).ToList();
 
         }

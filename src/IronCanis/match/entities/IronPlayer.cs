@@ -284,8 +284,7 @@ namespace IronCanis.match.entities
             int starOrderCount = ip.GetOrdersInPlay(house).Count(a => a.GetAttributeValue<bool>(IronAttributes.HasStar, false)); 
             if (kingsCourtData.Count > kcIndex)
             {
-                int value = kingsCourtData[kcIndex] - starOrderCount;
-                return value;
+                return kingsCourtData[kcIndex] - starOrderCount;
             }
             return -1;
         }
@@ -1082,8 +1081,7 @@ namespace IronCanis.match.entities
             IronPlaymat ip = (IronPlaymat)Match.Playmat;
             FamilyHouses house = GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None);
 
-            Entity homeArea = ip.Map.Children.First(node => node.GetAttributeValue<FamilyHouses>(IronAttributes.HomeArea, FamilyHouses.None) == house);
-            return homeArea;
+            return ip.Map.Children.First(node => node.GetAttributeValue<FamilyHouses>(IronAttributes.HomeArea, FamilyHouses.None) == house);
         }
 
         public IEnumerable<Entity> GetControlledNodes()
