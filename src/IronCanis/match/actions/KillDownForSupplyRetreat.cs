@@ -61,7 +61,7 @@ namespace IronCanis.match.actions
             }
             // 2: Capture, Destination ARMY SIZE, minus destination
             // 3: The current SUPPLY LIMIT at this planmat
-            int[] remainingOtherArmySizes = ((IEnumerable<int>)player.GetOtherArmySizes(combatZone)).ToArray();
+            int[] remainingOtherArmySizes = player.GetOtherArmySizes(combatZone).ToArray();
 
             for(int i = 0; i < remainingOtherArmySizes.Length; i++)
             {

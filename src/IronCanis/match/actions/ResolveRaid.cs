@@ -107,7 +107,7 @@ namespace IronCanis.match.actions {
                     yield return moveAction;
                 }
 
-                yield return this.Fire(new Event("PostRaid"), (Match)this.Match);
+                yield return this.Fire(new Event("PostRaid"), this.Match);
             }
         }
     }

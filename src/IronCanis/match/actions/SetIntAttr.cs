@@ -20,15 +20,15 @@ namespace IronCanis.match.actions {
     }
 
     public override IEnumerable<Action> execute() {
-      yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(attr, amt, Match), context.Target as Entity);
+      yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(attr, amt, Match), context.Target);
     }
 
     protected override IEnumerable<Action> undo(Context context) {
-      AttributeValue<ArchetypeID> archID = ((Entity) context.Target).GetAttribute(IronAttributes.ArchID);
+      AttributeValue<ArchetypeID> archID = context.Target.GetAttribute(IronAttributes.ArchID);
       var                    arch   = ((IronMatch)Match).Archetypes;
 
       int amt = arch.Get(archID.Value).GetAttributeValue(attr, 0);
-      yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(attr, amt, Match), context.Target as Entity);
+      yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(attr, amt, Match), context.Target);
     }
   }
 }
