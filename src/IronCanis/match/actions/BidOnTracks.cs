@@ -69,7 +69,7 @@ namespace IronCanis.match.actions
 			{
 				yield return ActionDecorators.Targeting(new ChangeAttribute<Tracks?>(IronAttributes.CurrentlyBiddingOnTrack, Tracks.KingsCourt, im), im.Playmat);
 				actions.Clear();
-				yield return TutorialCampaignEventEmitter.BiddingOnTrack((IronMatch) Match, Tracks.KingsCourt);
+				yield return TutorialCampaignEventEmitter.BiddingOnTrack(im, Tracks.KingsCourt);
                 foreach (var p in im.TurnOrderedPlayers)
                 {
                     actions.Add(new BidOnTrack(Tracks.KingsCourt, Match, p).GetEnumerator());

@@ -271,7 +271,7 @@ namespace IronCanis.match.actions
 				finalCombatInfo.Winner = attacker.AccountID;
 				finalCombatInfo.combatPhase = CombatPhases.Resolution;
 				yield return ActionDecorators.Targeting(new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, finalCombatInfo, Match), ip);
-				foreach (Action action in TutorialCampaignEventEmitter.PostCombatWinAgainstHouse((IronMatch)Match, defenderHouse, attacker, true))
+				foreach (Action action in TutorialCampaignEventEmitter.PostCombatWinAgainstHouse(im, defenderHouse, attacker, true))
 				{
 					yield return action;
 				}
@@ -360,7 +360,7 @@ namespace IronCanis.match.actions
 						
 						if (safeZones.IsEmpty())
 						{
-							yield return TutorialCampaignEventEmitter.NoWhereToRetreat((IronMatch)Match);
+							yield return TutorialCampaignEventEmitter.NoWhereToRetreat(im);
 							foreach (Entity entity in remainingUnits)
 							{
 								yield return ActionDecorators.Targeting(new CombatDiscardPiece(attacker, Match), entity);
@@ -455,7 +455,7 @@ namespace IronCanis.match.actions
 				finalCombatInfo.Winner = defender.AccountID;
 				finalCombatInfo.combatPhase = CombatPhases.Resolution;
 				yield return ActionDecorators.Targeting(new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, finalCombatInfo, Match), ip);
-				foreach (Action action in TutorialCampaignEventEmitter.PostCombatWinAgainstHouse((IronMatch)Match, attackerHouse, defender, false))
+				foreach (Action action in TutorialCampaignEventEmitter.PostCombatWinAgainstHouse(im, attackerHouse, defender, false))
 				{
 					yield return action;
 				}
@@ -595,7 +595,7 @@ namespace IronCanis.match.actions
 			{
 				if (!attacker.IsAI)
 				{
-					yield return TutorialCampaignEventEmitter.PostCombat((IronMatch)Match);
+					yield return TutorialCampaignEventEmitter.PostCombat(im);
 				}
 
 				yield return new ShuffleBackToPile(attacker.Discard, attacker.Hand, Match);
@@ -611,7 +611,7 @@ namespace IronCanis.match.actions
 			{
 				if (!defender.IsAI)
 				{
-					yield return TutorialCampaignEventEmitter.PostCombat((IronMatch)Match);
+					yield return TutorialCampaignEventEmitter.PostCombat(im);
 				}
 
 				yield return new ShuffleBackToPile(defender.Discard, defender.Hand, Match);

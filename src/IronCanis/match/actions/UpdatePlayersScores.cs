@@ -27,7 +27,7 @@ namespace IronCanis.match.actions
 
                     bool isVassal = player.GetAttributeValue(IronAttributes.IsVassal, false);
                     if (score >= ironMatch.MaxScore && !isVassal) {
-                        yield return ActionDecorators.Targeting(new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match), (IronPlaymat)Match.Playmat);
+                        yield return ActionDecorators.Targeting(new ChangeAttribute<bool?>(IronAttributes.GameOver, true, Match), ip);
                         yield return ActionDecorators.Targeting(new ChangeAttribute<string>(IronAttributes.GameOverReason, "match_completed_max_score", Match), Match.Playmat);
                     }
                 }

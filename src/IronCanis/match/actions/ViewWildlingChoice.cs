@@ -20,7 +20,7 @@ namespace IronCanis.match.actions
         {
             var im = (IronMatch)Match;
             var ip = (IronPlaymat)Match.Playmat;
-            var raven = ((IronMatch)Match).GetRavenPlayer();
+            var raven = im.GetRavenPlayer();
 
             var deck = ip.WildlingDeck;
 
