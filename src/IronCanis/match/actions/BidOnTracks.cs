@@ -24,7 +24,7 @@ namespace IronCanis.match.actions
             var actions = new List<IEnumerator<Action>>();
             
             //start new selection phase
-            yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 1, im), im.Playmat);
+            yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.Bidding, im), im.Playmat);
             
 			//iron throne
 			if(imit.TracksToBidOn.Contains(Tracks.IronThrone))
@@ -84,7 +84,7 @@ namespace IronCanis.match.actions
             }
             
             //over new selection phase
-            yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 0, im), im.Playmat);
+            yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, im), im.Playmat);
 
 		}
 		

@@ -98,7 +98,7 @@ namespace IronCanis.match.actions
 					yield return a;
 
 				// Update the phase attribute
-				yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 4, im)
+				yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.WildlingResolution, im)
 					.Targeting(im.Playmat);
 
 				yield return TutorialCampaignEventEmitter.NightsWatchWon(im);
@@ -115,7 +115,7 @@ namespace IronCanis.match.actions
 				}
 
 				//Back to phase 0
-				yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 0, im)
+				yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, im)
 					.Targeting(im.Playmat);
 			}
 		}

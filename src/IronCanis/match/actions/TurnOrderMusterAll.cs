@@ -37,12 +37,12 @@ namespace IronCanis.match.actions
                 if(p.GetLocationsToMuster(castlesOnly).Any())
                 {
                     // Set everything else to be not selectable
-                    yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 3, Match), Match.Playmat);
+                    yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.Mustering, Match), Match.Playmat);
 
                     yield return new SelectionAction(p, new MusterAll(Match, p, "MusterAll", false, castlesOnly), "IronCanis.match.actions.OpponentMusterAll", Match);
                     
                     // Set everything else to resume playable
-                    yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 0, Match), Match.Playmat);
+                    yield return ActionDecorators.Targeting(new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, Match), Match.Playmat);
                 }
             }
         }

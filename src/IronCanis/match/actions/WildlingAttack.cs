@@ -32,7 +32,7 @@ namespace IronCanis.match.actions
 				IronAttributes.FilteredFromWildlingBidding, new List<AccountID>());
 			var validPlayers = im.GetNonVassalPlayers().Where((a) => !filteredFromWildlingBidding.Contains(a.AccountID)).ToList();
 
-			yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 2, im)
+			yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.WildlingBidding, im)
 				.Targeting(im.Playmat);
 			yield return AddTimeForAnimations.FromSeconds(2, Match);
 

@@ -135,7 +135,7 @@ namespace IronCanis.match.actions
                         }
                     }.Send(Match);
 
-                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 0, mat).Targeting(mat.Playmat);
+                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, mat).Targeting(mat.Playmat);
                 }
 
                 yield return new ChangeAttribute<int?>(IronAttributes.WildlingIndex, 0, Match).Targeting(play);
@@ -193,7 +193,7 @@ namespace IronCanis.match.actions
                             nightsWatchWon = false
                         }
                     }.Send(Match);
-                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 0, mat).Targeting(mat.Playmat);
+                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, mat).Targeting(mat.Playmat);
                 }
 
                 int index = System.Math.Max(play.GetAttributeValue(IronAttributes.WildlingIndex, 0) - 2, 0);

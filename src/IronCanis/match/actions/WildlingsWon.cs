@@ -91,7 +91,7 @@ namespace IronCanis.match.actions
                 foreach (var a in ab)
                     yield return a;
 
-                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 4, mat).Targeting(mat.Playmat);
+                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.WildlingResolution, mat).Targeting(mat.Playmat);
 
                 var rest = orderedPlayers.Where(a => a.AccountID != biggestLoser.AccountID);
 
@@ -128,7 +128,7 @@ namespace IronCanis.match.actions
                         }
                     }
                 }
-                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, 0, mat).Targeting(mat.Playmat);        
+                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, mat).Targeting(mat.Playmat);        
             } 
         }
     }
