@@ -29,14 +29,14 @@ namespace IronCanis.match.actions
 
             if (orderToken.Parent.IronType() == IronTypes.Port)
             {
-                var enemyHouse = orderToken.House();
+                var house = orderToken.House();
                 var portDirection = orderToken.Parent.Parent
                     .GetAttribute(IronAttributes.PortSeaDirection).Value;
                 var sea = match.Archetypes.Get(portDirection)
                     .GetAttributeValue(IronAttributes.Index, IronNodeIndex.None);
-                var neighborRiverPiece = playmat.GetMapNodeWithIndex(sea);
+                var seaNode = playmat.GetMapNodeWithIndex(sea);
                 
-                if (neighborRiverPiece != null && playmat.EnemyWarPieceExists(enemyHouse, neighborRiverPiece))
+                if (seaNode != null && playmat.EnemyWarPieceExists(house, seaNode))
                 {
                     // Can't gain power while on a Port that can be raided.
                     willGainPower = false;

@@ -28,15 +28,15 @@ namespace IronCanis.match.actions
             // prune combat units until we have 2 or less units OR a valid supply limit
             Entity destinationAfterPruningUnits = context.Target;
             var defenderDefendingUnitsInCombatZone = playmat.FriendlyWarPieces(defenderHouse, combatZone).ToList();
-            int numberOfUnitsKillingByRemoval = defenderDefendingUnitsInCombatZone.Count;
+            int unitsThatRetreat = defenderDefendingUnitsInCombatZone.Count;
             int defenderUnitsAlreadyInDestination = playmat.FriendlyWarPieces(defenderHouse, destinationAfterPruningUnits).Count();
-            int incrementsToAddToKilling = 0;
-            while (!CheckForRetreatSupplyLimit(defender, combatZone, numberOfUnitsKillingByRemoval, defenderUnitsAlreadyInDestination,  destinationAfterPruningUnits))
+            int unitsToKill = 0;
+            while (!CheckForRetreatSupplyLimit(defender, combatZone, unitsThatRetreat, defenderUnitsAlreadyInDestination,  destinationAfterPruningUnits))
             {
-                numberOfUnitsKillingByRemoval -= 1;
-                incrementsToAddToKilling += 1;
+                unitsThatRetreat -= 1;
+                unitsToKill += 1;
             }
-            if(numberOfUnitsKillingByRemoval == 0)
+            if(unitsThatRetreat == 0)
             {
                 foreach(var unit in defenderDefendingUnitsInCombatZone)
                 {
@@ -46,7 +46,7 @@ namespace IronCanis.match.actions
             else
             {
                 yield return new ChooseCombatUnitsToDiscard(attackingPlayer, defender, 
-                    defenderDefendingUnitsInCombatZone, incrementsToAddToKilling, Match, false);
+                    defenderDefendingUnitsInCombatZone, unitsToKill, Match, false);
             }
             yield return new RetreatAllWarPiecesOfHouseTo(Match, combatZone, defenderHouse).Targeting(destinationAfterPruningUnits);
         }

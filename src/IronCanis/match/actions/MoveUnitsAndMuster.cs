@@ -73,11 +73,11 @@ public class MoveUnitsFromMoveChoice : Canis.actions.Action
 		if (choice != null)
 		{
 			SelectionMade = true;
-            var unitIdToMove = choice.unitsToMove.FirstOrDefault(unitId => ironMatch.Entities[unitId].IronType() == IronTypes.Order);
+            var backedOutOrderId = choice.unitsToMove.FirstOrDefault(unitId => ironMatch.Entities[unitId].IronType() == IronTypes.Order);
 			var cancel = choice.unitsToMove.FirstOrDefault(unitId => unitId == ironPlaymat.CancelEntity.EntityID);
-			if (unitIdToMove != null)
+			if (backedOutOrderId != null)
 			{
-				BackedOut = unitIdToMove;
+				BackedOut = backedOutOrderId;
 			}
 			else if (cancel != null)
 			{
@@ -87,10 +87,10 @@ public class MoveUnitsFromMoveChoice : Canis.actions.Action
 			{
 				var dest = ironMatch.Entities[choice.destination];
                 // Find unit group
-                var IdWithUnitToMove = ironMatch.Entities[choice.unitsToMove.First()];
-                var unitPlayer = (IronPlayer) IdWithUnitToMove.OwningPlayer;
+                var firstUnitToMove = ironMatch.Entities[choice.unitsToMove.First()];
+                var unitPlayer = (IronPlayer) firstUnitToMove.OwningPlayer;
                 var unitHouse = unitPlayer.House();
-                var unitMapNodeParent = IdWithUnitToMove.Parent;
+                var unitMapNodeParent = firstUnitToMove.Parent;
 
                 var sh = new SequenceHelper("GroupMoveUnits", Match);
                 List<EntityID> seaPath = ironPlaymat.GetSeaPath(unitHouse, unitMapNodeParent, dest, new List<Entity>()).Select(a => a.EntityID).ToList();

@@ -51,12 +51,12 @@ namespace IronCanis.match.actions
 				yield return new ChangeAttribute<List<AccountID>>(IronAttributes.CommandsVassals, vassals.Where(v => v.IsVassalTo() == commander).Select(v => v.AccountID).ToList(), Match).Targeting(commander);
 
 			/* Part I - Uncommanded Vassals Choose Orders together */
-			List<IronPlayer> allVassals = GetUncommandedVassals();
-			foreach (Action action in AssignTogether(allVassals))
+			List<IronPlayer> uncommandedVassals = GetUncommandedVassals();
+			foreach (Action action in AssignTogether(uncommandedVassals))
 				yield return action;
 
 			/* Part II - Every other Player chooses orders together, commanders also for their vassals */
-			foreach (Action action in AssignTogether(ironMatch.TurnOrderedPlayers.Except(allVassals).ToList()))
+			foreach (Action action in AssignTogether(ironMatch.TurnOrderedPlayers.Except(uncommandedVassals).ToList()))
 				yield return action;
 
 			/* Part III - The holder of the Messenger Raven may replace an order or look at the top wildling card */

@@ -28,14 +28,14 @@ namespace IronCanis.match.actions {
                 yield return this.Targeting(new ChangeAttribute<bool?>(IronAttributes.Routed, true, this.Match), ip.RavenToken);
                 Entity chosenSpace;
                 if (this.Match.Entities.TryGetValue(responses.entityID, out chosenSpace)) {
-                    Entity chosenEnt = ip.GetOrder(chosenSpace);
+                    Entity replacedOrder = ip.GetOrder(chosenSpace);
                     EntityListTargetResponse selections = (EntityListTargetResponse) responses.targetResponses.First();
-                    Entity destEnt;
+                    Entity newOrder;
                     // Move the chosen new Order into the selected space.
-                    if (selections.EntityList.Any() && this.Match.Entities.TryGetValue(selections.EntityList.First(), out destEnt)) {
-                        yield return this.Targeting(new Move(chosenEnt.Parent, this.Match), destEnt);
+                    if (selections.EntityList.Any() && this.Match.Entities.TryGetValue(selections.EntityList.First(), out newOrder)) {
+                        yield return this.Targeting(new Move(replacedOrder.Parent, this.Match), newOrder);
                         // Return the replaced Order to the player's Order Pool.
-                        yield return this.Targeting(new Move(player.OrderPool, this.Match), chosenEnt);
+                        yield return this.Targeting(new Move(player.OrderPool, this.Match), replacedOrder);
                     }
                 }
             }

@@ -40,8 +40,8 @@ namespace IronCanis.match.actions {
                     sh.Has(IronAttributes.ArchID, sourceID);
                     sh.Has(IronAttributes.House, (FamilyHouses?) player.ourHouse).Has(IronAttributes.Description, new LocalizableText("prompts.highestBidderReward"));
                     TextVariables variables = new TextVariables().WithObject("[card]", cardToReturn.GetAttribute<LocalizableText>(TCAttributes.Name).Value.ToString()).WithObject("[player]", player.ourHouse.ToString());
-                    LocalizableTextVariables testVar = new LocalizableTextVariables("prompts.returnedSingleCard", variables);
-                    sh.Has(IronAttributes.Description2, (LocalizableText) testVar);
+                    LocalizableTextVariables returnedCardText = new LocalizableTextVariables("prompts.returnedSingleCard", variables);
+                    sh.Has(IronAttributes.Description2, (LocalizableText) returnedCardText);
                     yield return sh.Start();
                     yield return this.Targeting(new Move(player.Hand, this.Match), cardToReturn);
                     yield return sh.Stop();

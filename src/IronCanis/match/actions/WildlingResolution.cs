@@ -76,9 +76,9 @@ namespace IronCanis.match.actions
             
             wi.playerScores = playerAmts; //send this data along to clients
 
-            int necessaryBid = Math.Min(IronConstants.WildlingDefaultData.Count - 1, play.GetAttributeValue(IronAttributes.WildlingIndex, 0));
+            int wildlingIndex = Math.Min(IronConstants.WildlingDefaultData.Count - 1, play.GetAttributeValue(IronAttributes.WildlingIndex, 0));
             // Do battle
-            if (totalBid >= IronConstants.WildlingDefaultData[necessaryBid])
+            if (totalBid >= IronConstants.WildlingDefaultData[wildlingIndex])
             {
 
                 // Night's Watch Won on Bid
@@ -143,9 +143,9 @@ namespace IronCanis.match.actions
             else
             {
                 // Wildlings Attack Won on Bid
-                IronPlayer winner = orderedPlayers.Last(); //we need at least one player (doesn't need to be the loser bidder)
+                IronPlayer lowestBidder = orderedPlayers.Last(); //we need at least one player (doesn't need to be the loser bidder)
 
-                int lastBidAmount = winner.GetAttributeValue(IronAttributes.BidAmount, 0);
+                int lastBidAmount = lowestBidder.GetAttributeValue(IronAttributes.BidAmount, 0);
 
                 var peopleTied =
                     orderedPlayers.Where(a => a.GetAttributeValue(IronAttributes.BidAmount, -1) == lastBidAmount)
@@ -182,14 +182,14 @@ namespace IronCanis.match.actions
                     }
                     else
                     {
-                        yield return new WildlingsWon(winner, abilities, orderedPlayers, wi, Match);
+                        yield return new WildlingsWon(lowestBidder, abilities, orderedPlayers, wi, Match);
                     }
                 }
                 else
                 {
                     yield return new EffectPlayed() {
                         EffectMessage = new WildlingTiebreakEffect() {
-                            chosenPlayer = winner.AccountID,
+                            chosenPlayer = lowestBidder.AccountID,
                             nightsWatchWon = false
                         }
                     }.Send(Match);

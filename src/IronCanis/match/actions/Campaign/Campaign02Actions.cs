@@ -19,14 +19,14 @@ namespace IronCanis.match.actions.Campaign
 
         public override System.Collections.Generic.IEnumerable<Action> execute()
         {            
-            IronPlayer aiPlayer = null;
+            IronPlayer humanPlayer = null;
             foreach (IronPlayer p in ((IronMatch)Match).TurnOrderedPlayers){
-                if(!p.IsAI){ aiPlayer = p;break; }
+                if(!p.IsAI){ humanPlayer = p;break; }
             }
 
             yield return new WhenAction(new Event("UnitDestroyed_Stark"), 
                                         new MusterUnitAtCombatZone(Match, IronCanis.data.IronTypes.Footman)
-                                            .Targeting(aiPlayer), Match);
+                                            .Targeting(humanPlayer), Match);
 
             // flip Dornish Marches, Oldtown, Three Towers, Prince's Pass, Starfall, The Boneway, Salt Shore, Yronwood, Sunspear, Storm's End
 
