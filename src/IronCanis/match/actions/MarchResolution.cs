@@ -170,7 +170,7 @@ namespace IronCanis.match.actions
                             "IronCanis.match.actions.MarchResolution.DoYouWantToLeavePower", textVars);
 
                         // We don't want to raid power because the player didn't do anything specifically to do this
-                        global::Canis.actions.Action doSomething = new CustomChoiceActions(Match, 
+                        global::Canis.actions.Action leavePowerChoice = new CustomChoiceActions(Match, 
                             new RaidPower(Match, player, marchOrder.Parent, false), 
                             new NoopAction(Match))
                             .Targeting(((TargetPicker<int>)new SelectedCustomChoice(Match, 
@@ -181,7 +181,7 @@ namespace IronCanis.match.actions
                             .WithKind("CustomChoicePick"))
                             .WithContext(player);
 
-                        yield return new SelectionAction(player, doSomething, 
+                        yield return new SelectionAction(player, leavePowerChoice, 
                             "IronCanis.match.actions.MarchResolution.OpponentDoYouWantToLeavePower", Match);
 
                     }

@@ -10,17 +10,17 @@ namespace IronCanis.match.actions
 {
     public class MoveToDest : global::Canis.actions.Action
     {
-        private global::Canis.entities.Entity thingToMove;
+        private global::Canis.entities.Entity unitToMove;
         private global::Canis.entities.Entity destination;
-        public MoveToDest(global::Canis.entities.Entity thing, global::Canis.entities.Entity dest, global::Canis.Match m) : base(m)
+        public MoveToDest(global::Canis.entities.Entity unit, global::Canis.entities.Entity dest, global::Canis.Match m) : base(m)
         {
-            thingToMove = thing;
+            unitToMove = unit;
             destination = dest;
         }
 
         public override IEnumerable<global::Canis.actions.Action> execute()
         {
-            if(thingToMove.IronType() == IronTypes.Ship)
+            if(unitToMove.IronType() == IronTypes.Ship)
             {
                 switch (destination.IronType())
                 {
@@ -29,7 +29,7 @@ namespace IronCanis.match.actions
                     case IronTypes.Port:
                     {
                         yield return new Move(destination, Match)
-                            .Targeting(thingToMove);
+                            .Targeting(unitToMove);
                         break;
                     }
                     // Move the Ship to that Land Area's port
@@ -39,7 +39,7 @@ namespace IronCanis.match.actions
                             if(landArea.GetAttributeValue<bool>(IronAttributes.HasPort, false))
                             {
                                 yield return new Move(landArea.Port, Match)
-                                        .Targeting(thingToMove);
+                                        .Targeting(unitToMove);
                             }
                         break;
                     }
@@ -48,7 +48,7 @@ namespace IronCanis.match.actions
             else
             {
                 yield return new Move(destination, Match)
-                    .Targeting(thingToMove);
+                    .Targeting(unitToMove);
             }
         }
     }

@@ -67,14 +67,14 @@ namespace IronCanis.match.actions {
 
 					    yield return new RaidPower(this.Match, otherPlayer, raidLocation, true);
 
-                        IEnumerable<Action> mil2 = im.gameLogManager.SendPillageMessage(player.House(), otherPlayer.House(), raidLocation);
-                        foreach (Action action in mil2) {
+                        IEnumerable<Action> pillageMessages = im.gameLogManager.SendPillageMessage(player.House(), otherPlayer.House(), raidLocation);
+                        foreach (Action action in pillageMessages) {
                             yield return action;
                         } 
 				    }
                     else {
-                        IEnumerable<Action> mil = im.gameLogManager.SendRaidMessage(player.House(), otherPlayer.House(), raidLocation);
-                        foreach (Action action in mil) {
+                        IEnumerable<Action> raidMessages = im.gameLogManager.SendRaidMessage(player.House(), otherPlayer.House(), raidLocation);
+                        foreach (Action action in raidMessages) {
                             yield return action;
                         }
                     }

@@ -27,16 +27,16 @@ namespace IronCanis.match.actions
             if(!deck.Children.IsEmpty())
             {
                 var topCard = deck.ChildAt(0);
-                var actions1 = new List<Canis.actions.Action>{
+                var leaveOnTopActions = new List<Canis.actions.Action>{
                     ActionDecorators.Targeting(new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, topCard.EntityID, Match), raven)
                 };
-                actions1.Add(new Canis.actions.ChainedAction(Match, im.gameLogManager.RavenChoiceTop()));
+                leaveOnTopActions.Add(new Canis.actions.ChainedAction(Match, im.gameLogManager.RavenChoiceTop()));
 
-                var actions2 = new List<Canis.actions.Action>{
+                var moveToBottomActions = new List<Canis.actions.Action>{
                     new ClearWildlingCardFromPlayers(Match),
                     ActionDecorators.Targeting(new Canis.actions.Move(ip.WildlingDeck, Match, ip.WildlingDeck.Children.Count - 1), topCard)
                 };
-                actions2.Add(new Canis.actions.ChainedAction(Match, im.gameLogManager.RavenChoice()));
+                moveToBottomActions.Add(new Canis.actions.ChainedAction(Match, im.gameLogManager.RavenChoice()));
 
                 var topCardPicker = new Canis.context.targetpickers.SelectedCustomChoice(Match, new [] { 
                     new Canis.utils.localization.LocalizableText("IronCanis.match.actions.RavenChoice.LeaveOnTop"),
@@ -51,8 +51,8 @@ namespace IronCanis.match.actions
                     new Canis.actions.CustomChoiceActions(Match,
                         // needs to be set to exactly these two options since they'll be hardcoded into JSON and the client expects it to be in a certain order
                         new Canis.actions.Action[] { 
-                            new Canis.actions.ChainedAction(Match, actions1),
-                            new Canis.actions.ChainedAction(Match, actions2)
+                            new Canis.actions.ChainedAction(Match, leaveOnTopActions),
+                            new Canis.actions.ChainedAction(Match, moveToBottomActions)
                         }
                     ), topCardPicker
                 ).WithContext(raven);

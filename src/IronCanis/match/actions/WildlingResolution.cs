@@ -34,8 +34,8 @@ namespace IronCanis.match.actions
 
         public override IEnumerable<Canis.actions.Action> execute()
         {
-            IronMatch mat = (IronMatch) Match;
-            IronPlaymat play = (IronPlaymat) Match.Playmat;
+            IronMatch im = (IronMatch) Match;
+            IronPlaymat ip = (IronPlaymat) Match.Playmat;
 
             // Wildling Info that has to be returned to the client, must be filled with stuff from this Action
             WildlingInfo wi = new WildlingInfo();
@@ -43,11 +43,11 @@ namespace IronCanis.match.actions
             var filteredFromWildlingBidding = Match.Playmat.GetAttributeValue(IronAttributes.FilteredFromWildlingBidding,
                                                                               new List<AccountID>());
 
-            var validPlayers = mat.GetNonVassalPlayers().Where(a => !filteredFromWildlingBidding.Contains(a.AccountID));
+            var validPlayers = im.GetNonVassalPlayers().Where(a => !filteredFromWildlingBidding.Contains(a.AccountID));
 
             var orderedPlayers = validPlayers.OrderByDescending(a => a.GetAttributeValue(IronAttributes.BidAmount, 0)).ToArray();
 
-            var wildlingCard = play.WildlingDeck.Children.First();
+            var wildlingCard = ip.WildlingDeck.Children.First();
             wi.wildlingCard = wildlingCard.EntityID;
             var abilities = wildlingCard.Children.First();
             
@@ -58,7 +58,7 @@ namespace IronCanis.match.actions
             // Show the player what the wildling card is
             var sh = new SequenceHelper("PresentCard", Match);
             yield return sh.Start();
-            var showCard = new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, wildlingCard.EntityID, Match).Targeting(play);
+            var showCard = new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, wildlingCard.EntityID, Match).Targeting(ip);
             yield return showCard;
 
             yield return sh.Stop();
@@ -76,7 +76,7 @@ namespace IronCanis.match.actions
             
             wi.playerScores = playerAmts; //send this data along to clients
 
-            int wildlingIndex = Math.Min(IronConstants.WildlingDefaultData.Count - 1, play.GetAttributeValue(IronAttributes.WildlingIndex, 0));
+            int wildlingIndex = Math.Min(IronConstants.WildlingDefaultData.Count - 1, ip.GetAttributeValue(IronAttributes.WildlingIndex, 0));
             // Do battle
             if (totalBid >= IronConstants.WildlingDefaultData[wildlingIndex])
             {
@@ -112,7 +112,7 @@ namespace IronCanis.match.actions
                     var ability = (IronAbilityDefinition)abilities.Children.First();
                     if (isTiebreak)
                     {
-                        IronPlayer player = mat.GetIronThronePlayer();
+                        IronPlayer player = im.GetIronThronePlayer();
                         var p = (TargetPicker<EntityIDTargetResponses>)new ReorderPicker(new List<List<EntityID>> {peopleTied}, Match).WithKind("NightsWatchWonTieBreaker")
                             .WithPrompt("IronCanis.match.actions.BreakTiesHigh")
                             .WithContext(player);
@@ -135,10 +135,10 @@ namespace IronCanis.match.actions
                         }
                     }.Send(Match);
 
-                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, mat).Targeting(mat.Playmat);
+                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, im).Targeting(im.Playmat);
                 }
 
-                yield return new ChangeAttribute<int?>(IronAttributes.WildlingIndex, 0, Match).Targeting(play);
+                yield return new ChangeAttribute<int?>(IronAttributes.WildlingIndex, 0, Match).Targeting(ip);
             }
             else
             {
@@ -172,7 +172,7 @@ namespace IronCanis.match.actions
                 {
                     if (peopleTied.Count != 1)
                     {
-                        IronPlayer player = mat.GetIronThronePlayer();
+                        IronPlayer player = im.GetIronThronePlayer();
                         var p = (TargetPicker<EntityIDTargetResponses>)new ReorderPicker(new List<List<EntityID>> {peopleTied}, Match).WithKind("WildlingsWonTieBreaker")
                             .WithPrompt("IronCanis.match.actions.BreakTiesLow")
                             .WithContext(player);
@@ -193,23 +193,23 @@ namespace IronCanis.match.actions
                             nightsWatchWon = false
                         }
                     }.Send(Match);
-                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, mat).Targeting(mat.Playmat);
+                    yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, im).Targeting(im.Playmat);
                 }
 
-                int index = System.Math.Max(play.GetAttributeValue(IronAttributes.WildlingIndex, 0) - 2, 0);
+                int index = System.Math.Max(ip.GetAttributeValue(IronAttributes.WildlingIndex, 0) - 2, 0);
 
-                yield return new ChangeAttribute<int?>(IronAttributes.WildlingIndex, index, Match).Targeting(play);
+                yield return new ChangeAttribute<int?>(IronAttributes.WildlingIndex, index, Match).Targeting(ip);
             }
 
-            yield return new Move(play.WildlingDiscard, Match, -1).Targeting(wildlingCard);
+            yield return new Move(ip.WildlingDiscard, Match, -1).Targeting(wildlingCard);
 
-            if (!play.WildlingDeck.Children.Any())
-                yield return new ShuffleBackToPile(play.WildlingDiscard, play.WildlingDeck, Match);
+            if (!ip.WildlingDeck.Children.Any())
+                yield return new ShuffleBackToPile(ip.WildlingDiscard, ip.WildlingDeck, Match);
 
             yield return new ClearWildlingCardFromPlayers(Match);
-            yield return new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, EntityID.Empty, Match).Targeting(play);
+            yield return new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, EntityID.Empty, Match).Targeting(ip);
 
-            foreach (var mapNode in play.Map.Children)
+            foreach (var mapNode in ip.Map.Children)
             {
                 if (mapNode.GetAttributeValue(IronAttributes.HasPort, false))
                     yield return new StealOrDestroyAbandonedShips(Match, (IronMapNode) mapNode);

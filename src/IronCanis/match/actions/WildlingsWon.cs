@@ -41,7 +41,7 @@ namespace IronCanis.match.actions
 
         public override IEnumerable<Action> execute() 
         {
-            IronMatch mat = (IronMatch) Match;
+            IronMatch im = (IronMatch) Match;
             LocalizableText tiebreakText = null;
             if (biggestLoser == null)
             {
@@ -54,7 +54,7 @@ namespace IronCanis.match.actions
                     if (er.EntityList.Any() && Match.Entities.TryGetValue(er.EntityList.First(), out p))
                     {
                         biggestLoser = (IronPlayer)p;
-                        player = mat.GetIronThronePlayer();
+                        player = im.GetIronThronePlayer();
                         yield return player.SelectionFinished(Match);
                         if (player != biggestLoser)
                         {
@@ -64,7 +64,7 @@ namespace IronCanis.match.actions
                             tiebreakText = new LocalizableTextVariables("IronCanis.match.actions.WildingsWon", d);
                         }
 
-                        foreach (var ab in mat.gameLogManager.GeneralTieBreaking(er.EntityList.ToList(), Tracks.Wildling,
+                        foreach (var ab in im.gameLogManager.GeneralTieBreaking(er.EntityList.ToList(), Tracks.Wildling,
                             biggestLoser.GetAttributeValue(IronAttributes.House, FamilyHouses.None)))
                         {
                             yield return ab;
@@ -85,13 +85,13 @@ namespace IronCanis.match.actions
                     }
                 }.Send(Match);
 
-                yield return IronCanis.data.TutorialCampaignEventEmitter.WildlingsWon(mat);
+                yield return IronCanis.data.TutorialCampaignEventEmitter.WildlingsWon(im);
 
-                var ab = mat.gameLogManager.WildlingAttackLose(biggestLoser.GetAttributeValue(IronAttributes.House, FamilyHouses.None), wildlingInfo.wildlingCard);
+                var ab = im.gameLogManager.WildlingAttackLose(biggestLoser.GetAttributeValue(IronAttributes.House, FamilyHouses.None), wildlingInfo.wildlingCard);
                 foreach (var a in ab)
                     yield return a;
 
-                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.WildlingResolution, mat).Targeting(mat.Playmat);
+                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.WildlingResolution, im).Targeting(im.Playmat);
 
                 var rest = orderedPlayers.Where(a => a.AccountID != biggestLoser.AccountID);
 
@@ -128,7 +128,7 @@ namespace IronCanis.match.actions
                         }
                     }
                 }
-                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, mat).Targeting(mat.Playmat);        
+                yield return new ChangeAttribute<int?>(IronAttributes.SelectionPhase, SelectionPhases.None, im).Targeting(im.Playmat);        
             } 
         }
     }

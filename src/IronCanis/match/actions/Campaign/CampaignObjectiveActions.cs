@@ -228,15 +228,15 @@ namespace IronCanis.match.actions.Campaign
         }
         public override IEnumerable<Canis.actions.Action> execute()
         {   
-            var it = context.Target as IronPlayer;
+            var player = context.Target as IronPlayer;
             var combatInfo = Match.Playmat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
             var cz = combatInfo.GetCombatZoneEntity(Match);
             
             switch (unitType)
             {
             case IronTypes.Footman:
-                if (it.FootmanPool.Children.Any() && it.OneSupplyValidity(cz)) {
-                    yield return new Move(cz, Match).Targeting(it.FootmanPool.Children[0]);
+                if (player.FootmanPool.Children.Any() && player.OneSupplyValidity(cz)) {
+                    yield return new Move(cz, Match).Targeting(player.FootmanPool.Children[0]);
                     yield return ActionDecorators.Fire(new Event("MusterUnitAtCombatZone"), Match);
                 }
                 break;         
