@@ -67,9 +67,7 @@ namespace IronCanis.match.actions
             var t = (TargetPicker<EntityIDTargetResponses>) new SelectTargetsFrom(choices, Match, false, forced, true).WithPrompt(prompt).WithContext(player);
             var discardOrder = ActionDecorators.Targeting(new DiscardChosenCard(Match, source), t);
 
-			var selection = new SelectionAction(player, discardOrder, prompt + ".Opponent", Match);
-			
-			yield return selection;
+			yield return new SelectionAction(player, discardOrder, prompt + ".Opponent", Match);
 		}
 	}
 }

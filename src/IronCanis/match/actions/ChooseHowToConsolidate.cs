@@ -75,14 +75,12 @@ namespace IronCanis.match.actions
 			var popupVariables = new TextVariables().WithObject("[area]", musterOrder.Parent.GetAttribute<LocalizableText>(TCAttributes.Name).Value);
 			var popupDescription = new LocalizableTextVariables("IronCanis.match.actions.ChooseToMusterOrConsolidate", popupVariables);
 			
-			var muster_consolidate_choices = ActionDecorators.Targeting(
+			yield return ActionDecorators.Targeting(
 					new CustomChoiceActions(Match, new Action[] { muster, new ConsolidateOrder(musterOrder, Match) }),
 					((TargetPicker<int>) new SelectedCustomChoice(Match, new[] { new LocalizableText("Muster.choice"), new LocalizableText("Consolidate.choice") })
 						.WithSource(musterOrder.EntityID))
 					.WithPrompt(popupDescription).WithKind("MusterOrConsolidate"))
                 .WithContext(player);
-			
-			yield return muster_consolidate_choices;
 			yield return SelectionUpdater.SelectionFinished(player, Match);
 			
 			//go back to order pool

@@ -21,8 +21,7 @@ namespace IronCanis.match.actions
             int idx = context.GetTarget<int>();
             if(idx != -1 && idx < responses.Length)
             {
-                var response = responses[idx];
-                yield return response.WithContext(context);
+                yield return responses[idx].WithContext(context);
             }
         }
     }

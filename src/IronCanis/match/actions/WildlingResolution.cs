@@ -58,8 +58,7 @@ namespace IronCanis.match.actions
             // Show the player what the wildling card is
             var sh = new SequenceHelper("PresentCard", Match);
             yield return sh.Start();
-            var showCard = new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, wildlingCard.EntityID, Match).Targeting(ip);
-            yield return showCard;
+            yield return new ChangeAttribute<EntityID>(IronAttributes.WildlingCard, wildlingCard.EntityID, Match).Targeting(ip);
 
             yield return sh.Stop();
 
