@@ -248,7 +248,7 @@ namespace IronCanis.match.ai
 					} else
 						return clone [0]; //highest
 				} else {
-					EntityID[] clone = (EntityID[])elti.ValidTargets.ToArray();
+					EntityID[] clone = elti.ValidTargets.ToArray();
 					ListUtil.Shuffle<EntityID> (clone, match.Random.Next (), null);
 					return clone.First ();
 				}
@@ -287,7 +287,7 @@ namespace IronCanis.match.ai
 					return clone.Last();
 
 				} else {
-					EntityID[] clone = (EntityID[])elti.ValidTargets.ToArray();
+					EntityID[] clone = elti.ValidTargets.ToArray();
 					ListUtil.Shuffle<EntityID> (clone, match.Random.Next (), null);
 					return clone.First ();
 				}
@@ -322,7 +322,7 @@ namespace IronCanis.match.ai
 					} else
 						return clone [0]; //highest
 				} else { //25
-					EntityID[] clone = (EntityID[])elti.ValidTargets.ToArray();
+					EntityID[] clone = elti.ValidTargets.ToArray();
 					ListUtil.Shuffle<EntityID> (clone, match.Random.Next (), null);
 					return clone.First ();
 				}

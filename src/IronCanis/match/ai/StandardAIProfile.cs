@@ -315,7 +315,7 @@ namespace IronCanis.match.ai {
             } else if (selection is CustomChoiceRequired cc && selection.Prompt.ID == "IronCanis.match.actions.Muster") {
                 AILog("Choosing what to muster!");
 
-                EntityID sourceID = (EntityID)cc.Source;
+                EntityID sourceID = cc.Source;
 
                 int castlesNHolds = 0;
                 int unitCount = 1;
@@ -552,8 +552,8 @@ namespace IronCanis.match.ai {
                     }
 
                     FamilyHouses valyrianUserOpponant = combatInfo.GetCombatZoneEntity(match).Children.First(child =>
-                        ((FamilyHouses)child.Attribute(IronAttributes.House, FamilyHouses.None) != FamilyHouses.None) &&
-                         ((FamilyHouses)child.Attribute(IronAttributes.House, FamilyHouses.None) != GetHouse()))
+                        (child.Attribute(IronAttributes.House, FamilyHouses.None) != FamilyHouses.None) &&
+                         (child.Attribute(IronAttributes.House, FamilyHouses.None) != GetHouse()))
                         .Attribute(IronAttributes.House, FamilyHouses.None);
 
                     int valyrianUserFiefdomIndex = playmat.GetFiefdomIndex(GetHouse());
@@ -671,7 +671,7 @@ namespace IronCanis.match.ai {
                 return;
             } else if (selection is SelectionWithTargetsRequired swtr) {
                 IronAIChoiceContext ironContext = new IronAIChoiceContext(match, player, swtr);
-                if (ironContext.PromptSwitcherDefined((selection as SelectionMessage).Prompt.ID)) {
+                if (ironContext.PromptSwitcherDefined(selection.Prompt.ID)) {
                     StandardSelectionWithTargetsOrdering(swtr, ironContext);
                     return;
                 } else if (swtr.TargetType != "CardChoiceKind") {
