@@ -443,7 +443,7 @@ namespace IronCanis.match.ai
         {
             return player.ObjectivesHand.Children.Exists(child =>
             {
-                var tagMatch = ((ObjectAttributes)child).GetAttributeValue(IronAttributes.ObjectiveTags,
+                var tagMatch = child.GetAttributeValue(IronAttributes.ObjectiveTags,
                     new List<AFFCObjectiveTags>()).Contains(tag);
                 var isCompletable = GetScoreForObjective(child) > 0;
                 return tagMatch && isCompletable;
@@ -471,7 +471,7 @@ namespace IronCanis.match.ai
                     if (firstChild.Children.Any())
                     {
                         var foundAbility = firstChild.Children.Find(ab =>
-                            ((ObjectAttributes)ab).GetAttributeValue(IronAttributes.HouseAbilityType,
+                            ab.GetAttributeValue(IronAttributes.HouseAbilityType,
                                 HouseCardAbilities.None) ==
                             HouseCardAbilities.ObjectiveScoreAction);
                         if (foundAbility != null)

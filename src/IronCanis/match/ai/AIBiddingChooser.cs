@@ -237,7 +237,7 @@ namespace IronCanis.match.ai {
 				}
 			}
 			respList.Add(new EntityListTargetResponse(tieBreakSelectingOrder));
-			context.match.Write(new SelectionWithTargets((SelectionMessage)rtr, playmat.EntityID, respList), null);
+			context.match.Write(new SelectionWithTargets(rtr, playmat.EntityID, respList), null);
         }
 
         private int RandomRound(int amt, float percent) {

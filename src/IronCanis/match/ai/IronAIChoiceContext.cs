@@ -155,7 +155,7 @@ namespace IronCanis.match.ai
         private SimpleAIChoice GetRetreatWeight(Entity location)
         {
             MarchInfo marchToken = ironPlaymat.GetAttribute<MarchInfo>(IronAttributes.MarchInfo).Value;
-            ObjectAttributes gameTokenMarched = (ObjectAttributes)marchToken.orderToken;
+            ObjectAttributes gameTokenMarched = marchToken.orderToken;
             FamilyHouses marchedInHouse = gameTokenMarched.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None);
             if (marchedInHouse == house)
             {
