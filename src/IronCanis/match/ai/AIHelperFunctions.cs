@@ -425,8 +425,7 @@ namespace IronCanis.match.ai
 
         public canis.archetypes.Archetype getCardArchetype(EntityID entID)
         {
-            Entity en = match.Entities[entID];
-            return getCardArchetype(en);
+            return getCardArchetype(match.Entities[entID]);
         }
 
         public canis.archetypes.Archetype getCardArchetype(Entity card)
