@@ -14,6 +14,7 @@ using IronCanis.data;
 using IronCanis.archetypes;
 using IronCanis.data.attributes;
 using Canis.attributes;
+using IronCanis.networking.protobuf;
 
 namespace IronCanis.match.ai
 {
@@ -68,7 +69,7 @@ namespace IronCanis.match.ai
 			int difference = (ourStrength - opponentStrength);
 			EntityID chosenCardToPlay = null;
 
-			if (isAttacker && player.aiProfile.Difficulty > 1) {
+			if (isAttacker && player.aiProfile.Difficulty > (int)IronAIPlayer.Types.Difficulty.Easy) {
 				//attempt to determine if we have a card we can play to guarantee a win from our options
 				//or just play our best card to win the attack
 				List<EntityID> cardsThatCanWinForAttacker = GetBestAttackCardToWin (elti.ValidTargets.ToList(), 0 - 1);
@@ -79,10 +80,10 @@ namespace IronCanis.match.ai
 
 					bool playBestCardEvenIfAbleToWin = 
 						(match.FeastForCrows ? false : 
-							(((hasCastle && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
-							((hasStronghold && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 15 : attackBluffPercentage < 10) ||
-							((isCombatZoneSea && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
-							((player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 30 : attackBluffPercentage < 25))); 
+							(((hasCastle && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
+							((hasStronghold && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 15 : attackBluffPercentage < 10) ||
+							((isCombatZoneSea && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
+							((player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 30 : attackBluffPercentage < 25))); 
 							
 
 					if (!playBestCardEvenIfAbleToWin || (isCombatZoneDefensiveStructure && player.GetAttributeValue<int> (IronAttributes.Score, 0) == 6)) {
@@ -127,10 +128,10 @@ namespace IronCanis.match.ai
 
 					int attackBluffPercentage = match.Random.Next (100);
 					bool onlyNonWinningCards = 
-						((hasCastle && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
-						((hasStronghold && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
-						((isCombatZoneSea && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
-						((player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 15 : attackBluffPercentage < 10);
+						((hasCastle && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
+						((hasStronghold && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
+						((isCombatZoneSea && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
+						((player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 15 : attackBluffPercentage < 10);
 					var winningCards = GetCardsThatCanWin (elti.ValidTargets.ToList ());
 
 					if (onlyNonWinningCards && winningCards.Any ()) {
@@ -143,7 +144,7 @@ namespace IronCanis.match.ai
 						}).First ();
 					}
 				}
-			} else if (!isAttacker && player.aiProfile.Difficulty > 1) {
+			} else if (!isAttacker && player.aiProfile.Difficulty > (int)IronAIPlayer.Types.Difficulty.Easy) {
 
 				IronPlayer enemy = (IronPlayer)match.GetPlayerEntity(combatInfo.Attacker);
 				AICombatInformation defenderInfo = new AICombatInformation () {
@@ -172,10 +173,10 @@ namespace IronCanis.match.ai
 					AILog ("We can guarantee a win against this attack!");
 					var attackBluffPercentage = match.Random.Next (100);
 					bool playBestCardEvenIfAbleToWin = 
-						((hasCastle && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
-						((hasStronghold && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 15 : attackBluffPercentage < 10) ||
-						((isCombatZoneSea && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
-						((player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 30 : attackBluffPercentage < 25); 
+						((hasCastle && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
+						((hasStronghold && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 15 : attackBluffPercentage < 10) ||
+						((isCombatZoneSea && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
+						((player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 30 : attackBluffPercentage < 25); 
 
 
 					if (playBestCardEvenIfAbleToWin) {
@@ -199,10 +200,10 @@ namespace IronCanis.match.ai
 					AILog ("We can possibly win against this attack!");
 					var attackBluffPercentage = match.Random.Next (100);
 					bool playBestCardThatPossiblyWins = 
-						((hasCastle && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
-						((hasStronghold && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
-						((isCombatZoneSea && player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
-						((player.aiProfile.Difficulty == 2) ? attackBluffPercentage < 15 : attackBluffPercentage < 10);
+						((hasCastle && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
+						((hasStronghold && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 25 : attackBluffPercentage < 20) ||
+						((isCombatZoneSea && player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 20 : attackBluffPercentage < 15) ||
+						((player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium) ? attackBluffPercentage < 15 : attackBluffPercentage < 10);
 
 					if (playBestCardThatPossiblyWins) {
 						ListUtil.Shuffle<EntityID> (cardsThatPossiblyWinForDefender, 0, match.Random.Next ());

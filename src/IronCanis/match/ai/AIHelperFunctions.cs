@@ -175,7 +175,7 @@ namespace IronCanis.match.ai
 
         private int StandardDestinationWeight(Entity destination)
         {
-            if (player.aiProfile.Difficulty <= 1) return 0;
+            if (player.aiProfile.Difficulty <= (int)IronAIPlayer.Types.Difficulty.Easy) return 0;
             int returnWeight = 0;
             switch (destination.GetAttributeValue(IronAttributes.IronType, IronTypes.None))
             {

@@ -19,6 +19,7 @@ using Networking.selection.messages;
 using System.Security.Cryptography;
 using gamelib.IronCanis.entities;
 using System.Diagnostics.CodeAnalysis;
+using IronCanis.networking.protobuf;
 
 namespace IronCanis.match.ai
 {
@@ -127,7 +128,7 @@ namespace IronCanis.match.ai
             int power = card.GetAttributeValue<int>(IronAttributes.Strength,0);
             ArchetypeID archetype = card.GetAttributeValue<ArchetypeID>(IronAttributes.ArchID, ArchetypeID.Empty);
             
-            if (archetype != null && Player.aiProfile.Difficulty == 3)
+            if (archetype != null && Player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Hard)
             {
                 IronArchetype arch = (IronArchetype)ironMatch.Archetypes.Get(archetype);
                 CombatInfo combatInfo = ironPlaymat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
@@ -282,7 +283,7 @@ namespace IronCanis.match.ai
         }
         public SimpleAIChoice ChooseWeakUnitsToDestroy(Entity unit)
         {
-            if(Player.aiProfile.Difficulty == 1)
+            if(Player.aiProfile.Difficulty == (int)IronAIPlayer.Types.Difficulty.Easy)
             {
                 return new SimpleAIChoice(unit.EntityID, 1);
             }

@@ -183,7 +183,7 @@ namespace IronCanis.match.ai {
                         if (destinationToUnitsToMove.IsEmpty()) {
                             if (player.IsAtSupplyLimitOrOver()) {
 
-                                if (Difficulty == 2 || Difficulty == 3) {
+                                if (Difficulty == (int)IronAIPlayer.Types.Difficulty.Medium || Difficulty == (int)IronAIPlayer.Types.Difficulty.Hard) {
                                     foreach (Entity destTrueEntity in validDestinations) {
                                         FamilyHouses ownerHouse = GetRulingHouse(destTrueEntity);
                                         bool ownedByEnemy = ownerHouse != FamilyHouses.None && ownerHouse != GetHouse();
