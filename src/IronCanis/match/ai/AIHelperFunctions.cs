@@ -371,9 +371,9 @@ namespace IronCanis.match.ai
             int ourFiefdomIndex = playmat.GetFiefdomIndex(ourHouse);
             int theirFiefdomIndex = playmat.GetFiefdomIndex(theirHouse);
 
-            bool irksomeKnightAlive = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
-            if (ourFiefdomIndex == 0 && !irksomeKnightAlive) { ourBestCombo += 1; }
-            if (theirFiefdomIndex == 0 && !irksomeKnightAlive) { theirBestCombo += 1; }
+            bool swordUsed = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
+            if (ourFiefdomIndex == 0 && !swordUsed) { ourBestCombo += 1; }
+            if (theirFiefdomIndex == 0 && !swordUsed) { theirBestCombo += 1; }
 
             if (ourFiefdomIndex < theirFiefdomIndex)
             {
@@ -442,7 +442,7 @@ namespace IronCanis.match.ai
 
             IronPlayer enemy = (IronPlayer)match.GetPlayerEntity(combatInfo.Defender);
 
-            AICombatInformation attackerInfo = new AICombatInformation()
+            AICombatInformation defenderInfo = new AICombatInformation()
             {
                 player = enemy,
                 enemy = this.player,
@@ -456,13 +456,13 @@ namespace IronCanis.match.ai
                 opponentBestCard = optionalOpponentBestCard;
             }else
             {
-                opponentBestCard = GetBestCard(enemy, attackerInfo);
+                opponentBestCard = GetBestCard(enemy, defenderInfo);
             }
             defenderBestCombo += opponentBestCard;
             match.AILog(player, $" best card is {opponentBestCard}");
             match.AILog(player, $" defender best combo is {defenderBestCombo}");
 
-            AICombatInformation defenderInfo = new AICombatInformation()
+            AICombatInformation attackerInfo = new AICombatInformation()
             {
                 player = this.player,
                 enemy = enemy,
@@ -473,14 +473,14 @@ namespace IronCanis.match.ai
             int ourFiefdomIndex = playmat.GetFiefdomIndex(GetHouse());
             int theirFiefdomIndex = playmat.GetFiefdomIndex(enemy.GetAttributeValue(IronAttributes.House, FamilyHouses.None));
 
-            bool irksomeKnightAlive = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
-            if (ourFiefdomIndex == 0 && !irksomeKnightAlive) { ourStrength += 1; }
-            if (theirFiefdomIndex == 0 && !irksomeKnightAlive) { defenderBestCombo += 1; }
+            bool swordUsed = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
+            if (ourFiefdomIndex == 0 && !swordUsed) { ourStrength += 1; }
+            if (theirFiefdomIndex == 0 && !swordUsed) { defenderBestCombo += 1; }
 
             return validCardIDs.Where(validID =>
             {
                 int cardStrength = match.Entities[validID].GetAttributeValue(IronAttributes.Strength, 0);
-                int cardArchetypeBonus = ((IronArchetype)getCardArchetype(validID)).cardTextValue(defenderInfo);
+                int cardArchetypeBonus = ((IronArchetype)getCardArchetype(validID)).cardTextValue(attackerInfo);
                 int totalStrength = ourStrength + cardArchetypeBonus + cardStrength;
                 if (ourFiefdomIndex < theirFiefdomIndex)
                 {
@@ -501,19 +501,19 @@ namespace IronCanis.match.ai
 
             IronPlayer enemy = (IronPlayer)match.GetPlayerEntity(combatInfo.Defender);
 
-            AICombatInformation attackerInfo = new AICombatInformation()
+            AICombatInformation defenderInfo = new AICombatInformation()
             {
                 player = enemy,
                 enemy = this.player,
                 combatInfo = combatInfo,
                 attackingOrDefending = 1,
             };
-            int opponentWorstCard = GetWorstCard(enemy, attackerInfo);
+            int opponentWorstCard = GetWorstCard(enemy, defenderInfo);
             defenderBestCombo += opponentWorstCard;
             match.AILog(player, $" worst card is {opponentWorstCard}");
             match.AILog(player, $" defender combo with lowest card is {defenderBestCombo}");
 
-            AICombatInformation defenderInfo = new AICombatInformation()
+            AICombatInformation attackerInfo = new AICombatInformation()
             {
                 player = this.player,
                 enemy = enemy,
@@ -524,14 +524,14 @@ namespace IronCanis.match.ai
             int ourFiefdomIndex = playmat.GetFiefdomIndex(GetHouse());
             int theirFiefdomIndex = playmat.GetFiefdomIndex(enemy.GetAttributeValue(IronAttributes.House, FamilyHouses.None));
 
-            bool irksomeKnightAlive = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
-            if (ourFiefdomIndex == 0 && !irksomeKnightAlive) { ourStrength += 1; }
-            if (theirFiefdomIndex == 0 && !irksomeKnightAlive) { defenderBestCombo += 1; }
+            bool swordUsed = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
+            if (ourFiefdomIndex == 0 && !swordUsed) { ourStrength += 1; }
+            if (theirFiefdomIndex == 0 && !swordUsed) { defenderBestCombo += 1; }
 
             return validCardIDs.Where(validID =>
             {
                 int cardStrength = match.Entities[validID].GetAttributeValue(IronAttributes.Strength, 0);
-                int cardArchetypeBonus = ((IronArchetype)getCardArchetype(validID)).cardTextValue(defenderInfo);
+                int cardArchetypeBonus = ((IronArchetype)getCardArchetype(validID)).cardTextValue(attackerInfo);
                 int totalStrength = ourStrength + cardArchetypeBonus + cardStrength;
                 if (ourFiefdomIndex < theirFiefdomIndex)
                 {
@@ -559,10 +559,10 @@ namespace IronCanis.match.ai
                 combatInfo = combatInfo,
                 attackingOrDefending = 0
             };
-            int opponentWorstCard = GetBestCard(enemy, attackerInfo);
+            int opponentBestCard = GetBestCard(enemy, attackerInfo);
 
-            attackerBestCombo += opponentWorstCard;
-            match.AILog(player, $" worst card is {opponentWorstCard}");
+            attackerBestCombo += opponentBestCard;
+            match.AILog(player, $" worst card is {opponentBestCard}");
             match.AILog(player, $" defender combo with lowest card is {attackerBestCombo}");
             AICombatInformation defenderInfo = new AICombatInformation()
             {
@@ -575,9 +575,9 @@ namespace IronCanis.match.ai
             int ourFiefdomIndex = playmat.GetFiefdomIndex(GetHouse());
             int theirFiefdomIndex = playmat.GetFiefdomIndex(enemy.GetAttributeValue(IronAttributes.House, FamilyHouses.None));
 
-            bool irksomeKnightAlive = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
-            if (ourFiefdomIndex == 0 && !irksomeKnightAlive) { ourStrength += 1; }
-            if (theirFiefdomIndex == 0 && !irksomeKnightAlive) { attackerBestCombo += 1; }
+            bool swordUsed = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
+            if (ourFiefdomIndex == 0 && !swordUsed) { ourStrength += 1; }
+            if (theirFiefdomIndex == 0 && !swordUsed) { attackerBestCombo += 1; }
 
             return validCardIDs.Where(validID =>
             {
@@ -626,9 +626,9 @@ namespace IronCanis.match.ai
             int ourFiefdomIndex = playmat.GetFiefdomIndex(GetHouse());
             int theirFiefdomIndex = playmat.GetFiefdomIndex(enemy.GetAttributeValue(IronAttributes.House, FamilyHouses.None));
 
-            bool irksomeKnightAlive = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
-            if (ourFiefdomIndex == 0 && !irksomeKnightAlive) { ourStrength += 1; }
-            if (theirFiefdomIndex == 0 && !irksomeKnightAlive) { attackerBestCombo += 1; }
+            bool swordUsed = playmat.SwordToken.GetAttributeValue(IronAttributes.Routed, false);
+            if (ourFiefdomIndex == 0 && !swordUsed) { ourStrength += 1; }
+            if (theirFiefdomIndex == 0 && !swordUsed) { attackerBestCombo += 1; }
 
             return validCardIDs.Where(validID =>
             {
