@@ -65,11 +65,11 @@ namespace IronCanis.match.ai {
                     match.Entities[moveKey.entityIds.First()].Parent == playmat.MarchInfo.Value.startingRegion)) {
 
                     bool lastUnit = GetBattleUnits(playmat.MarchInfo.Value.startingRegion, false) == 1;
-                    bool buildFootman = Personality == IronAIPlayer.Types.Personality.Defensive && playmat.HasCastleOrStronghold(playmat.MarchInfo.Value.startingRegion);
+                    bool defensiveHoldCastleStronghold = Personality == IronAIPlayer.Types.Personality.Defensive && playmat.HasCastleOrStronghold(playmat.MarchInfo.Value.startingRegion);
                     bool holdCastleStronghold = Personality == IronAIPlayer.Types.Personality.Balanced && IsThreatened(playmat.MarchInfo.Value.startingRegion) && playmat.HasCastleOrStronghold(playmat.MarchInfo.Value.startingRegion);
-                    bool watchTowerSelfDestruction = playmat.MarchInfo.Value.startingRegion.IronType() == IronTypes.Sea;
+                    bool marchingFromSea = playmat.MarchInfo.Value.startingRegion.IronType() == IronTypes.Sea;
                     bool holdCastleStrongholdExhausted = playmat.HasCastleOrStronghold(playmat.MarchInfo.Value.startingRegion) && player.PowerPool.Children.IsEmpty();
-                    bool optOut = buildFootman || holdCastleStronghold || watchTowerSelfDestruction || holdCastleStrongholdExhausted;
+                    bool optOut = defensiveHoldCastleStronghold || holdCastleStronghold || marchingFromSea || holdCastleStrongholdExhausted;
 
                     if (lastUnit && optOut) {
                         AILog("Last Unit or opting out check!");
@@ -497,20 +497,20 @@ namespace IronCanis.match.ai {
                 AILog("Choosing to use Dark wings Dark words!");
 
                 int roundAvaragePower = match.TurnOrderedPlayers.Sum(player => player.PowerPool.Children.Count()) / match.TurnOrderedPlayers.Count;
-                int outcomeChoice = player.PowerPool.Children.Count() > roundAvaragePower ? 2 : 0;
+                int bidScore = player.PowerPool.Children.Count() > roundAvaragePower ? 2 : 0;
 
-                if (playmat.GetIronThroneIndex(GetHouse()) < 2) { outcomeChoice += 1; }
-                if (playmat.GetFiefdomIndex(GetHouse()) < 2) { outcomeChoice += 1; }
-                if (playmat.GetKingsCourtIndex(GetHouse()) < 2) { outcomeChoice += 1; }
+                if (playmat.GetIronThroneIndex(GetHouse()) < 2) { bidScore += 1; }
+                if (playmat.GetFiefdomIndex(GetHouse()) < 2) { bidScore += 1; }
+                if (playmat.GetKingsCourtIndex(GetHouse()) < 2) { bidScore += 1; }
 
-                int currentAvFootmen = match.TurnOrderedPlayers.Sum(player => player.GetControlledNodes().Sum(a => a.Attribute(IronAttributes.Power, 0))) / match.TurnOrderedPlayers.Count;
-                int currentFootmen = player.GetControlledNodes().Sum(a => a.Attribute(IronAttributes.Power, 0)) - currentAvFootmen;
-                if (player.PowerPool.Children.Count <= 2) { currentFootmen += 1; }
+                int averagePowerIcons = match.TurnOrderedPlayers.Sum(player => player.GetControlledNodes().Sum(a => a.Attribute(IronAttributes.Power, 0))) / match.TurnOrderedPlayers.Count;
+                int gainPowerScore = player.GetControlledNodes().Sum(a => a.Attribute(IronAttributes.Power, 0)) - averagePowerIcons;
+                if (player.PowerPool.Children.Count <= 2) { gainPowerScore += 1; }
 
-                if (outcomeChoice > currentFootmen) {
+                if (bidScore > gainPowerScore) {
                     context.match.Write(new GameCustomChoice(selection.GameID, 0, selection.Counter));
                     return;
-                } else if (currentFootmen > outcomeChoice) {
+                } else if (gainPowerScore > bidScore) {
                     context.match.Write(new GameCustomChoice(selection.GameID, 1, selection.Counter));
                     return;
                 }
@@ -559,12 +559,12 @@ namespace IronCanis.match.ai {
                     int valyrianUserFiefdomIndex = playmat.GetFiefdomIndex(GetHouse());
                     int valyrianOpponantFiefdomIndex = playmat.GetFiefdomIndex(valyrianUserOpponant);
 
-                    bool notBerserk = !playmat.SwordToken.Attribute(IronAttributes.Routed, false);
-                    if (valyrianUserFiefdomIndex == 0 && notBerserk) {
+                    bool swordUnused = !playmat.SwordToken.Attribute(IronAttributes.Routed, false);
+                    if (valyrianUserFiefdomIndex == 0 && swordUnused) {
                         valyrianUserScore += 1;
                     }
 
-                    if (valyrianOpponantFiefdomIndex == 0 && notBerserk) {
+                    if (valyrianOpponantFiefdomIndex == 0 && swordUnused) {
                         valyrianUserOpponantScore += 1;
                     }
 
@@ -586,14 +586,14 @@ namespace IronCanis.match.ai {
             } else if(selection is IntChoiceRequired ic && selection.Prompt.ID == "IronCanis.abilities.ADanceWithDragons.ADWD_AeronDamphairAbility.Prompt") {
                 int maximum = player.PowerPool.Children.Count();
                 ReplaceCardToWinChoice comparison = new ReplaceCardToWinChoice(this);
-                bool tooBad = false;
+                bool choiceSent = false;
                 for (int i = 1; i <= maximum; i++) {
                     if (comparison.Replace(false, i)) {
                         context.match.Write(new GameCustomChoice(selection.GameID, i, selection.Counter));
-                        tooBad = true; break;
+                        choiceSent = true; break;
                     }
                 }
-                if (!tooBad) {
+                if (!choiceSent) {
                     context.match.Write(new GameCustomChoice(selection.GameID, 0, selection.Counter));
                     return;
                 }
