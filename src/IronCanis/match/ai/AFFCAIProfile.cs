@@ -269,13 +269,13 @@ namespace IronCanis.match.ai
                     break;
                 }
                 case CustomChoiceRequired customChoice when selection.Prompt.ID == "IronCanis.match.actions.AFFC_TheBurdenofPowerAbility.Choice":
-                    var deck = 0;
+                    var burdenChoice = 0;
                     if (playmat.GetAttributeValue(IronAttributes.WildlingIndex, 0) < 4)
                     {
-                        deck = 1;
+                        burdenChoice = 1;
                     }
 
-                    context.match.Write(new GameCustomChoice(selection.GameID, deck, selection.Counter));
+                    context.match.Write(new GameCustomChoice(selection.GameID, burdenChoice, selection.Counter));
                     break;
                 case CustomChoiceRequired customChoice when selection.Prompt.ID == "IronCanis.match.actions.MarchResolution.DoYouWantToLeavePower":
                     if (HasObjectiveWithTag(AFFCObjectiveTags.MostLand))
@@ -288,13 +288,13 @@ namespace IronCanis.match.ai
                         if (GetHouse() == FamilyHouses.Arryn)
                         {
                             var marchInfo = playmat.GetAttribute(IronAttributes.MarchInfo).Value;
-                            var house = 1;
+                            var leavePowerChoice = 1;
                             if (playmat.HasCastleOrStronghold(marchInfo.startingRegion))
                             {
-                                house = 0;
+                                leavePowerChoice = 0;
                             }
-                            AILog("House Arryn we calculated this choice for leaving power! " + house);
-                            context.match.Write(new GameCustomChoice(selection.GameID, house, selection.Counter));
+                            AILog("House Arryn we calculated this choice for leaving power! " + leavePowerChoice);
+                            context.match.Write(new GameCustomChoice(selection.GameID, leavePowerChoice, selection.Counter));
                         }
                         else
                         {
@@ -312,16 +312,16 @@ namespace IronCanis.match.ai
                         var specialTargets = player.SpecialTargets().ToList();
                         var battleUnits = GetBattleUnits(marchInfo.startingRegion, false);
                         var onlyOneUnit = battleUnits == 1;
-                        var shouldVictim = Personality == IronAIPlayer.Types.Personality.Defensive &&
+                        var defensiveHoldSpecialTarget = Personality == IronAIPlayer.Types.Personality.Defensive &&
                                            specialTargets.Contains(marchInfo.startingRegion);
-                        var shouldVictim2 = Personality == IronAIPlayer.Types.Personality.Balanced &&
+                        var holdThreatenedSpecialTarget = Personality == IronAIPlayer.Types.Personality.Balanced &&
                                            IsThreatened(marchInfo.startingRegion) &&
                                             specialTargets.Contains(marchInfo.startingRegion);
-                        var shouldVictim3 = (IronEntityExtensions.IronType(marchInfo.startingRegion) == IronTypes.Sea);
-                        var shouldVictim4 = playmat.HasCastleOrStronghold(marchInfo.startingRegion)
+                        var marchingFromSea = (IronEntityExtensions.IronType(marchInfo.startingRegion) == IronTypes.Sea);
+                        var holdCastleStrongholdExhausted = playmat.HasCastleOrStronghold(marchInfo.startingRegion)
                                             && player.PowerPool.Children.IsEmpty();
-                        var shouldVictim5 = shouldVictim || shouldVictim2 || shouldVictim3 || shouldVictim4;
-                        if (onlyOneUnit && shouldVictim5)
+                        var optOut = defensiveHoldSpecialTarget || holdThreatenedSpecialTarget || marchingFromSea || holdCastleStrongholdExhausted;
+                        if (onlyOneUnit && optOut)
                         {
                             AILog("Last Unit or opting out check!");
                             context.match.Write(new MoveSelection(moveSelection.GameID, null,
@@ -349,9 +349,9 @@ namespace IronCanis.match.ai
                                              .Select(a => a.Key).ToList())
                                 {
                                     AILog("Checking this destination " + dest);
-                                    var battleUnits2 = GetBattleUnits(dest, true);
+                                    var enemyUnits = GetBattleUnits(dest, true);
                                     var houseControls = GetRulingHouse(dest) == GetHouse();
-                                    if (battleUnits2 > 0)
+                                    if (enemyUnits > 0)
                                     {
                                         // We have units already, let's see if we can win
                                         var strength = IronEntityExtensions.Strength(
@@ -377,7 +377,7 @@ namespace IronCanis.match.ai
 
                                         if (allUnitThatWillWin + 1 == totalUnitsToMove)
                                         {
-                                            if (!shouldVictim5 || totalUnitsToMove != battleUnits)
+                                            if (!optOut || totalUnitsToMove != battleUnits)
                                             {
                                                 destinationToUnitsToMove[dest.EntityID] = unitsToMove.Select(a=>a.EntityID).ToList();
                                                 break;
@@ -385,7 +385,7 @@ namespace IronCanis.match.ai
                                         }
                                     }
 
-                                    if (battleUnits2 == 0 && !houseControls)
+                                    if (enemyUnits == 0 && !houseControls)
                                     {
                                         var threatenedCount = IsThreatenedCount(marchInfo.startingRegion);
                                         if (!specialTargets.Contains(marchInfo.startingRegion) || threatenedCount <= 0 || Math.Max(1,battleUnits - threatenedCount) == totalUnitsToMove)
