@@ -126,7 +126,7 @@ namespace IronCanis.match.ai {
 					break;
 			}
 
-			var otherNonVassal = match.TurnOrderedPlayers.Where(a => a.AccountID != player.AccountID).ToList();
+			var otherPlayers = match.TurnOrderedPlayers.Where(a => a.AccountID != player.AccountID).ToList();
 
 			int playerIronThroneIndex = playmat.GetIronThroneIndex(player.ourHouse);
 
@@ -137,7 +137,7 @@ namespace IronCanis.match.ai {
 				int cumulativePlayerPowerPoolCount = match.TurnOrderedPlayers.Sum(a => a.PowerPool.Children.Count);
 				if (cumulativePlayerPowerPoolCount < wlCapacity) {
 					int lowestPool = match.TurnOrderedPlayers.Select(a => a.PowerPool.Children.Count).Min();
-					if (otherNonVassal.Where(a => a.PowerPool.Children.Count == lowestPool).ToList().Exists(p => playmat.GetIronThroneIndex(p.House()) < playerIronThroneIndex)) {
+					if (otherPlayers.Where(a => a.PowerPool.Children.Count == lowestPool).ToList().Exists(p => playmat.GetIronThroneIndex(p.House()) < playerIronThroneIndex)) {
 						thisAmt = lowestPool;
 					} else {
 						thisAmt = System.Math.Min(thisAmt, lowestPool + 1);
@@ -179,9 +179,9 @@ namespace IronCanis.match.ai {
                     thisAmt = 0;
                 }
 
-            } else if (!otherNonVassal.Exists(player => player.PowerPool.Children.Count > startI)) {
-				int max = otherNonVassal.Select(a => a.PowerPool.Children.Count).Max();
-				if (otherNonVassal.Where(a => a.PowerPool.Children.Count == max).ToList().TrueForAll(player => player.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) is var a && playmat.GetIronThroneIndex(a) < playerIronThroneIndex)) { thisAmt = max; } else { thisAmt = System.Math.Min(thisAmt, max + 1); }
+            } else if (!otherPlayers.Exists(player => player.PowerPool.Children.Count > startI)) {
+				int max = otherPlayers.Select(a => a.PowerPool.Children.Count).Max();
+				if (otherPlayers.Where(a => a.PowerPool.Children.Count == max).ToList().TrueForAll(player => player.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) is var a && playmat.GetIronThroneIndex(a) < playerIronThroneIndex)) { thisAmt = max; } else { thisAmt = System.Math.Min(thisAmt, max + 1); }
 			}
 
 			return thisAmt;

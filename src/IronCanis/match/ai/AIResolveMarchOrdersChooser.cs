@@ -71,10 +71,10 @@ namespace IronCanis.match.ai
             var val = 0;
             bool onlyUnitLeft = marchInfo.entities.Count(ent => ent.Parent == marchInfo.startingRegion) == 1;
             bool threatened = IsThreatened(marchInfo.startingRegion);
-            int numCities = player.PowerPool.Children.Count;
+            int powerCount = player.PowerPool.Children.Count;
             if ((playmat.HasCastleOrStronghold(marchInfo.startingRegion))&&onlyUnitLeft)
             {
-                if(threatened||numCities<=1){
+                if(threatened||powerCount<=1){
                     return new SimpleAIChoice(null, -1);
                 }
 
@@ -145,18 +145,18 @@ namespace IronCanis.match.ai
             {return new SimpleAIChoice(null, -1);}
             var val = 0;
             var onlyUnitLeft = marchInfo.entities.Count(ent => ent.Parent == marchInfo.startingRegion) == 1;
-            var numBattleUnits = GetBattleUnits(mapLocation,false);
+            var numFriendlyUnits = GetBattleUnits(mapLocation,false);
             var numEnemyUnits = GetBattleUnits(mapLocation,true);
-            var belligerentsAhead=numBattleUnits>0;
+            var friendlyAhead=numFriendlyUnits>0;
             var enemyAhead=numEnemyUnits>0;
             var ours=getNeighbors(ship.Parent);
 			if(ours.Where(area => area.GetAttributeValue(IronAttributes.IronType, IronTypes.None) == IronTypes.Sea).Count() == 1)
 			{
-                if (!belligerentsAhead && !enemyAhead)
+                if (!friendlyAhead && !enemyAhead)
                 {
                     val += AIConstants.Constants.FreeSeaLocation;
                 }
-                else if (belligerentsAhead)
+                else if (friendlyAhead)
 				{
                     val += AIConstants.Constants.MoveShipToBetterWater;
                 }
@@ -169,10 +169,10 @@ namespace IronCanis.match.ai
                 return new SimpleAIChoice(null, -1);
             }
 
-            if (!belligerentsAhead && !enemyAhead) {
+            if (!friendlyAhead && !enemyAhead) {
                 val += AIConstants.Constants.FreeSeaLocation;
             }
-            else if (!belligerentsAhead) {
+            else if (!friendlyAhead) {
                 if (enemyAhead&&CanWeWinFight(ship.Parent, mapLocation,0))
                 {
                     val += AIConstants.Constants.InitiateSeaBattle;
@@ -199,8 +199,8 @@ namespace IronCanis.match.ai
         private SimpleAIChoice MarchGetPortResolution(MarchInfo marchInfo, Entity ship, Entity mapLocation)
         {
             var onlyUnitLeft = marchInfo.entities.Count(ent => ent.Parent == marchInfo.startingRegion) == 1;
-            var numCities = player.PowerPool.Children.Count;
-            if (onlyUnitLeft&&numCities<5) {
+            var powerCount = player.PowerPool.Children.Count;
+            if (onlyUnitLeft&&powerCount<5) {
                 return new SimpleAIChoice(null, -1);
             }
             return new SimpleAIChoice(mapLocation.EntityID, 1);

@@ -134,17 +134,17 @@ namespace IronCanis.match.ai
                 CombatInfo combatInfo = ironPlaymat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
                 bool isPlayerAttacking = combatInfo.Attacker == Player.AccountID;
                 IronPlayer player = (IronPlayer)this.match.GetPlayerEntity(combatInfo.Attacker);
-                IronPlayer defender = (IronPlayer)this.match.GetPlayerEntity(combatInfo.Defender);
+                IronPlayer enemy = (IronPlayer)this.match.GetPlayerEntity(combatInfo.Defender);
                 if (!isPlayerAttacking)
                 {
                     player = (IronPlayer)this.match.GetPlayerEntity(combatInfo.Defender);
-                    defender = (IronPlayer)this.match.GetPlayerEntity(combatInfo.Attacker);
+                    enemy = (IronPlayer)this.match.GetPlayerEntity(combatInfo.Attacker);
                 }
                 AICombatInformation combatInfoAI = new AICombatInformation();
                 combatInfoAI.attackingOrDefending = isPlayerAttacking ? 0 : 1;
                 combatInfoAI.combatInfo = combatInfo;
                 combatInfoAI.player = player;
-                combatInfoAI.enemy = defender;
+                combatInfoAI.enemy = enemy;
                 int archStrength = arch.cardTextValue(combatInfoAI);
                 
                 return new SimpleAIChoice(card.EntityID, power + archStrength);

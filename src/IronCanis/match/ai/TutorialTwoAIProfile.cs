@@ -147,8 +147,8 @@ namespace IronCanis.match.ai
                      && onTurn == 1)
             {
                 var theSelection = selection as SelectionWithTargetsRequired;
-                var gw = playmat.GetMapNodeWithIndex(IronNodeIndex.TheGoldenSound);
-                if (playmat.FriendlyWarPieces(FamilyHouses.Greyjoy, gw).Count() != 1)
+                var goldenSound = playmat.GetMapNodeWithIndex(IronNodeIndex.TheGoldenSound);
+                if (playmat.FriendlyWarPieces(FamilyHouses.Greyjoy, goldenSound).Count() != 1)
                 {
                     FullSelection(theSelection, context, ent =>
                         true, ent => ent.GetAttributeValue(IronAttributes.Index, IronNodeIndex.None)
@@ -167,9 +167,9 @@ namespace IronCanis.match.ai
                 switch (onTurn)
                 {
                     case 1:
-                        var ga = playmat.GetMapNodeWithIndex(IronNodeIndex.TheGoldenSound);
+                        var goldenSound = playmat.GetMapNodeWithIndex(IronNodeIndex.TheGoldenSound);
                         var finger = playmat.GetMapNodeWithIndex(IronNodeIndex.FlintsFinger);
-                        if (playmat.FriendlyWarPieces(FamilyHouses.Greyjoy, ga).Count() != 1)
+                        if (playmat.FriendlyWarPieces(FamilyHouses.Greyjoy, goldenSound).Count() != 1)
                         {
                             MoveUnitTypeTo(theSelection, context,IronTypes.Ship,TheGoldenSoundMapNode.archID,1);
                         }
@@ -184,8 +184,8 @@ namespace IronCanis.match.ai
 
                         break;
                     case 3:
-                        var fit = playmat.GetMapNodeWithIndex(IronNodeIndex.FlintsFinger);
-                        if (playmat.FriendlyWarPieces(FamilyHouses.Greyjoy, fit).Count() != 1)
+                        var flintsFinger = playmat.GetMapNodeWithIndex(IronNodeIndex.FlintsFinger);
+                        if (playmat.FriendlyWarPieces(FamilyHouses.Greyjoy, flintsFinger).Count() != 1)
                         {
                             MoveUnitTypeTo(theSelection, context,IronTypes.Footman,FlintsFingerMapNode.archID,1);
                         }
