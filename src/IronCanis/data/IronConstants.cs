@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using IronCanis.networking.protobuf;
 using Utils;
 
 namespace IronCanis.data {
@@ -79,21 +80,21 @@ namespace IronCanis.data {
 
             if (danceWithDragonsExpansion)
             {
-                if (difficulty == 1)
+                if (difficulty == (int)IronAIPlayer.Types.Difficulty.Easy)
                 {
                     return ADWDEasyDifficultyMap[house];
                 }
-                else if (difficulty == 2)
+                else if (difficulty == (int)IronAIPlayer.Types.Difficulty.Medium)
                 {
                     return ADWDMediumDifficultyMap[house];
                 }
                 return ADWDHardDifficultyMap[house];
             }
-            if (difficulty == 1)
+            if (difficulty == (int)IronAIPlayer.Types.Difficulty.Easy)
             {
                 return EasyDifficultyMap[house];
             }
-            else if (difficulty == 2)
+            else if (difficulty == (int)IronAIPlayer.Types.Difficulty.Medium)
             {
                 return MediumDifficultyMap[house];
             }
