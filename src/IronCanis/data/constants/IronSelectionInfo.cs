@@ -1,6 +1,7 @@
 namespace IronCanis.data.constants
 {
     using System.Collections.Generic;
+    using iron.match;
 
     public static class IronSelectionInfo
     {
@@ -13,16 +14,16 @@ namespace IronCanis.data.constants
         static readonly Dictionary<string, SelectionInfo> SelectionInfoMap = new Dictionary<string, SelectionInfo>
         {
             { "IronCanis.match.actions.OpponentAssignOrders",
-                new SelectionInfo() {IdleTimerOverride = 180} }
+                new SelectionInfo() {IdleTimerOverride = MatchTimers.PlanningPhase} }
         };
 
         public static int getIdleTimerOverride(string selectionKey)
         {
             if (SelectionInfoMap.TryGetValue(selectionKey, out SelectionInfo selectionInfo))
             {
-                return selectionInfo.IdleTimerOverride.GetValueOrDefault(90);
+                return selectionInfo.IdleTimerOverride.GetValueOrDefault(MatchTimers.Default);
             }
-            return 90;
+            return MatchTimers.Default;
         }
     }
 }
