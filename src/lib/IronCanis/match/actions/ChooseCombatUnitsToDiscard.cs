@@ -54,7 +54,7 @@ namespace lib.IronCanis.match.actions
                     }
                 }
             };
-            var picker = (TargetPicker<EntityIDTargetResponses>)new SelectTargetsFrom(choices, Match, false, true, true)
+            var picker = new SelectTargetsFrom(choices, Match, false, true, true)
                 .WithPrompt(Prompt)
                 .WithContext(owner);
 
