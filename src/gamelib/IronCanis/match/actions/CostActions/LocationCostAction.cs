@@ -17,10 +17,10 @@ namespace gamelib.IronCanis.match.actions.CostActions
         private FamilyHouses house;
         private IronNodeIndex nodeIndex;
 
-        public LocationCostAction(FamilyHouses house, IronNodeIndex ini, Canis.Match m) : base(m)
+        public LocationCostAction(FamilyHouses house, IronNodeIndex nodeIndex, Canis.Match m) : base(m)
         {
             this.house = house;
-            nodeIndex = ini;
+            this.nodeIndex = nodeIndex;
         }
 
         public override bool CanBePaid(Context context)

@@ -26,11 +26,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
             var count = player.GetControlledNodes().Count(node => playmat.HasCastle(node));
             
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var castlesHad = playerTier.GetControlledNodes().Count(node => playmat.HasCastle(node));
+                var castlesHad = otherPlayer.GetControlledNodes().Count(node => playmat.HasCastle(node));
                 
-                if(playerTier != player && castlesHad >= count)
+                if(otherPlayer != player && castlesHad >= count)
                     return false;
             }
 

@@ -25,11 +25,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
 
             var count = player.GetControlledNodes().Count(node => node.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Land);
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var shipsHad = playerTier.GetControlledNodes().Count(node => node.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Land);
+                var landAreasHad = otherPlayer.GetControlledNodes().Count(node => node.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Land);
                 
-                if(playerTier != player && shipsHad >= count)
+                if(otherPlayer != player && landAreasHad >= count)
                     return false;
             }
 

@@ -26,11 +26,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
 
             var count = player.GetControlledPorts().Count();
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var shipsHad = playerTier.GetControlledPorts().Count();
+                var portsHad = otherPlayer.GetControlledPorts().Count();
                 
-                if(playerTier != player && shipsHad >= count)
+                if(otherPlayer != player && portsHad >= count)
                     return false;
             }
 

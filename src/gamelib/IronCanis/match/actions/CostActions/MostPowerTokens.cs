@@ -23,11 +23,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
 
             var count = player.PowerPool.Children.Count;
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var tokensHad = playerTier.PowerPool.Children.Count;
+                var tokensHad = otherPlayer.PowerPool.Children.Count;
                 
-                if(playerTier != player && tokensHad >= count)
+                if(otherPlayer != player && tokensHad >= count)
                     return false;
             }
 

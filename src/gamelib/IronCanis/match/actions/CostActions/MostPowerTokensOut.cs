@@ -25,13 +25,13 @@ namespace gamelib.IronCanis.match.actions.CostActions
 
             var count = GetPowerTokensInPlay(house, playmat);
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var oHou = playerTier.ourHouse;
-                if(playerTier != player)
+                var otherHouse = otherPlayer.ourHouse;
+                if(otherPlayer != player)
                 { 
 
-                    var tokensHad = GetPowerTokensInPlay(oHou, playmat);
+                    var tokensHad = GetPowerTokensInPlay(otherHouse, playmat);
 
                     if(count <= tokensHad)
                         return false;

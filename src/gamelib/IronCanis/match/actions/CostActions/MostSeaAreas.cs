@@ -25,11 +25,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
 
             var count = player.GetControlledNodes().Count(node => node.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Sea);
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var shipsHad = playerTier.GetControlledNodes().Count(node => node.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Sea);
+                var seaAreasHad = otherPlayer.GetControlledNodes().Count(node => node.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Sea);
                 
-                if(playerTier != player && shipsHad >= count)
+                if(otherPlayer != player && seaAreasHad >= count)
                     return false;
             }
 

@@ -25,11 +25,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
 
             var count = player.ShipPool.Children.Count;
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var shipsHad = playerTier.ShipPool.Children.Count;
+                var shipsHad = otherPlayer.ShipPool.Children.Count;
                 
-                if(playerTier != player && shipsHad <= count)
+                if(otherPlayer != player && shipsHad <= count)
                     return false;
             }
 

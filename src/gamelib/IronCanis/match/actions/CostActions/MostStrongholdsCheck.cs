@@ -26,11 +26,11 @@ namespace gamelib.IronCanis.match.actions.CostActions
             var count = player.GetControlledNodes().Count(node => playmat.HasStronghold(node));
             
             
-            foreach(IronPlayer playerTier in im.TurnOrderedPlayers)
+            foreach(IronPlayer otherPlayer in im.TurnOrderedPlayers)
             {
-                var strongHoldsHad = playerTier.GetControlledNodes().Count(node => playmat.HasStronghold(node));
+                var strongHoldsHad = otherPlayer.GetControlledNodes().Count(node => playmat.HasStronghold(node));
                 
-                if(playerTier != player && strongHoldsHad >= count)
+                if(otherPlayer != player && strongHoldsHad >= count)
                     return false;
             }
 
