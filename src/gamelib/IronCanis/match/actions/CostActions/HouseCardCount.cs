@@ -28,8 +28,7 @@ namespace gamelib.IronCanis.match.actions.CostActions
             var player = match.GetPlayerFromHouse(house);
             var hand = player.Hand;
             var handCount = hand.Children.Count;
-            var countEquals = handCount == amount;
-            return countEquals;
+            return handCount == amount;
         }
 
         public override IEnumerable<Action> execute()

@@ -29,8 +29,7 @@ namespace gamelib.IronCanis.match.actions.CostActions
             var match = (IronMatch)Match;
             var node = playmat.GetMapNodeWithIndex(nodeIndex);
             var controlledNodes = match.GetPlayerFromHouse(house).GetControlledNodes();
-            var controls = controlledNodes.Any(n => n.EntityID == node.EntityID);
-            return controls;
+            return controlledNodes.Any(n => n.EntityID == node.EntityID);
         }
 
         public override IEnumerable<Action> execute()
