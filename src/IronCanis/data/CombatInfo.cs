@@ -215,9 +215,9 @@ namespace IronCanis.data
             {
                 var house = order.GetAttributeValue(IronAttributes.House, FamilyHouses.None);
                 var limitStrength = order.GetAttributeValue(IronAttributes.Strength, 0);
-                var hasCasStronk = attackingBlockingFlag == 0 &&
+                var siegeEngineValid = attackingBlockingFlag == 0 &&
                                    playmat.HasCastleOrStronghold(GetCombatZoneEntity(match));
-                var power = playmat.GetAttackPowerForNode(house, supporting, attackingBlockingFlag, hasCasStronk,
+                var power = playmat.GetAttackPowerForNode(house, supporting, attackingBlockingFlag, siegeEngineValid,
                     false);
 
                 return power + limitStrength;
@@ -238,8 +238,8 @@ namespace IronCanis.data
             foreach (var support in AttackingSupport) supportAmt += GetSupportAmount(support.location, match, 0);
 
             var combatZone = GetCombatZoneEntity(match);
-            var hasCasStron = playmat.HasCastleOrStronghold(combatZone);
-            var initAttackPower = playmat.GetAttackPowerForNode(house, combatZone, 0, hasCasStron, false);
+            var hasCastleOrStronghold = playmat.HasCastleOrStronghold(combatZone);
+            var initAttackPower = playmat.GetAttackPowerForNode(house, combatZone, 0, hasCastleOrStronghold, false);
 
             return initMarchAmount + supportAmt + initAttackPower;
         }
@@ -298,12 +298,12 @@ namespace IronCanis.data
             var thisPlayer = (IronPlayer) match.GetPlayerEntity(Defender);
             if (thisMatch.GetValyrianSwordPlayer() == thisPlayer.GetVassalCommander() && UsedValyiranSteelSword)
                 blueToken = 1;
-            var initAttackPower = GetDefendOrderAndSupportAmt(match);
+            var initDefendPower = GetDefendOrderAndSupportAmt(match);
             var battleCard = 0;
             if (DefendingCard != null)
                 battleCard = GetDefendingCardEntity(match).Strength();
             return FinalDefendingOverride ??
-                   (battleCard + initAttackPower + blueToken +
+                   (battleCard + initDefendPower + blueToken +
                     GetTidesAttr(IronAttributes.Strength, thisPlayer));
         }
 

@@ -21,8 +21,8 @@ namespace IronCanis.data
             if (ironMatch.IsTutorial || ironMatch.IsCampaign)
             {
                 var playmat = (IronPlaymat)ironMatch.Playmat;
-                var givesRaidHouse = ironMatch.TurnOrderedPlayers.First(player => !player.IsAI).GetAttributeValue(IronAttributes.House, FamilyHouses.None);
-                if (playmat.GetOrdersInPlay(givesRaidHouse, OrderTypes.Raid).Any(a => a.GetAttributeValue(IronAttributes.HasStar, false)))
+                var humanHouse = ironMatch.TurnOrderedPlayers.First(player => !player.IsAI).GetAttributeValue(IronAttributes.House, FamilyHouses.None);
+                if (playmat.GetOrdersInPlay(humanHouse, OrderTypes.Raid).Any(a => a.GetAttributeValue(IronAttributes.HasStar, false)))
                 {
                     return new Event("StarPowerRaid").Fire(ironMatch);
                 }
@@ -337,8 +337,8 @@ namespace IronCanis.data
             {
                 var playmat = (IronPlaymat)ironMatch.Playmat;
                 var house = playmat.GetHumanPlayer().GetAttributeValue(IronAttributes.House, FamilyHouses.None);
-                var ships = playmat.GetOrdersInPlay(house, OrderTypes.None);
-                if (ships.Any(order => order.Parent.GetAttributeValue(IronAttributes.Index, IronNodeIndex.None) == IronNodeIndex.BlackwaterBay))
+                var orders = playmat.GetOrdersInPlay(house, OrderTypes.None);
+                if (orders.Any(order => order.Parent.GetAttributeValue(IronAttributes.Index, IronNodeIndex.None) == IronNodeIndex.BlackwaterBay))
                 {
                     return new Event($"ShipsAtBlackwater").Fire(ironMatch);
                 }

@@ -173,8 +173,8 @@ namespace IronCanis.data.Achievements
 
             foreach (var val in container)
             {
-                int modifier;
-                if (requirements.TryGetValue(val.Key, out modifier) && val.Value >= modifier)
+                int requiredCount;
+                if (requirements.TryGetValue(val.Key, out requiredCount) && val.Value >= requiredCount)
                 {
                     ret.Add(val.Key);
                 }

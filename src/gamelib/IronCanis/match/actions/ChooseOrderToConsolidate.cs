@@ -22,10 +22,10 @@ namespace gamelib.IronCanis.match.actions
             var order = context.Target;
             var player = (IronPlayer)order.OwningPlayer;
             var orderTypes = order.OrderTypes();
-            bool special = (order.HasStar() && orderTypes.Contains(OrderTypes.ConsolidatePower) || orderTypes.Contains(OrderTypes.Muster))
+            bool canMusterHere = (order.HasStar() && orderTypes.Contains(OrderTypes.ConsolidatePower) || orderTypes.Contains(OrderTypes.Muster))
                 && ((IronPlaymat)Match.Playmat).HasCastleOrStronghold(order.Parent) && player.CanMusterAt(order.Parent);
 
-            if (special)
+            if (canMusterHere)
                 yield return new ChooseHowToConsolidate(Match).Targeting(order);
             else
                 yield return new ConsolidateOrder(order, Match).Targeting(player);

@@ -21,11 +21,11 @@ namespace gamelib.IronCanis.match.actions
 
         public override IEnumerable<Action> execute()
         {
-            var battle = (IronPlaymat) Match.Playmat;
-            var combat = battle.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
+            var playmat = (IronPlaymat) Match.Playmat;
+            var combat = playmat.GetAttribute<CombatInfo>(IronAttributes.CombatInfo).Value;
             combat.combatPhase = combatPhase;
 
-            yield return new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, Match).Targeting(battle);
+            yield return new ChangeAttribute<CombatInfo>(IronAttributes.CombatInfo, combat, Match).Targeting(playmat);
         }
     }
 }

@@ -64,10 +64,10 @@ namespace gamelib.IronCanis.match.actions
 
             if (shipInPort)
             {
-                var playerShipsInPort = imn.Port.Children.Where(
+                var portShips = imn.Port.Children.Where(
                     child => child.IronType() == IronTypes.Ship).ToList();
 
-                var numOpposingPortShips = playerShipsInPort.Count;
+                var numOpposingPortShips = portShips.Count;
                 var numSelfShips = playerToSteal.ShipPool.Children.Count;
                 var maxCanSupport = 1;
 
@@ -90,7 +90,7 @@ namespace gamelib.IronCanis.match.actions
 
                     var take = new EntityListTargetInformation
                     {
-                        ValidTargets = playerShipsInPort.Select(a => a.EntityID).ToArray(),
+                        ValidTargets = portShips.Select(a => a.EntityID).ToArray(),
                         TargetPrompt = msg,
                         NumberToSelect = numShipsCanHave,
                         MinimumToSelect = numShipsCanHave,
