@@ -131,8 +131,7 @@ namespace IronCanis.data
 
         public List<EntityID> DefendingUnitIDs(Match match)
         {
-            var units = DefendingUnits(match);
-            return units?.Select(a => a.EntityID).ToList();
+            return DefendingUnits(match)?.Select(a => a.EntityID).ToList();
         }
 
         public int AttackingSwords(Match match)
