@@ -72,12 +72,12 @@ namespace IronCanis.archetypes
                 //If the node is a land type, try to find the port in that node instead
                 if(regionType == IronTypes.Land)
                 {
-                    var closestPort = parent.Children.Find((Entity child)=>{
+                    var port = parent.Children.Find((Entity child)=>{
                         return child.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Port;
                     });
 
-                    if(closestPort != null)
-                        return new Entity(m, owner, this, "Ship").MoveTo(closestPort);
+                    if(port != null)
+                        return new Entity(m, owner, this, "Ship").MoveTo(port);
                     else
                     {
                         Logging.Debug.LogError("Found a ship entity being created in a land region without a port!");
@@ -105,7 +105,7 @@ namespace IronCanis.archetypes
         protected virtual void onAbilityCreated(int index, AbilityDefinition ability)
         {}
 
-        protected virtual void onTriggerCreated(int index, TriggerDefinition ability)
+        protected virtual void onTriggerCreated(int index, TriggerDefinition trigger)
         {}
 
         public override ArchetypeID ArchetypeID

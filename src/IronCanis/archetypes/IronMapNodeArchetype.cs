@@ -45,10 +45,10 @@ namespace IronCanis.archetypes {
             } // end if (GetAttributeValue(IronAttributes.HasStronghold, false)) {
 
             // House
-            FamilyHouses h = GetAttributeValue(IronAttributes.House, FamilyHouses.None);
-            if (h != FamilyHouses.None) {
-                node.Has(IronAttributes.House, h);
-            } // end if (h != FamilyHouses.None) {
+            FamilyHouses house = GetAttributeValue(IronAttributes.House, FamilyHouses.None);
+            if (house != FamilyHouses.None) {
+                node.Has(IronAttributes.House, house);
+            } // end if (house != FamilyHouses.None) {
 
             // Stats
             node.Has(IronAttributes.Power, GetAttributeValue(IronAttributes.Power, 0));

@@ -54,9 +54,9 @@ namespace IronCanis.archetypes.cardArchs.AFeastForCrows
                     {
                         //Is the ai player
                         List<EntityID> attackCards = new List<EntityID>();
-                        IronPlayer p = (IronPlayer)info.player.Match.GetPlayerEntity(info.combatInfo.Attacker);
-                        int atkStrength = info.player.Hand.Children.Select(a => a.GetAttributeValue<int>(IronAttributes.Strength)).Max();
-                        attackCards = p.aiProfile.GetBestAttackCardToWin(p.Hand.Children.Select(a => a.EntityID).ToList(), atkStrength);
+                        IronPlayer attacker = (IronPlayer)info.player.Match.GetPlayerEntity(info.combatInfo.Attacker);
+                        int ourBestCardStrength = info.player.Hand.Children.Select(a => a.GetAttributeValue<int>(IronAttributes.Strength)).Max();
+                        attackCards = attacker.aiProfile.GetBestAttackCardToWin(attacker.Hand.Children.Select(a => a.EntityID).ToList(), ourBestCardStrength);
                         IEnumerable<int> aiStrengths = attackCards.Select(id => info.player.Match.Entities[id].GetAttributeValue<int>(IronAttributes.Strength));
 
                         if (aiStrengths.Any() && aiStrengths.Min() >= 3)
