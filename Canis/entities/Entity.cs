@@ -41,8 +41,8 @@ namespace Canis.entities
 			m.Entities[EntityID] = this;
 			if (parent != null)
 				MoveTo(parent);
-			if (GetAttributeValue(CoreAttributes.OwnerID, null) is EntityID owner && m.Entities.TryGetValue(owner, out var o))
-				owningPlayer = o as PlayerEntity;
+			if (GetAttributeValue(CoreAttributes.OwnerID, null) is EntityID ownerID && m.Entities.TryGetValue(ownerID, out var owner))
+				owningPlayer = owner as PlayerEntity;
 			foreach (var child in se.Children)
 			{
 				var e = m.CreateEntity(child, m, this);

@@ -28,7 +28,7 @@ namespace Canis.json
 		static readonly ConcurrentDictionary<Type, Member[]> membersByType = new ConcurrentDictionary<Type, Member[]>();
 		static readonly object registryLock = new object();
 		static Dictionary<string, Type> registry;
-		static int registryAssemblies;
+		static int registryAssemblyCount;
 
 		public static string ToJSON(object value)
 		{
@@ -262,7 +262,7 @@ namespace Canis.json
 			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			lock (registryLock)
 			{
-				if (registry == null || registryAssemblies != assemblies.Length)
+				if (registry == null || registryAssemblyCount != assemblies.Length)
 				{
 					string canis = typeof(JSON).Assembly.GetName().Name;
 					registry = assemblies
@@ -273,7 +273,7 @@ namespace Canis.json
 						.ThenBy(t => t.FullName, StringComparer.Ordinal)
 						.GroupBy(t => t.Name)
 						.ToDictionary(g => g.Key, g => g.First());
-					registryAssemblies = assemblies.Length;
+					registryAssemblyCount = assemblies.Length;
 				}
 				return registry.TryGetValue(name, out Type type) ? type : null;
 			}
