@@ -241,8 +241,7 @@ namespace Canis.json
 		{
 			if (type == typeof(string)) return null;
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == definition) return type.GetGenericArguments();
-			Type found = type.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == definition);
-			return found?.GetGenericArguments();
+			return type.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == definition)?.GetGenericArguments();
 		}
 
 		/// <summary>The class named by the object's "name", if it is known and fits the declared type.</summary>
