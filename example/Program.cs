@@ -72,7 +72,7 @@ namespace IronCanis.Example
 			return opts;
 		}
 
-		static List<string> List(Dictionary<string, string> opts, string key, int count, string dflt)
+		static List<string> SeatValues(Dictionary<string, string> opts, string key, int count, string dflt)
 		{
 			var values = opts.TryGetValue(key, out var v) ? v.Split(',').ToList() : new List<string>();
 			while (values.Count < count)
@@ -88,9 +88,9 @@ namespace IronCanis.Example
 				throw new ArgumentException("--players takes 3 to 6");
 			var humans = opts.TryGetValue("human", out var h) ? h.Split(',').Select(int.Parse).ToHashSet() : new HashSet<int>();
 			var vassals = opts.TryGetValue("vassal", out var vs) ? vs.Split(',').Select(int.Parse).ToHashSet() : new HashSet<int>();
-			var levels = List(opts, "level", players, "2");
-			var personalities = List(opts, "personality", players, "Balanced");
-			var houses = List(opts, "house", players, "None");
+			var levels = SeatValues(opts, "level", players, "2");
+			var personalities = SeatValues(opts, "personality", players, "Balanced");
+			var houses = SeatValues(opts, "house", players, "None");
 			void Refuse(bool bad, string message) { if (bad) throw new ArgumentException(message); }
 			Refuse(humans.Concat(vassals).Any(seat => seat < 0 || seat >= players), $"--human and --vassal take seats 0 to {players - 1}");
 			Refuse(humans.Overlaps(vassals), "a seat can't be both --human and --vassal");
