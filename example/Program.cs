@@ -52,8 +52,7 @@ namespace IronCanis.Example
 			catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.Error.WriteLine(e.Message + "\n" + Usage); return 2; }
 			if (opts.ContainsKey("online"))
 				return Online.Play(opts, initData, Console.In, Console.Out);
-			var match = new IronMatch((int)initData.GameID._ID);
-			return Play(match, initData, Console.In, Console.Out);
+			return Play(new IronMatch((int)initData.GameID._ID), initData, Console.In, Console.Out);
 		}
 
 		public static Dictionary<string, string> Parse(string[] args)
