@@ -21,10 +21,13 @@ namespace IronCanis.Tests
 {
 	public class WesterosTests
 	{
+		/// <summary>That card of the deck.</summary>
+		static Entity Card(Entity deck, ArchetypeID card) => deck.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)card);
+
 		/// <summary>Runs the ability of that card of the deck as WesterosPhase resolves a drawn card.</summary>
 		static void Resolve(IronMatch match, Entity deck, ArchetypeID card)
 		{
-			var ability = (IronAbilityDefinition)deck.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)card).Children.First().Children.First();
+			var ability = (IronAbilityDefinition)Card(deck, card).Children.First().Children.First();
 			match.Run("match", new AnonymousAction(context => ability.Run(match, context), match));
 		}
 
@@ -72,7 +75,7 @@ namespace IronCanis.Tests
 			// The first player bid lowest; the second holds one house card.
 			var match = AITests.NewMatch("--players", "3");
 			var players = match.TurnOrderedPlayers.ToArray();
-			var card = match.IronPlaymat.WildlingDeck.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)RattleshirtsRaiders.archID);
+			var card = Card(match.IronPlaymat.WildlingDeck, RattleshirtsRaiders.archID);
 			foreach (var houseCard in players[1].Hand.Children.Skip(1).ToList())
 				houseCard.MoveTo(players[1].Discard);
 			foreach (var player in players)
