@@ -1,10 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
+using Canis.actions;
 using Canis.attributes;
 using Canis.entities;
 using Canis.messages.sequence;
+using Canis.utils.ids;
 using gamelib.IronCanis.entities;
 using gamelib.IronCanis.match.actions;
+using IronCanis.abilities;
+using IronCanis.archetypes.cardArchs.ADanceWithDragons;
 using IronCanis.data;
 using IronCanis.data.attributes;
 using IronCanis.match;
@@ -74,6 +78,25 @@ namespace IronCanis.Tests
 				- defender.Discard.Children.Single().GetAttributeValue(IronAttributes.Fortifications, 0);
 			Assert.True(casualties >= 1);
 			Assert.Empty(ip.GetWarPiecesInPlay(defender.House()).Intersect(new[] { routed, footman }));
+		}
+
+		[Fact]
+		public void PaxterRedwyneAlsoStrengthensTheShipsSupportingATyrellDefenceAtSea()
+		{
+			// Tyrell defends Shipbreaker Bay, where its ships start, supported by one of its ships in the East Summer Sea.
+			var match = AITests.NewMatch("--players", "6", "--adwd");
+			var ip = match.IronPlaymat;
+			var tyrell = match.TurnOrderedPlayers.Single(p => p.House() == FamilyHouses.Tyrell);
+			var supporter = tyrell.ShipPool.Children[0];
+			supporter.MoveTo(ip.GetMapNodeWithIndex(IronNodeIndex.EastSummerSea));
+			ip.SetAttribute(IronAttributes.CombatInfo, new CombatInfo { combatZone = ip.GetMapNodeWithIndex(IronNodeIndex.ShipbreakerBay).EntityID, Defender = tyrell.AccountID, DefendingSupport = { new SupportInfo { location = supporter.Parent.EntityID } } });
+			int before = supporter.GetAttributeValue(IronAttributes.Strength, 0);
+			var paxter = tyrell.Hand.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)ADWDPaxterRedwyne.archID);
+			var ability = (IronAbilityDefinition)paxter.Children.First().Children.First();
+
+			match.Run("match", new AnonymousAction(context => ability.Run(match, context), match));
+
+			Assert.Equal(before + 1, supporter.GetAttributeValue(IronAttributes.Strength, 0));
 		}
 
 		[Fact]

@@ -63,6 +63,7 @@ namespace IronCanis.abilities.ADanceWithDragons
             if (combatinfo.GetCombatZoneEntity(m).GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Sea)
             {
                 locationsToSearch.AddRange(combatinfo.AttackingSupport.Select(a => a.location));
+                locationsToSearch.AddRange(combatinfo.DefendingSupport.Select(a => a.location));
                 List<Entity> ships = combatinfo.GetCombatZoneEntity(m).Children.Where(child => child.GetAttributeValue<IronTypes>(IronAttributes.IronType, IronTypes.None) == IronTypes.Ship && child.GetAttributeValue<FamilyHouses>(IronAttributes.House, FamilyHouses.None) == FamilyHouses.Tyrell).ToList();
 
                 foreach (EntityID location in locationsToSearch)

@@ -32,7 +32,7 @@ namespace IronCanis.abilities.WesterosAbilities
         {
             yield return new IronCustomChoiceActions(this.Match,
                 new SimultaneousSupplyAndReconcile(this.Match, false),
-                new NoopAction(this.Match)).WithContext(this.Match.Players[1]);
+                new NoopAction(this.Match)).WithContext(((IronMatch)this.Match).GetValyrianSwordPlayer());
         }
         public override CostAction Cost(Match match, Context context)
         {
