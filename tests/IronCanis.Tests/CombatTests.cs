@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Canis.actions;
 using Canis.attributes;
 using Canis.entities;
 using Canis.messages.sequence;
-using Canis.utils.ids;
 using gamelib.IronCanis.entities;
 using gamelib.IronCanis.match.actions;
-using IronCanis.abilities;
 using IronCanis.archetypes.cardArchs.ADanceWithDragons;
 using IronCanis.data;
 using IronCanis.data.attributes;
@@ -91,10 +88,8 @@ namespace IronCanis.Tests
 			supporter.MoveTo(ip.GetMapNodeWithIndex(IronNodeIndex.EastSummerSea));
 			ip.SetAttribute(IronAttributes.CombatInfo, new CombatInfo { combatZone = ip.GetMapNodeWithIndex(IronNodeIndex.ShipbreakerBay).EntityID, Defender = tyrell.AccountID, DefendingSupport = { new SupportInfo { location = supporter.Parent.EntityID } } });
 			int before = supporter.GetAttributeValue(IronAttributes.Strength, 0);
-			var paxter = tyrell.Hand.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)ADWDPaxterRedwyne.archID);
-			var ability = (IronAbilityDefinition)paxter.Children.First().Children.First();
 
-			match.Run("match", new AnonymousAction(context => ability.Run(match, context), match));
+			WesterosTests.Resolve(match, tyrell.Hand, ADWDPaxterRedwyne.archID);
 
 			Assert.Equal(before + 1, supporter.GetAttributeValue(IronAttributes.Strength, 0));
 		}

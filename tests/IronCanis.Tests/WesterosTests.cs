@@ -24,8 +24,8 @@ namespace IronCanis.Tests
 		/// <summary>That card of the deck.</summary>
 		static Entity Card(Entity deck, ArchetypeID card) => deck.Children.First(c => c.GetAttributeValue(IronAttributes.ArchID, ArchetypeID.Empty) == (TypedID)card);
 
-		/// <summary>Runs the ability of that card of the deck as WesterosPhase resolves a drawn card.</summary>
-		static void Resolve(IronMatch match, Entity deck, ArchetypeID card)
+		/// <summary>Runs the ability of that card of the deck (or hand) as WesterosPhase resolves a drawn card.</summary>
+		internal static void Resolve(IronMatch match, Entity deck, ArchetypeID card)
 		{
 			var ability = (IronAbilityDefinition)Card(deck, card).Children.First().Children.First();
 			match.Run("match", new AnonymousAction(context => ability.Run(match, context), match));
